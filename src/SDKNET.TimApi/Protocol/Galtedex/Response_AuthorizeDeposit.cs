@@ -1,0 +1,312 @@
+using System;
+using System.Xml;
+#pragma warning disable 108
+
+namespace SOLVEFEN.TimApi.Protocol.Galtedex
+{
+    /// <summary>
+    /// Response on authorizeDeposit
+    /// </summary>
+    public class Response_AuthorizeDeposit : Message
+    {
+
+        #region Fields
+
+        private string m_FunctionGroup = null;
+
+        private string m_Function = null;
+
+        private long?m_SequenceNumber = null;
+
+        private long?m_ResultCode = null;
+
+        private DateTime?m_TimeStamp = null;
+
+        private Amount m_Amount = null;
+
+        private AmountDcc m_AmountDcc = null;
+
+        private AmountSaldo m_AmountSaldo = null;
+
+        private string m_Disclaimer = null;
+
+        private string m_DccDisclaimer = null;
+
+        private TransactionInformation m_TransactionInformation = null;
+
+        private PpInfo m_PpInfo = null;
+
+        private CardData m_CardData = null;
+
+        private BankingTransactionInformation m_BankingTransactionInformation = null;
+
+
+        #endregion
+
+        #region Construction
+
+        /// <summary>
+        /// Standard constructor
+        /// </summary>
+        public Response_AuthorizeDeposit() {
+            FunctionGroup = "FinTransaction";
+            Function = "AuthorizeDeposit";
+        }
+
+        /// <summary>
+        /// Copy constructor
+        /// </summary>
+        public Response_AuthorizeDeposit( Response_AuthorizeDeposit value ) : base(value){
+            m_FunctionGroup = value.m_FunctionGroup;
+            m_Function = value.m_Function;
+            m_SequenceNumber = value.m_SequenceNumber;
+            m_ResultCode = value.m_ResultCode;
+            m_TimeStamp = value.m_TimeStamp;
+			m_Amount = new Amount(value.m_Amount);
+			m_AmountDcc = new AmountDcc(value.m_AmountDcc);
+			m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
+            m_Disclaimer = value.m_Disclaimer;
+            m_DccDisclaimer = value.m_DccDisclaimer;
+			m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+			m_PpInfo = new PpInfo(value.m_PpInfo);
+			m_CardData = new CardData(value.m_CardData);
+			m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
+        }
+
+        /// <summary>
+        /// Construct from an xmlNode
+        /// </summary>
+        public Response_AuthorizeDeposit(XmlNode node){
+			if (xmlHasAttribute(node,"FunctionGroup") ) {
+				m_FunctionGroup = xmlGetAttribute(node,"FunctionGroup");
+			}
+			if (xmlHasAttribute(node,"Function") ) {
+				m_Function = xmlGetAttribute(node,"Function");
+			}
+			if (xmlHasAttribute(node,"SequenceNumber") ) {
+				m_SequenceNumber = (xmlGetAttribute(node,"SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node,"SequenceNumber")) : 0);
+			}
+			if (xmlHasAttribute(node,"ResultCode") ) {
+				m_ResultCode = (xmlGetAttribute(node,"ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node,"ResultCode")) : 0);
+			}
+			if (xmlHasAttribute(node,"TimeStamp") ) {
+				m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ",xmlGetAttribute(node,"TimeStamp"));
+			}
+			if (xmlHasChild(node,"galtedex:Amount") ) {
+				m_Amount = new Amount(xmlGetChild(node,"galtedex:Amount"));
+			}
+			if (xmlHasChild(node,"galtedex:AmountDcc") ) {
+				m_AmountDcc = new AmountDcc(xmlGetChild(node,"galtedex:AmountDcc"));
+			}
+			if (xmlHasChild(node,"galtedex:AmountSaldo") ) {
+				m_AmountSaldo = new AmountSaldo(xmlGetChild(node,"galtedex:AmountSaldo"));
+			}
+			if (xmlHasChild(node,"galtedex:Disclaimer") ) {
+				m_Disclaimer = xmlGetChild(node,"galtedex:Disclaimer").getTextContent();
+			}
+			if (xmlHasChild(node,"galtedex:DccDisclaimer") ) {
+				m_DccDisclaimer = xmlGetChild(node,"galtedex:DccDisclaimer").getTextContent();
+			}
+			if (xmlHasChild(node,"galtedex:TransactionInformation") ) {
+				m_TransactionInformation = new TransactionInformation(xmlGetChild(node,"galtedex:TransactionInformation"));
+			}
+			if (xmlHasChild(node,"galtedex:PpInfo") ) {
+				m_PpInfo = new PpInfo(xmlGetChild(node,"galtedex:PpInfo"));
+			}
+			if (xmlHasChild(node,"galtedex:CardData") ) {
+				m_CardData = new CardData(xmlGetChild(node,"galtedex:CardData"));
+			}
+			if (xmlHasChild(node,"galtedex:BankingTransactionInformation") ) {
+				m_BankingTransactionInformation = new BankingTransactionInformation(xmlGetChild(node,"galtedex:BankingTransactionInformation"));
+			}
+        }
+
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Access property for FunctionGroup
+        /// </summary>
+		public string 
+FunctionGroup {
+            get { return m_FunctionGroup; }
+            set { m_FunctionGroup = value; }
+        }
+
+        /// <summary>
+        /// Access property for Function
+        /// </summary>
+		public string 
+Function {
+            get { return m_Function; }
+            set { m_Function = value; }
+        }
+
+        /// <summary>
+        /// Access property for SequenceNumber
+        /// </summary>
+		public long? 
+SequenceNumber {
+            get { return m_SequenceNumber; }
+            set { m_SequenceNumber = value; }
+        }
+
+        /// <summary>
+        /// Access property for ResultCode
+        /// </summary>
+		public long? 
+ResultCode {
+            get { return m_ResultCode; }
+            set { m_ResultCode = value; }
+        }
+
+        /// <summary>
+        /// Access property for TimeStamp
+        /// </summary>
+		public DateTime? 
+TimeStamp {
+            get { return m_TimeStamp; }
+            set { m_TimeStamp = value; }
+        }
+
+        /// <summary>
+        /// Access property for Amount
+        /// </summary>
+        public Amount Amount {
+            get { return m_Amount; }
+            set { m_Amount = value; }
+        }
+
+        /// <summary>
+        /// Access property for AmountDcc
+        /// </summary>
+        public AmountDcc AmountDcc {
+            get { return m_AmountDcc; }
+            set { m_AmountDcc = value; }
+        }
+
+        /// <summary>
+        /// Access property for AmountSaldo
+        /// </summary>
+        public AmountSaldo AmountSaldo {
+            get { return m_AmountSaldo; }
+            set { m_AmountSaldo = value; }
+        }
+
+        /// <summary>
+        /// Access property for Disclaimer
+        /// </summary>
+		public string 
+Disclaimer {
+            get { return m_Disclaimer; }
+            set { m_Disclaimer = value; }
+        }
+
+        /// <summary>
+        /// Access property for DccDisclaimer
+        /// </summary>
+		public string 
+DccDisclaimer {
+            get { return m_DccDisclaimer; }
+            set { m_DccDisclaimer = value; }
+        }
+
+        /// <summary>
+        /// Access property for TransactionInformation
+        /// </summary>
+        public TransactionInformation TransactionInformation {
+            get { return m_TransactionInformation; }
+            set { m_TransactionInformation = value; }
+        }
+
+        /// <summary>
+        /// Access property for PpInfo
+        /// </summary>
+        public PpInfo PpInfo {
+            get { return m_PpInfo; }
+            set { m_PpInfo = value; }
+        }
+
+        /// <summary>
+        /// Access property for CardData
+        /// </summary>
+        public CardData CardData {
+            get { return m_CardData; }
+            set { m_CardData = value; }
+        }
+
+        /// <summary>
+        /// Access property for BankingTransactionInformation
+        /// </summary>
+        public BankingTransactionInformation BankingTransactionInformation {
+            get { return m_BankingTransactionInformation; }
+            set { m_BankingTransactionInformation = value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public override string getFunctionGroup() {
+            return m_FunctionGroup;
+        }
+
+        public override string getFunction() {
+            return m_Function;
+        }
+
+        public override long? getSequenceNumber() {
+            return m_SequenceNumber;
+        }
+
+        public override XmlNode toXmlNode(){
+            XmlNode node = new XmlNode("galtedex:Response");
+xmlSetAttribute(node,"xmlns:galtedex","http://www.solvefen-payment-services.com/");
+            if ( m_FunctionGroup != null ) {
+xmlSetAttribute(node,"FunctionGroup",m_FunctionGroup);
+            }
+            if ( m_Function != null ) {
+xmlSetAttribute(node,"Function",m_Function);
+            }
+			if ( m_SequenceNumber.HasValue ) {
+xmlSetAttribute(node,"SequenceNumber",Convert.ToString(m_SequenceNumber.Value));
+            }
+			if ( m_ResultCode.HasValue ) {
+xmlSetAttribute(node,"ResultCode",Convert.ToString(m_ResultCode.Value));
+            }
+			if ( m_TimeStamp.HasValue ) {
+xmlSetAttribute(node,"TimeStamp",SetStringfromDT("yyyyMMdd'T'HHmmssZ",(DateTime)m_TimeStamp));
+            }
+            if ( m_Amount != null ) {
+xmlAddChild(node,"galtedex:Amount",m_Amount);
+            }
+            if ( m_AmountDcc != null ) {
+xmlAddChild(node,"galtedex:AmountDcc",m_AmountDcc);
+            }
+            if ( m_AmountSaldo != null ) {
+xmlAddChild(node,"galtedex:AmountSaldo",m_AmountSaldo);
+            }
+            if ( m_Disclaimer != null ) {
+xmlAddChild(node,"galtedex:Disclaimer",m_Disclaimer);
+            }
+            if ( m_DccDisclaimer != null ) {
+xmlAddChild(node,"galtedex:DccDisclaimer",m_DccDisclaimer);
+            }
+            if ( m_TransactionInformation != null ) {
+xmlAddChild(node,"galtedex:TransactionInformation",m_TransactionInformation);
+            }
+            if ( m_PpInfo != null ) {
+xmlAddChild(node,"galtedex:PpInfo",m_PpInfo);
+            }
+            if ( m_CardData != null ) {
+xmlAddChild(node,"galtedex:CardData",m_CardData);
+            }
+            if ( m_BankingTransactionInformation != null ) {
+xmlAddChild(node,"galtedex:BankingTransactionInformation",m_BankingTransactionInformation);
+            }
+            return node;
+        }
+
+        #endregion
+    } // Response_AuthorizeDeposit
+} // SOLVEFEN.TimApi.Protocol.Galtedex

@@ -1,0 +1,327 @@
+using System;
+using SOLVEFEN.TimApi.Protocol.Core;
+
+namespace SOLVEFEN.TimApi.Protocol.Galtedex
+{
+   ///<summary> 
+   ///Giro message of the type response
+   ///</summary>
+   public class Response_Giro : Message
+   {
+      //Fields
+      private string m_FunctionGroup;
+      private string m_Function;
+      private long? m_SequenceNumber = null;
+      private long? m_ResultCode = null;
+      private DateTime? m_TimeStamp = null;
+
+      private Amount m_Amount;
+      private AmountDcc m_AmountDcc;
+      private AmountSaldo m_AmountSaldo;
+      private string m_Disclaimer;
+      private string m_DccDisclaimer;
+      private TransactionInformation m_TransactionInformation;
+      private PpInfo m_PpInfo;
+      private CardData m_CardData;
+      private BankingTransactionInformation m_BankingTransactionInformation;
+
+
+      /// <summary>
+      /// Default constructor.
+      /// </summary>
+      public Response_Giro()
+      {
+         FunctionGroup = "FinTransaction";
+         Function = "Giro";
+      }
+
+      /// <summary>
+      /// Copy constructor.
+      /// It uses the copy constructor implementations recursivly for all complex members.
+      /// <param name="value">the Response_Giro instance to copy</param>
+      /// </summary>
+      public Response_Giro(Response_Giro value)
+         : base(value)
+      {
+         m_FunctionGroup = value.m_FunctionGroup;
+         m_Function = value.m_Function;
+         m_SequenceNumber = value.m_SequenceNumber;
+         m_ResultCode = value.m_ResultCode;
+         m_TimeStamp = value.m_TimeStamp;
+
+         m_Amount = new Amount(value.m_Amount);
+         m_AmountDcc = new AmountDcc(value.m_AmountDcc);
+         m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
+         m_Disclaimer = value.m_Disclaimer;
+         m_DccDisclaimer = value.m_DccDisclaimer;
+         m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+         m_PpInfo = new PpInfo(value.m_PpInfo);
+         m_CardData = new CardData(value.m_CardData);
+         m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
+      }
+
+      /// <summary>
+      /// Constructor by MessageFactory.
+      /// </summary>
+      /// <param name="node">message in xml-format to create Response_Giro from</param>
+      public Response_Giro(XmlNode node)
+      {
+         if (xmlHasAttribute(node, "FunctionGroup"))
+         {
+            m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
+         }
+         if (xmlHasAttribute(node, "Function"))
+         {
+            m_Function = xmlGetAttribute(node, "Function");
+         }
+         if (xmlHasAttribute(node, "SequenceNumber"))
+         {
+            m_SequenceNumber = Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
+         }
+         if (xmlHasAttribute(node, "ResultCode"))
+         {
+            m_ResultCode = Convert.ToInt64(xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
+         }
+         if (xmlHasAttribute(node, "TimeStamp"))
+         {
+            m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
+         }
+
+         if (xmlHasChild(node, "galtedex:Amount"))
+         {
+            m_Amount = new Amount(xmlGetChild(node, "galtedex:Amount"));
+         }
+         if (xmlHasChild(node, "galtedex:AmountDcc"))
+         {
+            m_AmountDcc = new AmountDcc(xmlGetChild(node, "galtedex:AmountDcc"));
+         }
+         if (xmlHasChild(node, "galtedex:AmountSaldo"))
+         {
+            m_AmountSaldo = new AmountSaldo(xmlGetChild(node, "galtedex:AmountSaldo"));
+         }
+         if (xmlHasChild(node, "galtedex:Disclaimer"))
+         {
+            m_Disclaimer = xmlGetChild(node, "galtedex:Disclaimer").getTextContent();
+         }
+         if (xmlHasChild(node, "galtedex:DccDisclaimer"))
+         {
+            m_DccDisclaimer = xmlGetChild(node, "galtedex:DccDisclaimer").getTextContent();
+         }
+         if (xmlHasChild(node, "galtedex:TransactionInformation"))
+         {
+            m_TransactionInformation = new TransactionInformation(xmlGetChild(node, "galtedex:TransactionInformation"));
+         }
+         if (xmlHasChild(node, "galtedex:PpInfo"))
+         {
+            m_PpInfo = new PpInfo(xmlGetChild(node, "galtedex:PpInfo"));
+         }
+         if (xmlHasChild(node, "galtedex:CardData"))
+         {
+            m_CardData = new CardData(xmlGetChild(node, "galtedex:CardData"));
+         }
+         if (xmlHasChild(node, "galtedex:BankingTransactionInformation"))
+         {
+            m_BankingTransactionInformation = new BankingTransactionInformation(xmlGetChild(node, "galtedex:BankingTransactionInformation"));
+         }
+
+      }
+      /// <summary>
+      /// Gets or sets the value of the FunctionGroup field.
+      /// </summary>
+      public string FunctionGroup
+      {
+         get { return m_FunctionGroup; }
+         set { m_FunctionGroup = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the Function field.
+      /// </summary>
+      public string Function
+      {
+         get { return m_Function; }
+         set { m_Function = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the SequenceNumber field.
+      /// </summary>
+      public long? SequenceNumber
+      {
+         get { return m_SequenceNumber; }
+         set { m_SequenceNumber = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the ResultCode field.
+      /// </summary>
+      public long? ResultCode
+      {
+         get { return m_ResultCode; }
+         set { m_ResultCode = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the TimeStamp field.
+      /// </summary>
+      public DateTime? TimeStamp
+      {
+         get { return m_TimeStamp; }
+         set { m_TimeStamp = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the Amount field.
+      /// </summary>
+      public Amount Amount
+      {
+         get { return m_Amount; }
+         set { m_Amount = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the AmountDcc field.
+      /// </summary>
+      public AmountDcc AmountDcc
+      {
+         get { return m_AmountDcc; }
+         set { m_AmountDcc = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the AmountSaldo field.
+      /// </summary>
+      public AmountSaldo AmountSaldo
+      {
+         get { return m_AmountSaldo; }
+         set { m_AmountSaldo = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the Disclaimer field.
+      /// </summary>
+      public string Disclaimer
+      {
+         get { return m_Disclaimer; }
+         set { m_Disclaimer = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the DccDisclaimer field.
+      /// </summary>
+      public string DccDisclaimer
+      {
+         get { return m_DccDisclaimer; }
+         set { m_DccDisclaimer = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the TransactionInformation field.
+      /// </summary>
+      public TransactionInformation TransactionInformation
+      {
+         get { return m_TransactionInformation; }
+         set { m_TransactionInformation = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the PpInfo field.
+      /// </summary>
+      public PpInfo PpInfo
+      {
+         get { return m_PpInfo; }
+         set { m_PpInfo = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the CardData field.
+      /// </summary>
+      public CardData CardData
+      {
+         get { return m_CardData; }
+         set { m_CardData = value; }
+      }
+      /// <summary>
+      /// Gets or sets the value of the BankingTransactionInformation field.
+      /// </summary>
+      public BankingTransactionInformation BankingTransactionInformation
+      {
+         get { return m_BankingTransactionInformation; }
+         set { m_BankingTransactionInformation = value; }
+      }
+
+
+      public override String getFunctionGroup()
+      {
+         return m_FunctionGroup;
+      }
+
+      public override String getFunction()
+      {
+         return m_Function;
+      }
+
+      public override Nullable<long> getSequenceNumber()
+      {
+         return m_SequenceNumber;
+      }
+      /// <summary>
+      /// Returns the Response_Giro as xml-node.
+      /// </summary>
+      /// <returns>the Response_Giro as XmlNode</returns>
+      public override XmlNode toXmlNode()
+      {
+
+         XmlNode node = new XmlNode("galtedex:Response");
+
+         xmlSetAttribute(node, "xmlns:galtedex", "http://www.solvefen-payment-services.com/");
+         if (m_FunctionGroup != null)
+         {
+            xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
+         }
+         if (m_Function != null)
+         {
+            xmlSetAttribute(node, "Function", m_Function);
+         }
+         if (m_SequenceNumber.HasValue)
+         {
+            xmlSetAttribute(node, "SequenceNumber", m_SequenceNumber.Value.ToString());
+         }
+         if (m_ResultCode.HasValue)
+         {
+            xmlSetAttribute(node, "ResultCode", m_ResultCode.Value.ToString());
+         }
+         if (m_TimeStamp.HasValue)
+         {
+            xmlSetAttribute(node, "TimeStamp", SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
+         }
+
+         if (m_Amount != null)
+         {
+            xmlAddChild(node, "galtedex:Amount", m_Amount);
+         }
+         if (m_AmountDcc != null)
+         {
+            xmlAddChild(node, "galtedex:AmountDcc", m_AmountDcc);
+         }
+         if (m_AmountSaldo != null)
+         {
+            xmlAddChild(node, "galtedex:AmountSaldo", m_AmountSaldo);
+         }
+         if (m_Disclaimer != null)
+         {
+            xmlAddChild(node, "galtedex:Disclaimer", m_Disclaimer);
+         }
+         if (m_DccDisclaimer != null)
+         {
+            xmlAddChild(node, "galtedex:DccDisclaimer", m_DccDisclaimer);
+         }
+         if (m_TransactionInformation != null)
+         {
+            xmlAddChild(node, "galtedex:TransactionInformation", m_TransactionInformation);
+         }
+         if (m_PpInfo != null)
+         {
+            xmlAddChild(node, "galtedex:PpInfo", m_PpInfo);
+         }
+         if (m_CardData != null)
+         {
+            xmlAddChild(node, "galtedex:CardData", m_CardData);
+         }
+         if (m_BankingTransactionInformation != null)
+         {
+            xmlAddChild(node, "galtedex:BankingTransactionInformation", m_BankingTransactionInformation);
+         }
+
+         return node;
+      }
+   }
+}

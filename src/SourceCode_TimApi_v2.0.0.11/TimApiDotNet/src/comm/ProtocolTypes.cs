@@ -1,0 +1,8 @@
+namespace SOLVEFEN.TimApi.Comm {
+	public enum ProtocolTypes {
+		protUndefined,
+		protGalteDexXML,
+		protGalteDexShortXML,
+		protGalteDexTLV
+	}
+}

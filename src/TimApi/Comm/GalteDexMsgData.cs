@@ -1,0 +1,18 @@
+using SOLVEFEN.TimApi;
+using System.Xml.Serialization;
+
+namespace SOLVEFEN.TimApi.Comm
+{
+    public class GalteDexMsgData
+    {
+        public SOLVEFEN.TimApi.Constants.ProtocolTypes prot;
+        public byte[] message;
+
+        public GalteDexMsgData(int channel, byte[] data)
+        {
+            this.prot = (SOLVEFEN.TimApi.Constants.ProtocolTypes)channel;
+            this.message = data;
+        }
+
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+namespace SOLVEFEN.TimApi.Protocol.Galtedex
+{
+	public class Request_Reservation : Message
+	{
+		public Request_Reservation()
+		{
+			FunctionGroup = "NonFinTransaction";
+			Function = "Reservation";
+		}
+		public Request_Reservation(Request_Reservation value)
+			: base(value)
+		{
+			m_FunctionGroup = value.m_FunctionGroup;
+			m_Function = value.m_Function;
+			m_SequenceNumber = value.m_SequenceNumber;
+			m_Amount = new Amount(value.m_Amount);
+			m_TransactionData = new TransactionData(value.m_TransactionData);
+		}
+		public Request_Reservation(XmlNode node)
+		{
+			if (xmlHasAttribute(node, "FunctionGroup"))
+			{
+				m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
+			}
+			if (xmlHasAttribute(node, "Function"))
+			{
+				m_Function = xmlGetAttribute(node, "Function");
+			}
+			if (xmlHasAttribute(node, "SequenceNumber"))
+			{
+				m_SequenceNumber = xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0;
+			}
+			if (xmlHasChild(node, "galtedex:Amount"))
+			{
+				m_Amount = new Amount(xmlGetChild(node, "galtedex:Amount"));
+			}
+			if (xmlHasChild(node, "galtedex:TransactionData"))
+			{
+				m_TransactionData = new TransactionData(xmlGetChild(node, "galtedex:TransactionData"));
+			}
+		}
+		public string FunctionGroup
+		{
+			get
+			{
+				return m_FunctionGroup;
+			}
+			set
+			{
+				m_FunctionGroup = value;
+			}
+		}
+		public string Function
+		{
+			get
+			{
+				return m_Function;
+			}
+			set
+			{
+				m_Function = value;
+			}
+		}
+		public long? SequenceNumber
+		{
+			get
+			{
+				return m_SequenceNumber;
+			}
+			set
+			{
+				m_SequenceNumber = value;
+			}
+		}
+		public Amount Amount
+		{
+			get
+			{
+				return m_Amount;
+			}
+			set
+			{
+				m_Amount = value;
+			}
+		}
+		public TransactionData TransactionData
+		{
+			get
+			{
+				return m_TransactionData;
+			}
+			set
+			{
+				m_TransactionData = value;
+			}
+		}
+		public override string getFunctionGroup()
+		{
+			return m_FunctionGroup;
+		}
+		public override string getFunction()
+		{
+			return m_Function;
+		}
+		public override long? getSequenceNumber()
+		{
+			return m_SequenceNumber;
+		}
+		public override XmlNode toXmlNode()
+		{
+			var node = new XmlNode("galtedex:Request");
+			xmlSetAttribute(node, "xmlns:galtedex", "http://www.solvefen-payment-services.com/");
+			if (m_FunctionGroup != null)
+				xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
+
+			if (m_Function != null)
+				xmlSetAttribute(node, "Function", m_Function);
+
+			if (m_SequenceNumber != null)
+				xmlSetAttribute(node, "SequenceNumber", m_SequenceNumber.Value.ToString());
+
+			if (m_Amount != null)
+				xmlAddChild(node, "galtedex:Amount", m_Amount);
+
+			if (m_TransactionData != null)
+				xmlAddChild(node, "galtedex:TransactionData", m_TransactionData);
+
+			return node;
+		}
+		private string m_FunctionGroup;
+		private string m_Function;
+		private long? m_SequenceNumber = null;
+		private Amount m_Amount;
+		private TransactionData m_TransactionData;
+	}
+}

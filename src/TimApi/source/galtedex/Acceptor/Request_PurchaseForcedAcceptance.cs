@@ -1,0 +1,117 @@
+using System;
+using System.Xml;
+
+namespace SOLVEFEN.TimApi.Protocol.Galtedex
+{
+    public class Request_PurchaseForcedAcceptance : Message
+    {
+        private string m_FunctionGroup;
+        private string m_Function;
+        private Amount m_Amount;
+        private TransactionData m_TransactionData;
+        private MerchantOptionList m_MerchantOptionList;
+        private long? m_SequenceNumber = null;
+        private long? m_UsrId = null;
+
+        public Request_PurchaseForcedAcceptance()
+        {
+            FunctionGroup = "FinTransaction";
+            Function = "PurchaseForcedAcceptance";
+        }
+
+        public Request_PurchaseForcedAcceptance(Request_PurchaseForcedAcceptance value) : base(value)
+        {
+                this.m_FunctionGroup = value.m_FunctionGroup;
+                this.m_Function = value.m_Function;
+                this.m_SequenceNumber = value.m_SequenceNumber;
+                this.m_UsrId = value.m_UsrId;
+                this.m_Amount = new Amount(value.m_Amount);
+                this.m_TransactionData = new TransactionData(value.m_TransactionData);
+                this.m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
+        }
+
+        public Request_PurchaseForcedAcceptance(XmlNode node)
+        {
+            if (xmlHasAttribute(node, "FunctionGroup")) m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
+            if (xmlHasAttribute(node, "Function")) m_Function = xmlGetAttribute(node, "Function");
+            if (xmlHasAttribute(node, "SequenceNumber")) m_SequenceNumber=((xmlGetAttribute(node, "SequenceNumber").Length>0)?Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")):0);
+            if (xmlHasChild(node, "galtedex:UsrId")) m_UsrId=((xmlGetChild(node, "galtedex:UsrId").getTextContent().Length>0)?Convert.ToInt64(xmlGetChild(node, "galtedex:UsrId").getTextContent()):0);
+            if (xmlHasChild(node, "galtedex:Amount")) m_Amount = new Amount(xmlGetChild(node, "galtedex:Amount"));
+            if (xmlHasChild(node, "galtedex:TransactionData")) m_TransactionData = new TransactionData(xmlGetChild(node, "galtedex:TransactionData"));
+            if (xmlHasChild(node, "galtedex:MerchantOptionList")) m_MerchantOptionList = new MerchantOptionList(xmlGetChild(node, "galtedex:MerchantOptionList"));
+        }
+
+        public string FunctionGroup
+        {
+            get { return this.m_FunctionGroup; }
+            set { this.m_FunctionGroup = value; }
+        }
+
+        public string Function
+        {
+            get { return this.m_Function; }
+            set { this.m_Function = value; }
+        }
+
+        public long? SequenceNumber
+        {
+            get { return this.m_SequenceNumber; }
+            set { this.m_SequenceNumber = value; }
+        }
+
+        public long? UsrId
+        {
+            get { return this.m_UsrId; }
+            set { this.m_UsrId = value; }
+        }
+
+        public Amount Amount
+        {
+            get { return this.m_Amount; }
+            set { this.m_Amount = value; }
+        }
+
+        public TransactionData TransactionData
+        {
+            get { return this.m_TransactionData; }
+            set { this.m_TransactionData = value; }
+        }
+
+        public MerchantOptionList MerchantOptionList
+        {
+            get { return this.m_MerchantOptionList; }
+            set { this.m_MerchantOptionList = value; }
+        }
+
+        public override string getFunctionGroup()
+        {
+            return m_FunctionGroup;
+        }
+
+        public override string getFunction()
+        {
+            return m_Function;
+        }
+
+        public override long? getSequenceNumber()
+        {
+            return m_SequenceNumber;
+        }
+
+        public override XmlNode toXmlNode()
+        {
+            XmlNode node = new XmlNode("galtedex:Request");
+            xmlSetAttribute(node, "xmlns:galtedex", "http://www.terminal-protocol.example/");
+
+            if (m_FunctionGroup != null) xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
+            if (m_Function != null) xmlSetAttribute(node, "Function", m_Function);
+            if (m_SequenceNumber != null) xmlSetAttribute(node, "SequenceNumber", m_SequenceNumber.ToString());
+            if (m_UsrId != null) xmlAddChild(node, "galtedex:UsrId", m_UsrId.ToString());
+            if (m_Amount != null) xmlAddChild(node, "galtedex:Amount", m_Amount);
+            if (m_TransactionData != null) xmlAddChild(node, "galtedex:TransactionData", m_TransactionData);
+            if (m_MerchantOptionList != null) xmlAddChild(node, "galtedex:MerchantOptionList", m_MerchantOptionList);
+            return node;
+        }
+
+    }
+}
