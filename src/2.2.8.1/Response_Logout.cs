@@ -2,7 +2,7 @@ using System;
 
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
-	public class Response_Logout : SOLVEFEN.TimApi.Protocol.Galtedex.Message
+	public class Response_Logout : SOLVEFEN.TimApi.Protocol.Message
 	{
 		private string m_FunctionGroup;
 		private string m_Function;

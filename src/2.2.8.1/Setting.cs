@@ -1,6 +1,6 @@
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
-	public class Setting : SOLVEFEN.TimApi.Protocol.Galtedex.Container
+	public class Setting : SOLVEFEN.TimApi.Protocol.Container
 	{
 		public Setting()
 		{

@@ -1,9 +1,7 @@
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
     using System;
-    using System.Xml;
 
-    using SOLVEFEN.TimApi.Protocol.Galtedex.Msec;
 
     public class Response_FeatureRequest : Message
     {
@@ -216,9 +214,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
     using System;
-    using System.Xml;
 
-    using SOLVEFEN.TimApi.Protocol.Galtedex.Msec;
 
     public class Response_ChangeSettings : Message
     {
@@ -383,9 +379,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
     using System;
-    using System.Xml;
 
-    using SOLVEFEN.TimApi.Protocol.Galtedex.Msec;
 
     public class Request_PurchaseReservation : Message
     {
@@ -550,9 +544,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
     using System;
-    using System.Xml;
 
-    using SOLVEFEN.TimApi.Protocol.Galtedex.Msec;
 
     public class Request_Credit : Message
     {
@@ -789,9 +781,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {
     using System;
-    using System.Xml;
 
-    using SOLVEFEN.TimApi.Protocol.Galtedex.Msec;
 
     public class EcrInfo : Container
     {

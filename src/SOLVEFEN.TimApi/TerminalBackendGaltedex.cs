@@ -13,7 +13,6 @@ using CounterType = SOLVEFEN.TimApi.Constants.CounterType;
 using DialogFunctions = SOLVEFEN.TimApi.Constants.DialogFunctions;
 using FinancialTransactions = SOLVEFEN.TimApi.Constants.FinancialTransactions;
 using Guides = SOLVEFEN.TimApi.Constants.Guides;
-using LoyaltyInfoType = SOLVEFEN.TimApi.Constants.LoyaltyInfoType;
 using ManagementStatus = SOLVEFEN.TimApi.Constants.ManagementStatus;
 using Message = SOLVEFEN.TimApi.Utility.Message;
 using NonFinancialTransactions = SOLVEFEN.TimApi.Constants.NonFinancialTransactions;
@@ -493,7 +492,7 @@ namespace SOLVEFEN.TimApi {
 		}
 		
 		internal void ChangeSettingsAsync2() {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "changeSettingsAsync");
 			else
 				logger.entering(CLASS_NAME, "changeSettingsAsync");
@@ -808,7 +807,7 @@ namespace SOLVEFEN.TimApi {
 		}
 
 		internal void ReceiptRequestAsync2() {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "receiptRequestAsync2");
 			else
 				logger.entering(CLASS_NAME, "receiptRequestAsync2");
@@ -1037,7 +1036,7 @@ namespace SOLVEFEN.TimApi {
 		}
 
 		public override void TransactionTipAsync(TransactionType type, Amount amount, Amount tipAmount) {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "transactionTipAsync(TransactionType,Amount,Amount)", type, amount, tipAmount);
 			else
 				logger.entering(CLASS_NAME, "transactionTipAsync(TransactionType,Amount,Amount)");
@@ -1065,7 +1064,7 @@ namespace SOLVEFEN.TimApi {
 		}
 
 		public override void TransactionCashbackAsync(TransactionType type, Amount amount, Amount amountOther) {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "TransactionCashbackAsync(TransactionType,Amount,Amount)", type, amount, amountOther);
 			else
 				logger.entering(CLASS_NAME, "TransactionCashbackAsync(TransactionType,Amount,Amount)");
@@ -1298,12 +1297,12 @@ namespace SOLVEFEN.TimApi {
 		//
 		
 		public void failRunningRequest(TimException exception) {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "failRunningRequest", exception);
 			else
 				logger.entering(CLASS_NAME, "failRunningRequest");
 			// fail finite /inifinite requests
-			if (RunningRequest != RequestTypes.Null)
+			if (RunningRequest != RequestTypes.NoRequest)
 				failRequest(RunningRequest, exception);
 			failPendingRequest(exception);
 			logger.exiting(CLASS_NAME, "failRunningRequest");
@@ -1493,6 +1492,7 @@ namespace SOLVEFEN.TimApi {
 			Request_QueryLoyalty request = new Request_QueryLoyalty();
 			request.RetainCardFlag = retainCard;
 			request.LoyaltyInfoType = loyaltyInfoType;
+			this.stateMachine.setRequestQueryLoyalty(request);
 			PostRequest(RequestTypes.QueryLoyalty);
 		}
 
@@ -1507,7 +1507,7 @@ namespace SOLVEFEN.TimApi {
 			// get pending request
 			RequestTypes request = stateMachine.getPendingRequest();
 			// exit if no pending request
-			if (request == RequestTypes.Null)
+			if (request == RequestTypes.NoRequest)
 				return;
 			try {
 				// this chases a Response-event which was not handled because of an error
@@ -1522,7 +1522,7 @@ namespace SOLVEFEN.TimApi {
 		
 		// fail request
 		public void failRequest(RequestTypes requestType, TimException exception) {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "failRequest", requestType, exception);
 			else
 				logger.entering(CLASS_NAME, "failRequest");
@@ -1627,7 +1627,7 @@ namespace SOLVEFEN.TimApi {
 				case RequestTypes.Connect:
 					break;
 				default:
-					logger.log(Logger.Level.SEVERE, "Tried to fail unknown request " + requestType);
+					logger.log(Level.SEVERE, "Tried to fail unknown request " + requestType);
 					break;
 			}
 			logger.exiting(CLASS_NAME, "failRequest");
@@ -1641,7 +1641,7 @@ namespace SOLVEFEN.TimApi {
 				this.nextSequenceNumber = 1;
 				return int.MaxValue;
 			}
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.exiting(CLASS_NAME, "consumeNextSequenceNumber", this.nextSequenceNumber + 1);
 			else
 				logger.exiting(CLASS_NAME, "consumeNextSequenceNumber");
@@ -1657,8 +1657,8 @@ namespace SOLVEFEN.TimApi {
 		public void sendMessage(Protocol.Message message) {
 			logger.entering(CLASS_NAME, "sendMessage");
 			// log message
-			if (logger.isLoggable(Logger.Level.INFO))
-				logger.log(Logger.Level.INFO, "Send Message:", m_xmlWriterLogger.writeXml(message.toXmlNode()));
+			if (logger.isLoggable(Level.INFO))
+				logger.log(Level.INFO, "Send Message:", m_xmlWriterLogger.writeXml(message.toXmlNode()));
 			
 			// check connected
 			if (!isCommConnected()) {
@@ -1683,8 +1683,8 @@ namespace SOLVEFEN.TimApi {
 	    public void sendNotification(Protocol.Message message) {
 			logger.entering(CLASS_NAME, "sendNotification");
 			// log message
-			if (logger.isLoggable(Logger.Level.INFO))
-				logger.log(Logger.Level.INFO, "Send Notification:", m_xmlWriterLogger.writeXml(message.toXmlNode()));
+			if (logger.isLoggable(Level.INFO))
+				logger.log(Level.INFO, "Send Notification:", m_xmlWriterLogger.writeXml(message.toXmlNode()));
 			
 			// check connected
 			if (!isCommConnected()) {
@@ -1754,7 +1754,7 @@ namespace SOLVEFEN.TimApi {
 		}
 		
 		private void commEndpoint_MessageReceived2(GalteDexMsgData data) {
-			if (logger.isLoggable(Logger.Level.FINEST))
+			if (logger.isLoggable(Level.FINEST))
 				logger.entering(CLASS_NAME, "messageReceived", "bytes = " + data.message.Length);
 			else
 				logger.entering(CLASS_NAME, "messageReceived");
@@ -1831,9 +1831,9 @@ namespace SOLVEFEN.TimApi {
 					break;
 				}
 			} catch (System.Exception exception) {
-				logger.log(Logger.Level.SEVERE, "Failed to parse received message", exception);
+				logger.log(Level.SEVERE, "Failed to parse received message", exception);
 				if (data.prot == ProtocolTypes.protGalteDexXML) {
-					logger.log(Logger.Level.SEVERE, System.Text.Encoding.ASCII.GetString(data.message));
+					logger.log(Level.SEVERE, System.Text.Encoding.ASCII.GetString(data.message));
 				}
 				try {
 					this.stateMachine.eventResponseInvalid();

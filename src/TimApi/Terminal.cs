@@ -215,7 +215,7 @@ namespace SOLVEFEN.TimApi {
         #endregion //end Transaction(tType, Amount)
 
         #region TransactionCompleted
-        public delegate void TransactionCompletedEventHandler(Object sender, TransactionCompletedEventArgs args);
+        private TransactionCompletedEventHandler ah;
         public event TransactionCompletedEventHandler TransactionCompleted {
             add { TransactionCompletedEventHandler oldHandler;
                 TransactionCompletedEventHandler assumedHandler = ah;
@@ -342,7 +342,7 @@ namespace SOLVEFEN.TimApi {
             }
         } //end OpenReaderAsync
         #region OpenReaderCompleted
-        public delegate void OpenReaderCompletedEventHandler(Object sender, OpenReaderCompletedEventArgs args);
+        private OpenReaderCompletedEventHandler ai;
         public event OpenReaderCompletedEventHandler OpenReaderCompleted {
             add { OpenReaderCompletedEventHandler oldHandler;
                         OpenReaderCompletedEventHandler assumedHandler = ai;
@@ -457,8 +457,8 @@ namespace SOLVEFEN.TimApi {
             }
         } //end CloseReaderAsync
         #region CloseReaderCompleted
-        public delegate void CloseReaderCompletedEventHandler(Object sender, CloseReaderCompletedEventArgs args);
 
+        private CloseReaderCompletedEventHandler aj;
         public event CloseReaderCompletedEventHandler CloseReaderCompleted {
             add { CloseReaderCompletedEventHandler oldHandler;
                         CloseReaderCompletedEventHandler assumedHandler = aj;
@@ -573,7 +573,7 @@ namespace SOLVEFEN.TimApi {
         } //end EjectCardAsync
 
         #region EjectCardCompleted
-        public delegate void EjectCardCompletedEventHandler(Object sender, EjectCardCompletedEventArgs args);
+        private EjectCardCompletedEventHandler ak;
         public event EjectCardCompletedEventHandler EjectCardCompleted {
             add { EjectCardCompletedEventHandler oldHandler;
                         EjectCardCompletedEventHandler assumedHandler = ak;

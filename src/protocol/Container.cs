@@ -114,7 +114,7 @@ namespace SOLVEFEN.TimApi.Protocol {
         }else if(format == "yyyyMMdd"){
           return d.Year.ToString("D4") + d.Month.ToString("D2") + d.Day.ToString("D2");
         }else{
-          return d.Year.ToString("D4")+d.Month.ToString("D2")+d.Day.ToString("D2")+d.Hour.ToString("D2")+":"+d.Minute.ToString("D2")+":"+d.Second.ToString("D2");
+          return d.Year.ToString("D4")+d.Month.ToString("D2")+d.Day.ToString("D2")+"T"+d.Hour.ToString("D2")+d.Minute.ToString("D2")+d.Second.ToString("D2");
         }
       }catch (Exception){
         // silent

@@ -61,7 +61,7 @@ namespace SOLVEFEN.TimApi
             messageMap = new Dictionary<ResultCode, Dictionary<String, String>>();
 
             String name = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-            name += "\\ErrorMessages.csv";
+            name = Path.Combine(name, "ErrorMessages.csv");
 
             if (File.Exists(name)) {
 

@@ -941,6 +941,7 @@ namespace SOLVEFEN.TimApi.StateMachine.States
 			if (Context.conditionHasPendingDeactivate())
 			{
 				Context.actionClearPendingEvent();
+				Context.actionSimulateDeactivateCompleted();
 			}
 			if (Context.conditionHasPendingApplicationInformation())
 			{

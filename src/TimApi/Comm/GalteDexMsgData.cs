@@ -5,12 +5,12 @@ namespace SOLVEFEN.TimApi.Comm
 {
     public class GalteDexMsgData
     {
-        public SOLVEFEN.TimApi.Constants.ProtocolTypes prot;
+        public SOLVEFEN.TimApi.Comm.ProtocolTypes prot;
         public byte[] message;
 
         public GalteDexMsgData(int channel, byte[] data)
         {
-            this.prot = (SOLVEFEN.TimApi.Constants.ProtocolTypes)channel;
+            this.prot = (SOLVEFEN.TimApi.Comm.ProtocolTypes)channel;
             this.message = data;
         }
 

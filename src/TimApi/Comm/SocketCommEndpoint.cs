@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using SOLVEFEN.TimApi.Utility.Logger;
+using ProtocolType = System.Net.Sockets.ProtocolType;
 
 namespace SOLVEFEN.TimApi.Comm
 {
@@ -123,11 +124,11 @@ namespace SOLVEFEN.TimApi.Comm
             }
             catch (Exception ex)
             {
-                logger.log(Logger.Level.SEVERE, String.Format("OnEventSm: {0}", ex.ToString()));
+                logger.log(Level.SEVERE, String.Format("OnEventSm: {0}", ex.ToString()));
             }
             if (smLog.Length > 1)
             {
-                logger.log(Logger.Level.FINE, smLog);
+                logger.log(Level.FINE, smLog);
             }
             return ret;
         }
@@ -244,7 +245,7 @@ namespace SOLVEFEN.TimApi.Comm
 			}
             
             string strLog = "";
-            if (logger.isLoggable(Logger.Level.INFO))
+            if (logger.isLoggable(Level.INFO))
             {
                 strLog = "Supported broadcast interfaces: ";
             }
@@ -260,7 +261,7 @@ namespace SOLVEFEN.TimApi.Comm
                     if (ip.Address.AddressFamily == AddressFamily.InterNetwork && ip.IPv4Mask != null)
                     {
                         IPAddress broadcast = GetBroadcastAddress(ip.Address, ip.IPv4Mask);
-                        if (logger.isLoggable(Logger.Level.INFO))
+                        if (logger.isLoggable(Level.INFO))
                         {
                             strLog += networkInterface.Name + " IP: " + broadcast.ToString() + ","; 
                         }
@@ -279,7 +280,7 @@ namespace SOLVEFEN.TimApi.Comm
                 }
             }
 
-            if (logger.isLoggable(Logger.Level.INFO))
+            if (logger.isLoggable(Level.INFO))
 	        {
                 logger.info(strLog);
             }
@@ -318,7 +319,7 @@ namespace SOLVEFEN.TimApi.Comm
                     udpListenSocket.BeginReceive(udpObj.buffer, 0, udpObj.buffer.Length, 0, new AsyncCallback(ReadUDP_Callback), udpObj);
                 }
             } catch (Exception ex) {
-				logger.log(Logger.Level.SEVERE, "UpdSocket: failed to listen: ", ex);
+				logger.log(Level.SEVERE, "UpdSocket: failed to listen: ", ex);
             }
 
             return 1;
@@ -341,8 +342,8 @@ namespace SOLVEFEN.TimApi.Comm
                     }
                     catch (Exception e)
                     {
-                        logger.log(Logger.Level.WARNING, udpObj.buffer, read);
-                        logger.log(Logger.Level.WARNING, "TranslateUdp failed: ", e);
+                        logger.log(Level.WARNING, udpObj.buffer, read);
+                        logger.log(Level.WARNING, "TranslateUdp failed: ", e);
                         return;
                     }
 
@@ -351,14 +352,14 @@ namespace SOLVEFEN.TimApi.Comm
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.WARNING, "ReadUDP_Callback: ", e.Message);
+                logger.log(Level.WARNING, "ReadUDP_Callback: ", e.Message);
                 udpListenSocket.BeginReceive(udpObj.buffer, 0, udpObj.buffer.Length, 0, new AsyncCallback(ReadUDP_Callback), udpObj);
             }
         }
 
         protected static void TranslateUdp(String msg)
         {
-            logger.log(Logger.Level.INFO, "udp received from IP: " + msg);
+            logger.log(Level.INFO, "udp received from IP: " + msg);
             string terminal_id = "";
             string ip = "";
             string port = "";
@@ -368,17 +369,17 @@ namespace SOLVEFEN.TimApi.Comm
                 string[] strSplits = msg.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                 if (strSplits.Length < 3)
                 {
-                    logger.log(Logger.Level.WARNING, "GALTEDEX_UDP illegal data received: to short");
+                    logger.log(Level.WARNING, "GALTEDEX_UDP illegal data received: to short");
                     return;
                 }
                 if (strSplits[0] != "GalteDex")
                 {
-                    logger.log(Logger.Level.WARNING, "GALTEDEX_UDP illegal data received: not GalteDex");
+                    logger.log(Level.WARNING, "GALTEDEX_UDP illegal data received: not GalteDex");
                     return;
                 }
                 if (strSplits[1] != "TerminalInfo")
                 {
-                    logger.log(Logger.Level.WARNING, "GALTEDEX_UDP illegal data received: not TerminalInfo");
+                    logger.log(Level.WARNING, "GALTEDEX_UDP illegal data received: not TerminalInfo");
                     return;
                 }
 
@@ -406,8 +407,8 @@ namespace SOLVEFEN.TimApi.Comm
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.WARNING, "udp received failed: " + msg);
-                logger.log(Logger.Level.WARNING, "TranslateUdp failed: ", e);
+                logger.log(Level.WARNING, "udp received failed: " + msg);
+                logger.log(Level.WARNING, "TranslateUdp failed: ", e);
                 return;
             }
 
@@ -417,7 +418,7 @@ namespace SOLVEFEN.TimApi.Comm
             }
             else
             {
-                logger.log(Logger.Level.WARNING, "TranslateUdp no corresponding SocketCommEndpoint found : ", terminal_id);
+                logger.log(Level.WARNING, "TranslateUdp no corresponding SocketCommEndpoint found : ", terminal_id);
             }
 
         }
@@ -490,6 +491,7 @@ namespace SOLVEFEN.TimApi.Comm
 				return 1;
 			}
             UdpClient udpc = new UdpClient();
+            udpc.EnableBroadcast = true;
             string strData = "GalteDex\r\n";
             strData += "TerminalRequest\r\n";
             strData += "TID: " + m_Settings.TerminalId + "\r\n";
@@ -502,14 +504,14 @@ namespace SOLVEFEN.TimApi.Comm
                 IPEndPoint ep = new IPEndPoint(address, SocketCommEndpoint.DEFAULT_SIXMLTCP_BROADCAST_PORT);
                 udpc.Send(packetData, packetData.Length, ep);
             }
-            logger.log(Logger.Level.INFO, "Broadcast sended: ", strData);
+            logger.log(Level.INFO, "Broadcast sended: ", strData);
 
             return 1;
         }
 
         protected int Connect(Message msg)
         {
-            logger.log(Logger.Level.FINE, "Connect");
+            logger.log(Level.FINE, "Connect");
 
             // Connect to a remote device.
             if (m_Settings.ConnectionIPString.Equals("localhost", StringComparison.CurrentCultureIgnoreCase))
@@ -545,7 +547,7 @@ namespace SOLVEFEN.TimApi.Comm
 
         private static void ConnectCallback(IAsyncResult ar)
         {
-            logger.log(Logger.Level.FINE, "ConnectCallback");
+            logger.log(Level.FINE, "ConnectCallback");
             StateObject state = (StateObject)ar.AsyncState;
             // Complete the connection.
             try
@@ -558,14 +560,14 @@ namespace SOLVEFEN.TimApi.Comm
                 }
                 else
                 {
-                    logger.log(Logger.Level.WARNING, "ConnectCallback: ", "workSocket not connected");
+                    logger.log(Level.WARNING, "ConnectCallback: ", "workSocket not connected");
                     MessageHandler.MsgSend(MessageType.E_SOCKET_CLOSED, state.handler);
                 }
 
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.WARNING, "ConnectCallback: ", e.Message);
+                logger.log(Level.WARNING, "ConnectCallback: ", e.Message);
                 MessageHandler.MsgSend(MessageType.E_SOCKET_CLOSED, state.handler);
             }
         }
@@ -588,7 +590,7 @@ namespace SOLVEFEN.TimApi.Comm
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.WARNING, "BeginReceive: ", e.Message);
+                logger.log(Level.WARNING, "BeginReceive: ", e.Message);
                 socket.Close();
                 MessageHandler.MsgSend(MessageType.E_SOCKET_CLOSED, this);
             }
@@ -597,7 +599,7 @@ namespace SOLVEFEN.TimApi.Comm
         // receiver callback function
         private static void Read_Callback(IAsyncResult ar)
         {
-            logger.log(Logger.Level.FINE, "Read_Callback");
+            logger.log(Level.FINE, "Read_Callback");
             StateObject stateObj = (StateObject)ar.AsyncState;
             Socket workSocket = stateObj.workSocket;
 
@@ -611,13 +613,14 @@ namespace SOLVEFEN.TimApi.Comm
                 }
                 else
                 {
-                    logger.log(Logger.Level.WARNING, "Read_Callback: ", "read <= 0");
-                    stateObj.handler.BeginReceive();
+                    logger.log(Level.WARNING, "Read_Callback: ", "read <= 0");
+                    workSocket.Close();
+                    MessageHandler.MsgSend(MessageType.E_SOCKET_CLOSED, stateObj.handler);
                 }
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.WARNING, "Read_Callback: ", e.Message);
+                logger.log(Level.WARNING, "Read_Callback: ", e.Message);
                 try
                 {
                     workSocket.Close();
@@ -759,7 +762,7 @@ namespace SOLVEFEN.TimApi.Comm
 
                 try
                 {
-                    logger.log(Logger.Level.FINE, "socket.BeginSend");
+                    logger.log(Level.FINE, "socket.BeginSend");
                     // Create the state object.
                     StateObject state = new StateObject();
                     state.workSocket = socket;
@@ -769,21 +772,21 @@ namespace SOLVEFEN.TimApi.Comm
                 }
                 catch (Exception e)
                 {
-                    logger.log(Logger.Level.SEVERE, "SendData failed", e);
+                    logger.log(Level.SEVERE, "SendData failed", e);
                     return false;
                 }
 
             }
             catch (Exception e)
             {
-                logger.log(Logger.Level.SEVERE, "SendData failed", e);
+                logger.log(Level.SEVERE, "SendData failed", e);
                 return false;
             }
         }
 
         private static void SendDataCallback(IAsyncResult result)
         {
-            logger.log(Logger.Level.FINE, "SendDataCallback");
+            logger.log(Level.FINE, "SendDataCallback");
             try
             {
                 StateObject state = (StateObject)result.AsyncState;

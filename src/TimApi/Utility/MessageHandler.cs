@@ -57,6 +57,7 @@ namespace SOLVEFEN.TimApi.Utility
         logger.entering(CLASS_NAME, "<constructor>");
         sendMessageSignal = new AutoResetEvent(false); // initial state: not-signalled
         messageThread = new Thread(new ThreadStart(MessageThreadProc));
+        messageThread.IsBackground = true;
         messageThread.Start();
         logger.exiting(CLASS_NAME, "<constructor>");
       }
@@ -67,7 +68,7 @@ namespace SOLVEFEN.TimApi.Utility
       isAborted = true;
       if (messageThread != null)
       {
-        messageThread.Abort();
+        sendMessageSignal.Set();
         messageThread = null;
       }
     }
@@ -196,7 +197,7 @@ namespace SOLVEFEN.TimApi.Utility
           mutexSend.WaitOne();
           if (!msg.mt.OnMessage(msg))
           {
-            logger.log(Logger.Logger.Level.WARNING, "Send Failed",
+            logger.log(Logger.Level.WARNING, "Send Failed",
                        String.Format("Message {0} was not processed in State {1} of {2}",
                                       msg.type, msg.mt.GetStateName(), msg.mt.GetClassName()));
           }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SOLVEFEN.TimApi.Constants;
-using SOLVEFEN.TimApi.Config;
 using SOLVEFEN.TimApi.Protocol;
 using SOLVEFEN.TimApi.Utility.Logger;
 
@@ -71,7 +70,7 @@ namespace SOLVEFEN.TimApi
             get { return this.terminalStatus; }
             set
             {
-                if (logger.isLoggable(Logger.Level.FINEST))
+                if (logger.isLoggable(Level.FINEST))
                     logger.entering(CLASS_NAME, "setTerminalStatus");
                 else
                     logger.entering(CLASS_NAME, "setTerminalStatus");

@@ -7,7 +7,6 @@ using SOLVEFEN.TimApi.Utility.Logger;
 namespace  SOLVEFEN.TimApi
 {
     using ResultCode = Constants.ResultCode;
-    using TimException = TimException;
 
     public partial class Terminal {
 
@@ -83,10 +82,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void HardwareInformationCompletedEventHandler(object sender, HardwareInformationCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the HardwareInformation was complete
         /// </summary>
+        private HardwareInformationCompletedEventHandler w;
         public event HardwareInformationCompletedEventHandler HardwareInformationCompleted
         {
             add
@@ -250,10 +249,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void InitTransactionCompletedEventHandler(object sender, InitTransactionCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the InitTransaction was complete
         /// </summary>
+        private InitTransactionCompletedEventHandler x;
         public event InitTransactionCompletedEventHandler InitTransactionCompleted
         {
             add
@@ -413,10 +412,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void LoginCompletedEventHandler(object sender, LoginCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the Login was complete
         /// </summary>
+        private LoginCompletedEventHandler y;
         public event LoginCompletedEventHandler LoginCompleted
         {
             add
@@ -575,10 +574,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void LogoutCompletedEventHandler(object sender, LogoutCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the Logout was complete
         /// </summary>
+        private LogoutCompletedEventHandler z;
         public event LogoutCompletedEventHandler LogoutCompleted
         {
             add
@@ -737,10 +736,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void RebootCompletedEventHandler(object sender, RebootCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the Reboot was complete
         /// </summary>
+        private RebootCompletedEventHandler aa;
         public event RebootCompletedEventHandler RebootCompleted
         {
             add
@@ -906,10 +905,10 @@ namespace  SOLVEFEN.TimApi
                 m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
-        public delegate void ReconciliationCompletedEventHandler(object sender, ReconciliationCompletedEventArgs e);
         /// <summary>
         /// Event is raised if the Reconciliation was complete
         /// </summary>
+        private ReconciliationCompletedEventHandler ab;
         public event ReconciliationCompletedEventHandler ReconciliationCompleted
         {
             add

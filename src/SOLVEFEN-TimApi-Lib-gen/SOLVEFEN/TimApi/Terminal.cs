@@ -306,7 +306,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn beim Verbindungaufbau entweder ein Fehler auftritt, oder ein Terminal gefunden wurde.
         /// </summary>
-        public delegate void ConnectCompletedHandler(object sender, TimException exception);
 
         public event ConnectCompletedHandler ConnectCompleted;
 
@@ -358,7 +357,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn die Netzwerk Verbindung unterbrochen wird.
         /// </summary>
-        public delegate void DisconnectedHandler(object sender, TimException exception);
 
         public event DisconnectedHandler Disconnected;
 
@@ -410,7 +408,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn eine neue Verbindung aufgebaut wurde, oder wenn sich eine bestehende Verbindung verändert hat.
         /// </summary>
-        public delegate void TerminalStatusChangedHandler(object sender, TerminalStatus status);
 
         public event TerminalStatusChangedHandler TerminalStatusChanged;
 
@@ -494,7 +491,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn der asynchrone Methoden aufgerufen wurden.
         /// </summary>
-        public delegate void ActivateCompletedEventHandler(object sender, ActivateCompletedEventArgs e);
 
         public event ActivateCompletedEventHandler ActivateCompleted;
 
@@ -629,7 +625,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn der asynchrone Methoden aufgerufen wurden.
         /// </summary>
-        public delegate void ApplicationInformationCompletedEventHandler(object sender, ApplicationInformationCompletedEventArgs e);
 
         public event ApplicationInformationCompletedEventHandler ApplicationInformationCompleted;
 
@@ -770,7 +765,6 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Dieses Event wird aufgerufen, wenn der asynchrone Methoden aufgerufen wurden.
         /// </summary>
-        public delegate void BalanceCompletedEventHandler(object sender, BalanceCompletedEventArgs e);
 
         public event BalanceCompletedEventHandler BalanceCompleted;
 
@@ -841,5 +835,7 @@ namespace SOLVEFEN.TimApi
         private ShowDialogResponse lastShowDialogResponse;
         private BalanceInquiryResponse lastBalanceInquiryResponse;
         private CardData lastQueryLoyaltyResponse;
+        private TransactionResponse lastTransactionResponse;
+        private SystemInformationResponse lastSystemInformationResponse;
     }
 }

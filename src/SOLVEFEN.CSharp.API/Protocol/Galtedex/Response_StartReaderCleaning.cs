@@ -1,5 +1,4 @@
 using System;
-using SOLVEFEN.TimApi.Protocol.Core;
 
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {

@@ -1,4 +1,3 @@
-using SOLVEFEN.TimApi.Protocol.Core;
 using SOLVEFEN.TimApi.Protocol.Galtedex;
 
 

@@ -288,7 +288,7 @@ namespace SOLVEFEN.TimApi
             //assembly path of this class or dll
             string configDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
 
-            string configFile = configDir + "\\" + filename;
+            string configFile = Path.Combine(configDir, filename);
 
             if (!File.Exists(configFile))
             {

@@ -70,7 +70,7 @@ namespace SOLVEFEN.TimApi {
         public override string ToString() {
             StringBuilder b = new StringBuilder("PpInfo(");
             
-            if (paymentProtocol != SOLVEFEN.TimApi.Constants.PaymentProtocol.PAYMENT_PROTOCOL_UNKNOWN) {
+            if (paymentProtocol != SOLVEFEN.TimApi.Constants.PaymentProtocol.Unknown) {
                 b.Append("paymentProtocol=");
                 b.Append(paymentProtocol);
             }

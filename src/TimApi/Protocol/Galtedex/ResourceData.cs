@@ -1,7 +1,7 @@
 namespace SOLVEFEN.TimApi.Protocol.Galtedex {
-    using XmlNode = SOLVEFEN.TimApi.Protocol.Interop.XmlNode;
+    using XmlNode = SOLVEFEN.TimApi.Protocol.XmlNode;
 
-    using Container = SOLVEFEN.TimApi.Protocol.Interop.Container;
+    using Container = SOLVEFEN.TimApi.Protocol.Container;
     
     
     public class ResourceData : Container {
@@ -95,7 +95,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             }
         }
         
-        public override global::SOLVEFEN.TimApi.Protocol.Interop.XmlNode toXmlNode() {
+        public override global::SOLVEFEN.TimApi.Protocol.XmlNode toXmlNode() {
             XmlNode node = new XmlNode("galtedex:ResourceData");
             if (this.m_ResourceId.HasValue) {
                 xmlSetAttribute(node, "ResourceId", this.m_ResourceId.Value.ToString());

@@ -1,8 +1,8 @@
 namespace SOLVEFEN.TimApi.Protocol.Galtedex {
-    using XmlNode = SOLVEFEN.TimApi.Protocol.Interop.XmlNode;
+    using XmlNode = SOLVEFEN.TimApi.Protocol.XmlNode;
 
-    using Container = SOLVEFEN.TimApi.Protocol.Interop.Container;
-    using Message = SOLVEFEN.TimApi.Protocol.Interop.Message;
+    using Container = SOLVEFEN.TimApi.Protocol.Container;
+    using Message = SOLVEFEN.TimApi.Protocol.Message;
     
     
     public class Response_PurchaseReservation : Message {
@@ -230,7 +230,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             return this.m_SequenceNumber;
         }
         
-        public override global::SOLVEFEN.TimApi.Protocol.Interop.XmlNode toXmlNode() {
+        public override global::SOLVEFEN.TimApi.Protocol.XmlNode toXmlNode() {
             XmlNode node = new XmlNode("galtedex:Response");
             xmlSetAttribute(node, "xmlns:galtedex", "http://www.solvefen-payment-services.com/");
             if ((this.m_FunctionGroup != null)) {

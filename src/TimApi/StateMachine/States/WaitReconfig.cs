@@ -1,5 +1,4 @@
 using SOLVEFEN.TimApi.Constants;
-using SOLVEFEN.TimApi.StateMachine.Constants;
 
 namespace SOLVEFEN.TimApi.StateMachine.States
 {

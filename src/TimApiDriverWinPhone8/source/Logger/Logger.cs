@@ -140,7 +140,7 @@ namespace SOLVEFEN.TimApi.Utility.Logger
             }
         }
 
-        public void entering(string sourceClass, string sourceMethod, Object [] parameters)
+        public void entering(string sourceClass, string sourceMethod, params Object [] parameters)
         {
             try {
                 this.m_SourceClass = sourceClass;
@@ -307,6 +307,8 @@ namespace SOLVEFEN.TimApi.Utility.Logger
 
         private static Thread printThread = null;
 
+        private static volatile bool printStop = false;
+
         private static AutoResetEvent printSignal = new AutoResetEvent(false);
 
         private static bool printHeader = true;
@@ -383,7 +385,9 @@ namespace SOLVEFEN.TimApi.Utility.Logger
             {
                 return;
             }
+            printStop = false;
             printThread = new Thread(PrintThreadProc);
+            printThread.IsBackground = true;
             printThread.Priority = ThreadPriority.BelowNormal;
             printThread.Start();
         }
@@ -392,8 +396,9 @@ namespace SOLVEFEN.TimApi.Utility.Logger
         {
             if (printThread != null)
             {
+                printStop = true;
                 printSignal.Set();
-                printThread.Abort();
+                printThread.Join();
                 printThread = null;
             }
         }
@@ -410,7 +415,7 @@ namespace SOLVEFEN.TimApi.Utility.Logger
             {
                 try 
                 {
-                    while (true)
+                    while (!printStop)
                     {
                         printSignal.WaitOne();
 
@@ -421,6 +426,11 @@ namespace SOLVEFEN.TimApi.Utility.Logger
 
                         FlushLogs();
                     }
+                    while (printQueue.Count > 0)
+                    {
+                        PrintToFile((string)printQueue.Dequeue());
+                    }
+                    FlushLogs();
                 }
                 catch(ThreadAbortException)
                 {
@@ -480,10 +490,10 @@ namespace SOLVEFEN.TimApi.Utility.Logger
 	
 					    string filename = "";
 
-                        filename = sLogDir + "\\TimApi_" + 
+                        filename = Path.Combine(sLogDir, "TimApi_" + 
 							dt.Year.ToString("D4") +
                             dt.Month.ToString("D2") + 
-							dt.Day.ToString("D2") + ".log";
+							dt.Day.ToString("D2") + ".log");
 
 					    fi = new FileInfo(filename);
 					    if (!fi.Exists)

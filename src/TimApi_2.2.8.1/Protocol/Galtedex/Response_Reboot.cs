@@ -1,7 +1,5 @@
 using System;
 using SOLVEFEN.TimApi.Protocol;
-using SOLVEFEN.TimApi.Container;
-using SOLVEFEN.TimApi.Configure;
 
 namespace SOLVEFEN.TimApi.Protocol.Galtedex
 {

@@ -78,7 +78,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
     public override XmlNode toXmlNode()
     {      
-      XmlNode node = new SOLVEFEN.TimApi.Protocol.Galtedex.XmlNode("galtedex:AmountOther");
+      XmlNode node = new SOLVEFEN.TimApi.Protocol.XmlNode("galtedex:AmountOther");
 
       // cast actual value to primitive type:
       node.setTextContent(((long)m_value).ToString());

@@ -78,7 +78,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
     public override XmlNode toXmlNode()
     {      
-      XmlNode node = new SOLVEFEN.TimApi.Protocol.Galtedex.XmlNode("galtedex:AmountTotal");
+      XmlNode node = new SOLVEFEN.TimApi.Protocol.XmlNode("galtedex:AmountTotal");
 
       // cast actual value to primitive type:
       node.setTextContent(((long)m_value).ToString());

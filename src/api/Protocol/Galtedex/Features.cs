@@ -42,7 +42,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
     public override XmlNode toXmlNode()
     {
-      XmlNode node = new SOLVEFEN.TimApi.Protocol.Galtedex.XmlNode("galtedex:Features");
+      XmlNode node = new SOLVEFEN.TimApi.Protocol.XmlNode("galtedex:Features");
 
       foreach(Feature item in m_Feature)
       {

@@ -124,7 +124,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
     public override XmlNode toXmlNode()
     {
-      XmlNode node = new SOLVEFEN.TimApi.Protocol.Galtedex.XmlNode("galtedex:Request");
+      XmlNode node = new SOLVEFEN.TimApi.Protocol.XmlNode("galtedex:Request");
 
       xmlSetAttribute(node, "xmlns:galtedex", "http://www.terminal-protocol.example/");
 

@@ -302,7 +302,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
     public override XmlNode toXmlNode()
     {
-      XmlNode node = new SOLVEFEN.TimApi.Protocol.Galtedex.XmlNode("galtedex:Response");
+      XmlNode node = new SOLVEFEN.TimApi.Protocol.XmlNode("galtedex:Response");
 
       xmlSetAttribute(node, "xmlns:galtedex", "http://www.terminal-protocol.example/");
 

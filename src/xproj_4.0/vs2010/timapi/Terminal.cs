@@ -1,6 +1,5 @@
 namespace SOLVEFEN.TimApi
 {
-    using SOLVEFEN.TimApi.Api;
     using SOLVEFEN.TimApi.Constants;
     using SOLVEFEN.TimApi.Utility.Logger;
     using System;
@@ -19,7 +18,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                p(this, e);
+                BalanceCompleted(this, e);
             }
             catch (Exception ex)
             {
@@ -151,6 +150,7 @@ namespace SOLVEFEN.TimApi
         }
 
 
+        private ChangeSettingsCompletedEventHandler q;
         public event ChangeSettingsCompletedEventHandler ChangeSettingsCompleted
         {
             add { q += value; }
@@ -291,6 +291,7 @@ namespace SOLVEFEN.TimApi
         }
 
 
+        private CommitCompletedEventHandler r;
         public event CommitCompletedEventHandler CommitCompleted
         {
             add { r += value; }
@@ -468,6 +469,7 @@ namespace SOLVEFEN.TimApi
         }
 
 
+        private CounterRequestCompletedEventHandler t;
         public event CounterRequestCompletedEventHandler CounterRequestCompleted
         {
             add { t += value; }
@@ -621,6 +623,7 @@ namespace SOLVEFEN.TimApi
         }
 
 
+        private DeactivateCompletedEventHandler u;
         public event DeactivateCompletedEventHandler DeactivateCompleted
         {
             add { u += value; }
@@ -797,6 +800,7 @@ namespace SOLVEFEN.TimApi
         }
 
 
+        private DccRatesCompletedEventHandler v;
         public event DccRatesCompletedEventHandler DccRatesCompleted
         {
             add { v += value; }

@@ -2,7 +2,6 @@ using System;
 
 using SOLVEFEN.TimApi;
 using SOLVEFEN.TimApi.Constants;
-using SOLVEFEN.TimApi.Galtedex;
 using SOLVEFEN.TimApi.Protocol.Galtedex;
 
 namespace SOLVEFEN.TimApi.Protocol.Galtedex

@@ -1,6 +1,5 @@
 using System;
 using SOLVEFEN.TimApi.Constants;
-using SOLVEFEN.TimApi.StateMachine.Message.Out;
 #if DEBUG
 using SOLVEFEN.TimApi.Utility;
 #endif

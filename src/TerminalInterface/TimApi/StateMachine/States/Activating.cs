@@ -1,7 +1,4 @@
 using SOLVEFEN.TimApi.Protocol.Galtedex;
-using SOLVEFEN.TimApi.Pci;
-using SOLVEFEN.TimApi.Exception;
-using SOLVEFEN.TimApi.ResponseObject;
 
 namespace SOLVEFEN.TimApi.StateMachine.States
 {

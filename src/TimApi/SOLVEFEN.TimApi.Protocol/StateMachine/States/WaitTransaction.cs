@@ -1,8 +1,5 @@
 namespace SOLVEFEN.TimApi.StateMachine.States {
-	using MessageQueue;
 
-	using MsgNotification = SOLVEFEN.TimApi.Msgs.Notification;
-	using MsgResponse = SOLVEFEN.TimApi.Msgs.Response;
 
 	public class WaitTransaction : DefaultState {
 

@@ -1,4 +1,3 @@
-using SOLVEFEN.TimApi.StateMachine.Exceptions;
 
 namespace SOLVEFEN.TimApi.StateMachine.States
 {

@@ -10,10 +10,10 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
 		static Theme()
 		{
 			timApi2Protocol.Add(SOLVEFEN.TimApi.Constants.Theme.Solvefen, "Solvefen");
-			timApi2Protocol.Add(SOLVEFEN.TimApi.Constants.Theme.SelleVex, "SelleVex");
+			timApi2Protocol.Add(SOLVEFEN.TimApi.Constants.Theme.SwissPost, "SelleVex");
 
 			protocol2TimApi.Add("Solvefen", SOLVEFEN.TimApi.Constants.Theme.Solvefen);
-			protocol2TimApi.Add("SelleVex", SOLVEFEN.TimApi.Constants.Theme.SelleVex);
+			protocol2TimApi.Add("SelleVex", SOLVEFEN.TimApi.Constants.Theme.SwissPost);
 		}
 
 		public static string convert(SOLVEFEN.TimApi.Constants.Theme value)

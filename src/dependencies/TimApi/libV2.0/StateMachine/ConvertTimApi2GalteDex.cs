@@ -68,7 +68,7 @@ namespace SOLVEFEN.TimApi.StateMachine
             request_Login.ManufacturerFlags = settings.ManufacturerFlags;
             request_Login.PosId = terminal.PosId;
 
-            PrintOptionList printoptionList = new PrintOptionList();
+            SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptionList printoptionList = new SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptionList();
             PrintOption printOption = terminal.PrintOptions.Merchant;
             SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions merchant = new SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions();
             merchant.PrintFlags = (long)SOLVEFEN.TimApi.Protocol.Constants.PrintFlag.convert(printOption.PrintFlags);
@@ -93,7 +93,7 @@ namespace SOLVEFEN.TimApi.StateMachine
                 for (int raw = 1; raw < 20; raw++)
                 {
                     SOLVEFEN.TimApi.Constants.ProtocolLevel v = SOLVEFEN.TimApi.Protocol.Constants.ProtocolLevel.convertIfValid(raw);
-                    if (v != SOLVEFEN.TimApi.Constants.ProtocolLevel.INVALID_VALUE && raw > protocolLevel)
+                    if (v != SOLVEFEN.TimApi.Constants.ProtocolLevel.Unknown && raw > protocolLevel)
                     {
                         protocolLevel = raw;
                     }

@@ -99,6 +99,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it of
         ///     its completion of the call to CashRegisterReceiptRequest.
         /// </summary>
+        private ReceiptRequestCompletedEventHandler ac;
         public event ReceiptRequestCompletedEventHandler ReceiptRequestCompleted
         {
             add
@@ -276,6 +277,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to Reconfig.
         /// </summary>
+        private ReconfigCompletedEventHandler ad;
         public event ReconfigCompletedEventHandler ReconfigCompleted
         {
             add
@@ -453,6 +455,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to Rollback.
         /// </summary>
+        private RollbackCompletedEventHandler ae;
         public event RollbackCompletedEventHandler RollbackCompleted
         {
             add
@@ -630,6 +633,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to SoftwareUpdate.
         /// </summary>
+        private SoftwareUpdateCompletedEventHandler af;
         public event SoftwareUpdateCompletedEventHandler SoftwareUpdateCompleted
         {
             add
@@ -807,6 +811,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to SystemInformation.
         /// </summary>
+        private SystemInformationCompletedEventHandler ag;
         public event SystemInformationCompletedEventHandler SystemInformationCompleted
         {
             add

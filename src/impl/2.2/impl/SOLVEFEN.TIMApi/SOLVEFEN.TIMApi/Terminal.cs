@@ -41,6 +41,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="OpenMaintenanceWindowAsync()">OpenMaintenanceWindow</see> operation 
         /// completes.
         /// </summary>
+        private OpenMaintenanceWindowCompletedEventHandler al;
         public event OpenMaintenanceWindowCompletedEventHandler OpenMaintenanceWindowCompleted
         {
             add
@@ -236,6 +237,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="CloseMaintenanceWindowAsync()">CloseMaintenanceWindow</see> operation 
         /// completes.
         /// </summary>
+        private CloseMaintenanceWindowCompletedEventHandler am;
         public event CloseMaintenanceWindowCompletedEventHandler CloseMaintenanceWindowCompleted
         {
             add
@@ -431,6 +433,7 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Occurs when the <see cref="ActivateServiceMenuAsync()">ActivateServiceMenu</see> operation completes.
         /// </summary>
+        private ActivateServiceMenuCompletedEventHandler an;
         public event ActivateServiceMenuCompletedEventHandler ActivateServiceMenuCompleted
         {
             add
@@ -612,6 +615,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="OpenDialogModeAsync">OpenDialogMode</see> operation 
         /// completes.
         /// </summary>
+        private OpenDialogModeCompletedEventHandler ao;
         public event OpenDialogModeCompletedEventHandler OpenDialogModeCompleted
         {
             add
@@ -803,6 +807,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="CloseDialogModeAsync()">CloseDialogMode</see> operation 
         /// completes.
         /// </summary>
+        private CloseDialogModeCompletedEventHandler ap;
         public event CloseDialogModeCompletedEventHandler CloseDialogModeCompleted
         {
             add
@@ -997,6 +1002,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="ShowSignatureCaptureAsync(ShowSignatureCaptureRequest)">ShowSignatureCapture</see> operation 
         /// completes.
         /// </summary>
+        private ShowSignatureCaptureCompletedEventHandler aq;
         public event ShowSignatureCaptureCompletedEventHandler ShowSignatureCaptureCompleted
         {
             add

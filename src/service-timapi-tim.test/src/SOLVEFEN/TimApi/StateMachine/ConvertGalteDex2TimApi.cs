@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SOLVEFEN.TimApi.Constants;
-using SOLVEFEN.TimApi.Exceptions;
 
 namespace SOLVEFEN.TimApi.StateMachine
 {
@@ -97,10 +96,10 @@ namespace SOLVEFEN.TimApi.StateMachine
                 basketItem.AmountDiscount = convertAmountDiscountOrNull(item.AmountDiscount);
                 basketItem.AmountTax = convertAmount(item.AmountTax);
                 basketItem.AmountTotal = convertAmount(item.AmountTotal);
-                basketItem.AuthResult = item.ItemAuthResult ?? false;
+                basketItem.AuthResult = item.ItemAuthResult ?? 0;
                 basketItem.ItemId = item.ItemId;
                 basketItem.ItemQuantity = convertItemQuantity(item.ItemQuantity);
-                basketItem.LoyaltyAuthResult = item.LoyaltyAuthResult ?? false;
+                basketItem.LoyaltyAuthResult = item.LoyaltyAuthResult ?? 0;
                 basketItem.LoyaltyId = item.LoyaltyId;
                 basketItem.ProdDescription = item.ProdDescription;
                 result.Add(basketItem);
@@ -156,7 +155,7 @@ namespace SOLVEFEN.TimApi.StateMachine
                     l2.Add(new Total((int) (t.Count ?? 0), new Amount((int) (t.AmountSum ?? 0), currency), l3));
                 }
 
-                l.Add(new Counter(c.BrandName, PaymentProtocol.ZKA, (int) (c.AcqId ?? 0), (int) (c.Count ?? 0),
+                l.Add(new Counter(c.BrandName, PaymentProtocol.Unknown, (int) (c.AcqId ?? 0), (int) (c.Count ?? 0),
                     (int) (c.CountDcc ?? 0), (int) (c.CountForeign ?? 0), l2));
             }
             return new CounterList(SOLVEFEN.TimApi.Protocol.Constants.CounterType.convert(counters.CounterType),

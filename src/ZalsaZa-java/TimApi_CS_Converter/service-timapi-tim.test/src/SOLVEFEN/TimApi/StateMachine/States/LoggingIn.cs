@@ -1,5 +1,4 @@
 using System;
-using SOLVEFEN.TimApi.StateMachine.Contexts;
 
 namespace SOLVEFEN.TimApi.StateMachine.States
 {
