@@ -1862,7 +1862,7 @@ namespace SOLVEFEN.TimApi {
 				notifyDisconnected(exception);
 
 				// send event
-				stateMachine.eventDisconnect();
+				stateMachine.eventDisconnected();
 			} catch (TimException) {
 			}
 			logger.exiting(CLASS_NAME, "disconnected");

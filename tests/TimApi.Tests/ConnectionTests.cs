@@ -1,0 +1,147 @@
+using System.Linq;
+using System.Threading.Tasks;
+using SOLVEFEN.TimApi;
+using SOLVEFEN.TimApi.Constants;
+using Xunit;
+
+namespace TimApi.Tests
+{
+    // Jobs: connect, disconnect, login, logout, activate, deactivate, terminal status.
+    public class ConnectionTests
+    {
+        [Fact]
+        public void ConnectAndDisconnectRaiseTheirEvents()
+        {
+            using (var h = new Harness())
+            {
+                var connected = new TaskCompletionSource<TimException>();
+                var disconnected = new TaskCompletionSource<TimException>();
+                h.Terminal.ConnectCompleted += (s, e) => connected.TrySetResult(e);
+                h.Terminal.Disconnected += (s, e) => disconnected.TrySetResult(e);
+
+                h.Terminal.Connect();
+                Assert.Null(Harness.Await(connected));
+                Assert.Equal(1, h.StandIn.ConnectionsAccepted);
+
+                h.Terminal.Disconnect();
+                Harness.Await(disconnected);
+                Assert.Equal(ConnectionStatus.Disconnected, h.Terminal.TerminalStatus.ConnectionStatus);
+            }
+        }
+
+        [Fact]
+        public void TerminalClosingTheConnectionRaisesDisconnected()
+        {
+            using (var h = new Harness())
+            {
+                var disconnected = new TaskCompletionSource<TimException>();
+                h.Terminal.Disconnected += (s, e) => disconnected.TrySetResult(e);
+                h.Terminal.Login();
+
+                h.StandIn.CloseConnections();
+
+                Assert.Equal(ResultCode.TimCommunicationFailure, Harness.Await(disconnected).ResultCode);
+            }
+        }
+
+        [Fact]
+        public void DiscoveryOnLoopbackFindsTheTerminal()
+        {
+            using (var h = new Harness(s => { s.ConnectionMode = ConnectionMode.BROADCAST; s.ConnectionIPPort = 1; s.BroadcastInterface = "lo"; }, "21009999"))
+            {
+                h.StandIn.StartDiscovery();
+
+                h.Terminal.Login();
+
+                Assert.Equal(h.StandIn.Port, h.Settings.ConnectionIPPort);
+                Assert.Equal(ConnectionStatus.LoggedIn, h.Terminal.TerminalStatus.ConnectionStatus);
+            }
+        }
+
+        [Fact]
+        public void LoginReadsFeaturesAndBrandsAndLogoutEndsIt()
+        {
+            using (var h = new Harness())
+            {
+                h.Terminal.Login();
+
+                Assert.Equal(h.StandIn.TerminalId, h.Terminal.Features.TerminalId);
+                Assert.Contains(Guides.Retail, h.Terminal.Features.Galtedex.Guides);
+                Assert.Contains(h.Terminal.Brands, b => b.BrandName == "Visa");
+                Assert.Equal(new[] { "FeatureRequest", "Login", "ApplicationInformation" },
+                    h.StandIn.ReceivedFunctions.Where(f => f != "KeepAlive"));
+
+                h.Terminal.Logout();
+                Assert.Equal("Logout", h.StandIn.ReceivedFunctions.Last(f => f != "KeepAlive"));
+            }
+        }
+
+        [Fact]
+        public void ActivateLogsInImplicitlyAndDeactivateReturnsTheShift()
+        {
+            using (var h = new Harness())
+            {
+                ActivateResponse activated = h.Terminal.Activate();
+                Assert.Equal(1, activated.ActSeqCounter);
+
+                h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(3.20m));
+                DeactivateResponse deactivated = h.Terminal.Deactivate();
+                Assert.Contains("Visa", deactivated.PrintData.MerchantReceipt);
+                Assert.Equal(1, deactivated.Counters.Counters.Single().Count);
+
+                Assert.Equal(2, h.Terminal.Activate().ActSeqCounter);
+            }
+        }
+
+        [Fact]
+        public void ActivateAsyncRaisesActivateCompleted()
+        {
+            using (var h = new Harness())
+            {
+                var completed = new TaskCompletionSource<Terminal.ActivateCompletedEventArgs>();
+                h.Terminal.ActivateCompleted += (s, e) => completed.TrySetResult(e);
+
+                h.Terminal.ActivateAsync();
+
+                var args = Harness.Await(completed);
+                Assert.Null(args.TimError);
+                Assert.Equal(1, args.ActivateResponse.ActSeqCounter);
+            }
+        }
+
+        [Fact]
+        public void TerminalStatusChangedDeliversTheNotifiedStatus()
+        {
+            using (var h = new Harness())
+            {
+                var open = new TaskCompletionSource<TerminalStatus>();
+                h.Terminal.TerminalStatusChanged += (s, status) =>
+                {
+                    if (status.ManagementStatus == ManagementStatus.Open) open.TrySetResult(status);
+                };
+
+                h.Terminal.Activate();
+
+                TerminalStatus notified = Harness.Await(open);
+                Assert.Equal(ConnectionStatus.LoggedIn, notified.ConnectionStatus);
+                Assert.NotEqual(CardReaderStatus.Unknown, notified.CardReaderStatus);
+                Assert.NotEmpty(notified.DisplayContent);
+            }
+        }
+
+        [Fact]
+        public void SecondRequestWhileOneRunsIsRefused()
+        {
+            using (var h = new Harness())
+            {
+                h.Terminal.Activate();
+                h.StandIn.TransactionDelay = System.TimeSpan.FromSeconds(2);
+                h.Terminal.TransactionAsync(TransactionType.Purchase, Harness.Chf(1m));
+
+                var refused = Assert.Throws<TimException>(() => h.Terminal.Balance());
+
+                Assert.Equal(ResultCode.RequestPending, refused.ResultCode);
+            }
+        }
+    }
+}
