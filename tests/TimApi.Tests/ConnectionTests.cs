@@ -47,7 +47,7 @@ namespace TimApi.Tests
         [Fact]
         public void DiscoveryOnLoopbackFindsTheTerminal()
         {
-            using (var h = new Harness(s => { s.ConnectionMode = ConnectionMode.BROADCAST; s.ConnectionIPPort = 1; s.BroadcastInterface = "lo"; }, "21009999"))
+            using (var h = new Harness(s => { s.ConnectionMode = ConnectionMode.BROADCAST; s.ConnectionIPPort = 1; s.BroadcastInterface = "lo"; }, new System.Random().Next(21000100, 21999999).ToString()))
             {
                 h.StandIn.StartDiscovery();
 
