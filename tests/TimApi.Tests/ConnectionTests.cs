@@ -47,7 +47,14 @@ namespace TimApi.Tests
         [Fact]
         public void DiscoveryOnLoopbackFindsTheTerminal()
         {
-            using (var h = new Harness(s => { s.ConnectionMode = ConnectionMode.BROADCAST; s.ConnectionIPPort = 1; s.BroadcastInterface = "lo"; }, new System.Random().Next(21000100, 21999999).ToString()))
+            string terminalId = new System.Random().Next(21000100, 21999999).ToString();
+            using (var h = new Harness(s =>
+            {
+                s.TerminalId = terminalId;
+                s.ConnectionMode = ConnectionMode.BROADCAST;
+                s.ConnectionIPPort = 1;
+                s.BroadcastInterface = "lo";
+            }, terminalId))
             {
                 h.StandIn.StartDiscovery();
 

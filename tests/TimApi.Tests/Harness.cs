@@ -24,7 +24,6 @@ namespace TimApi.Tests
             Settings.ConnectionMode = ConnectionMode.ON_FIX_IP;
             Settings.ConnectionIPString = "127.0.0.1";
             Settings.ConnectionIPPort = StandIn.Port;
-            Settings.TerminalId = StandIn.TerminalId;
             if (configure != null)
             {
                 configure(Settings);

@@ -322,6 +322,7 @@ namespace SOLVEFEN.TimApi.Utility.Logger
             set
             {
                 Logger.sLogDir = value;
+                Logger.iLogHour = 25; // the next line opens the file of the day in the new directory
             }
         }
 

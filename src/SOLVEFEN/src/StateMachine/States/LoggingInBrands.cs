@@ -163,6 +163,11 @@ namespace SOLVEFEN.TimApi.StateMachine.States
             }
 
             Context.actionProcessResponseApplicationInformation();
+            if (Context.conditionHasPendingApplicationInformation())
+            {
+                // the brands just fetched answer the pending application information request
+                Context.actionClearPendingEvent();
+            }
             Context.actionNotifyLoginCompleted();
             Context.setState(new LoggedIn(Context));
         }
