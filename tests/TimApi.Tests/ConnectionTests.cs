@@ -15,12 +15,15 @@ namespace TimApi.Tests
             using (var h = new Harness())
             {
                 var connected = new TaskCompletionSource<TimException>();
+                var status = new TaskCompletionSource<TerminalStatus>();
                 var disconnected = new TaskCompletionSource<TimException>();
                 h.Terminal.ConnectCompleted += (s, e) => connected.TrySetResult(e);
+                h.Terminal.TerminalStatusChanged += (s, e) => status.TrySetResult(e);
                 h.Terminal.Disconnected += (s, e) => disconnected.TrySetResult(e);
 
                 h.Terminal.Connect();
                 Assert.Null(Harness.Await(connected));
+                Assert.Equal(ConnectionStatus.LoggedOut, Harness.Await(status).ConnectionStatus);
                 Assert.Equal(1, h.StandIn.ConnectionsAccepted);
 
                 h.Terminal.Disconnect();

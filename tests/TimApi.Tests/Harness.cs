@@ -5,6 +5,10 @@ using SOLVEFEN.TimApi.Constants;
 using TerminalStandIn;
 using Xunit;
 
+// The library keeps its message thread, logger and UDP socket in statics that one program sets up once:
+// the tests run one after another, as one cash register would use them.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TimApi.Tests
 {
     // A library Terminal joined to the stand-in terminal on a free loopback port; disposing ends both.
