@@ -242,6 +242,8 @@ namespace TerminalStandIn
             }
             if (root.LocalName == "Request")
             {
+                // a Cancel that arrives from now on, even before the request is served, cancels this transaction
+                if (TerminalDevice.IsFinancial(fn)) c.Cancel.Reset();
                 try { c.Requests.Add(doc); } catch (InvalidOperationException) { }
             }
             else if (root.LocalName == "Notification" && fn == "Cancel")
@@ -267,7 +269,6 @@ namespace TerminalStandIn
             lock (gate) accepted = device.Check(req) == null;
             if (financial && delay > TimeSpan.Zero && accepted)   // "waiting for the card" only for what it would accept
             {
-                c.Cancel.Reset();
                 lock (gate) { device.Busy = "WaitForCard"; PublishStatus(); }
                 bool cancelled = c.Cancel.Wait(delay);
                 lock (gate) device.Busy = null;
