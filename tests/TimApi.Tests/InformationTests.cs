@@ -47,7 +47,7 @@ namespace TimApi.Tests
         }
 
         [Fact]
-        public void DeclinedRequestCarriesResultCodeTextAndNativeError()
+        public void ReversalOfATransactionTheTerminalNeverMadeIsDeclinedWithCodeTextAndNativeError()
         {
             using (var h = new Harness())
             {

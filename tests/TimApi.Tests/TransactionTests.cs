@@ -49,19 +49,6 @@ namespace TimApi.Tests
         }
 
         [Fact]
-        public void ReversalOfATransactionTheTerminalNeverMadeIsDeclined()
-        {
-            using (var h = new Harness())
-            {
-                h.Terminal.TransactionData.TransSeq = "99";
-
-                var declined = Assert.Throws<TimException>(() => h.Terminal.Transaction(TransactionType.Reversal, Harness.Chf(7m)));
-
-                Assert.Equal(ResultCode.GaltedexUnknownReferenceNumber, declined.ResultCode);
-            }
-        }
-
-        [Fact]
         public void FinalizePurchaseWithRequestCarriesBasketAndTransactionData()
         {
             using (var h = new Harness(s => s.Guides.Add(Guides.Petrol)))
