@@ -87,14 +87,16 @@ namespace TimApi.Tests
         }
 
         [Fact]
-        public void ActivateLogsInImplicitlyAndDeactivateReturnsTheShift()
+        public void DeactivateBeforeActivateIsDoneAndDeactivateReturnsTheShift()
         {
             using (var h = new Harness())
             {
-                ActivateResponse activated = h.Terminal.Activate();
-                Assert.Equal(1, activated.ActSeqCounter);
+                h.Terminal.Login();
+                h.Terminal.Deactivate();
 
-                h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(3.20m));
+                // the purchase after it opens the shift itself (AutoShiftManagement)
+                TransactionResponse purchase = h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(3.20m));
+                Assert.Equal(320, purchase.Amount.Value);
                 DeactivateResponse deactivated = h.Terminal.Deactivate();
                 Assert.Contains("Visa", deactivated.PrintData.MerchantReceipt);
                 Assert.Equal(1, deactivated.Counters.Counters.Single().Count);
