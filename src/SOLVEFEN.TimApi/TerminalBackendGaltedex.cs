@@ -44,6 +44,7 @@ namespace SOLVEFEN.TimApi {
 		private SOLVEFEN.TimApi.Protocol.XmlWriter m_xmlWriterLogger = new SOLVEFEN.TimApi.Protocol.XmlWriter();
 
 		private SOLVEFEN.TimApi.Comm.CommEndpoint commEndpoint;
+		private bool commDisconnecting;
 		
 		internal TerminalBackendGaltedex (Terminal terminal) : base(terminal) {
 			logger.entering(CLASS_NAME, "<constructor>");
@@ -1742,6 +1743,8 @@ namespace SOLVEFEN.TimApi {
 		public override void commDisconnect() {
 			logger.entering(CLASS_NAME, "commDisconnect");
 			if (this.commEndpoint != null) {
+				// the close of a connection ended here is no loss: actionDisconnect has reported it
+				this.commDisconnecting = this.commEndpoint.isConnected();
 				this.commEndpoint.Disconnect();
 			}
 			logger.exiting(CLASS_NAME, "commDisconnect");
@@ -1850,6 +1853,12 @@ namespace SOLVEFEN.TimApi {
 		
 		private void commEndpoint_OnDisconnected2() {
 			logger.entering(CLASS_NAME, "disconnected");
+			if (this.commDisconnecting) {
+				// closed as asked: the next connection's request must not fail with it
+				this.commDisconnecting = false;
+				logger.exiting(CLASS_NAME, "disconnected");
+				return;
+			}
 			// fail active/pending request
 			TimException exception = new TimException(ResultCode.TimCommunicationFailure);
 			try {

@@ -33,6 +33,19 @@ namespace TimApi.Tests
         }
 
         [Fact]
+        public void PurchaseRightAfterDisconnectGetsItsOwnAnswer()
+        {
+            using (var h = new Harness())
+            {
+                h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(2.10m));
+                h.Terminal.Disconnect();
+
+                Assert.Equal(220, h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(2.20m)).Amount.Value);
+                Assert.Equal(230, h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(2.30m)).Amount.Value);
+            }
+        }
+
+        [Fact]
         public void TerminalClosingTheConnectionRaisesDisconnected()
         {
             using (var h = new Harness())

@@ -89,6 +89,7 @@ namespace SOLVEFEN.TimApi.Comm
         private byte[] magic = new byte[6];
         private int readLength = 0;
         private int receiveChannel = 0;
+        private bool connectAfterClose = false;
 
 
         /// <summary>
@@ -1020,12 +1021,21 @@ namespace SOLVEFEN.TimApi.Comm
                 case StateType.S_DISCONNECTING:
                     switch (smevent)
                     {
+                        case MessageType.E_CONNECT:
+                            // connect again once the socket being closed is closed
+                            connectAfterClose = true;
+                            return true;
                         case MessageType.E_ERROR:
                             if ((retVal = ProcessHandler(HandlerType.eCloseSocket, msg)) <= 0)
 								return false;
                             this.SetStateSm(StateType.S_OPEN);
 							return true;
 						case MessageType.E_SOCKET_CLOSED:
+							if (connectAfterClose)
+							{
+								connectAfterClose = false;
+								MessageHandler.MsgSend(MessageType.E_CONNECT, this);
+							}
 							if ((retVal = ProcessHandler(HandlerType.eSocketClosed, msg)) <= 0)
 								return false;
 							if ((retVal = ProcessHandler(HandlerType.eEvalSocketMode, msg)) <= 0)
