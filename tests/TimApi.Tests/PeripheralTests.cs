@@ -74,6 +74,22 @@ namespace TimApi.Tests
         }
 
         [Fact]
+        public void CloseDialogModeInAClosedShiftIsWrongStateAndThePurchaseGoesOn()
+        {
+            using (var h = new Harness(s => s.Guides.Add(Guides.Dialog)))
+            {
+                h.Terminal.Login();
+                var completed = new TaskCompletionSource<Terminal.CloseDialogModeCompletedEventArgs>();
+                h.Terminal.CloseDialogModeCompleted += (s, e) => completed.TrySetResult(e);
+
+                h.Terminal.CloseDialogModeAsync();
+
+                Assert.Equal(ResultCode.GaltedexWrongState, Harness.Await(completed).TimError.ResultCode);
+                Assert.Equal(410, h.Terminal.Transaction(TransactionType.Purchase, Harness.Chf(4.10m)).Amount.Value);
+            }
+        }
+
+        [Fact]
         public void ShowDialogOutsideDialogModeOpensItFirst()
         {
             using (var h = new Harness(s => s.Guides.Add(Guides.Dialog)))

@@ -97,6 +97,11 @@ namespace SOLVEFEN.TimApi.StateMachine.States
                 Context.actionOpenDialogMode();
                 Context.setState(new WaitOpenDialogMode(Context));
             }
+            else if (Context.conditionHasPendingCloseDialogMode())
+            {
+                Context.actionClearPendingEvent();
+                Context.actionErrorWrongState();
+            }
             else if (Context.conditionHasPendingShowSignatureCapture() || Context.conditionHasPendingShowDialog())
             {
                 Context.actionOpenDialogMode();
