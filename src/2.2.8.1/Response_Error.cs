@@ -28,10 +28,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_ResultCode = value.m_ResultCode;
 			m_TimeStamp = value.m_TimeStamp;
 			m_ErrorMessage = value.m_ErrorMessage;
-			m_NativeError = new NativeError(value.m_NativeError);
-			m_PpInfo = new PpInfo(value.m_PpInfo);
-			m_AdditionalErrorInfoList = new AdditionalErrorInfoList(value.m_AdditionalErrorInfoList);
-			m_PrintData = new PrintData(value.m_PrintData);
+			m_NativeError = (value.m_NativeError != null) ? new NativeError(value.m_NativeError) : null;
+			m_PpInfo = (value.m_PpInfo != null) ? new PpInfo(value.m_PpInfo) : null;
+			m_AdditionalErrorInfoList = (value.m_AdditionalErrorInfoList != null) ? new AdditionalErrorInfoList(value.m_AdditionalErrorInfoList) : null;
+			m_PrintData = (value.m_PrintData != null) ? new PrintData(value.m_PrintData) : null;
 		}
 		
 		public Response_Error(XmlNode node)
