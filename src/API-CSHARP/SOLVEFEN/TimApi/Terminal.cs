@@ -143,10 +143,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.HardwareInformation && w!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.HardwareInformation && w!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
@@ -310,10 +310,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.InitTransaction && x!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.InitTransaction && x!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
@@ -472,10 +472,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Login && y!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.Login && y!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
@@ -634,10 +634,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Logout && z!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.Logout && z!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
@@ -796,10 +796,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Reboot && aa!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.Reboot && aa!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
@@ -966,10 +966,10 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Reconciliation && ab!=null && UseAsyncOperationInSyncContext)
+                if (RunningRequest == RequestTypes.Reconciliation && ab!=null)
                 {
                     // check if AsyncOp was instantiated
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         // ** use the AsyncOperation ** , this will fire the Event in the Synchronization Context (UI main thread)
                         //                               with the given additional info
