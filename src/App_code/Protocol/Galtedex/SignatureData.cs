@@ -40,7 +40,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
 			m_WatermarkColor = value.m_WatermarkColor;
 			m_SignatureColor = value.m_SignatureColor;
 			m_Language = value.m_Language;
-			m_WatermarkItemList = new WatermarkItemList(value.m_WatermarkItemList);
+			m_WatermarkItemList = value.m_WatermarkItemList != null ? new WatermarkItemList(value.m_WatermarkItemList) : null;
 		}
 
 		/// <summary>
