@@ -71,7 +71,7 @@ namespace SOLVEFEN.TimApi.Protocol {
 				builder.Append( attribute.Key );
 				builder.Append( "=" );
 				builder.Append( stringDelimiter );
-				builder.Append( attribute.Value );
+				escapeXmlString( builder, attribute.Value );
 				builder.Append( stringDelimiter );
 			}
 
