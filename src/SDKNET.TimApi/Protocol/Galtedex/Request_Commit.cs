@@ -37,7 +37,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
-			m_Amount = new Amount(value.m_Amount);
+			m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
         }
 
         /// <summary>
