@@ -525,11 +525,10 @@ namespace SOLVEFEN.TimApi
             else
             {
                 if ((RunningRequest == RequestTypes.Activate) &&
-                    (ActivateCompleted != null) &&
-                    (UseAsyncOperationInSyncContext))
+                    (ActivateCompleted != null))
                 {
                     // Notify The Client
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                         m_AsyncOp.PostOperationCompleted(new SendOrPostCallback(ActivateCompletedThread), new ActivateCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.Activate), data));
                     else
                         ActivateCompletedThread(new ActivateCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.Activate), data));
@@ -656,11 +655,10 @@ namespace SOLVEFEN.TimApi
             else
             {
                 if ((RunningRequest == RequestTypes.ApplicationInformation) &&
-                    (ApplicationInformationCompleted != null) &&
-                    (UseAsyncOperationInSyncContext))
+                    (ApplicationInformationCompleted != null))
                 {
                     // Notify The Client
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                         m_AsyncOp.PostOperationCompleted(new SendOrPostCallback(ApplicationInformationCompletedThread), new ApplicationInformationCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.ApplicationInformation)));
                     else
                         ApplicationInformationCompletedThread(new ApplicationInformationCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.ApplicationInformation)));
@@ -804,11 +802,10 @@ namespace SOLVEFEN.TimApi
             else
             {
                 if ((RunningRequest == RequestTypes.Balance) &&
-                    (BalanceCompleted != null) &&
-                    (UseAsyncOperationInSyncContext))
+                    (BalanceCompleted != null))
                 {
                     // Notify The Client
-                    if (m_AsyncOp != null)
+                    if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                     {
                         m_AsyncOp.PostOperationCompleted(new SendOrPostCallback(BalanceCompletedThread), new BalanceCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.Balance), data));
                     }
