@@ -42,9 +42,9 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
          m_ResultCode = value.m_ResultCode;
          m_TimeStamp = value.m_TimeStamp;
 
-         m_PrintData = new PrintData(value.m_PrintData);
-         m_Basket = new Basket(value.m_Basket);
-         m_Amount = new Amount(value.m_Amount);
+         m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
+         m_Basket = value.m_Basket != null ? new Basket(value.m_Basket) : null;
+         m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
       }
 
       /// <summary>
