@@ -41,8 +41,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
          m_ResultCode = value.m_ResultCode;
          m_TimeStamp = value.m_TimeStamp;
 
-         m_ConfigData = new ConfigData(value.m_ConfigData);
-         m_NetworkInformation = new NetworkInformation(value.m_NetworkInformation);
+         m_ConfigData = value.m_ConfigData != null ? new ConfigData(value.m_ConfigData) : null;
+         m_NetworkInformation = value.m_NetworkInformation != null ? new NetworkInformation(value.m_NetworkInformation) : null;
       }
 
       /// <summary>
