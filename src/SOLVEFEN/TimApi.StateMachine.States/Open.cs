@@ -116,6 +116,7 @@ namespace SOLVEFEN.TimApi.StateMachine.States
                   Context.conditionHasPendingLogin() ||
                   Context.conditionHasPendingLogout() ||
                   Context.conditionHasPendingReboot() ||
+                  Context.conditionHasPendingReconciliation() ||
                   Context.conditionHasPendingReconfig() ||
                   Context.conditionHasPendingSoftwareUpdate() ||
                   Context.conditionHasPendingSystemInformation() ||
