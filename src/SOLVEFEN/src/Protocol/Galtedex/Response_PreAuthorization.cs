@@ -34,16 +34,16 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_SequenceNumber = value.m_SequenceNumber;
             m_ResultCode = value.m_ResultCode;
             m_TimeStamp = value.m_TimeStamp;
-            m_Amount = new Amount(value.m_Amount);
-            m_AmountDcc = new AmountDcc(value.m_AmountDcc);
-            m_Basket = new Basket(value.m_Basket);
-            m_AdditionalInfoList = new AdditionalInfoList(value.m_AdditionalInfoList);
-            m_PrintData = new PrintData(value.m_PrintData);
+            m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+            m_AmountDcc = value.m_AmountDcc != null ? new AmountDcc(value.m_AmountDcc) : null;
+            m_Basket = value.m_Basket != null ? new Basket(value.m_Basket) : null;
+            m_AdditionalInfoList = value.m_AdditionalInfoList != null ? new AdditionalInfoList(value.m_AdditionalInfoList) : null;
+            m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
             m_DccDisclaimer = value.m_DccDisclaimer;
             m_Disclaimer = value.m_Disclaimer;
-            m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
-            m_CardData = new CardData(value.m_CardData);
-            m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+            m_AmountSaldo = value.m_AmountSaldo != null ? new AmountSaldo(value.m_AmountSaldo) : null;
+            m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
+            m_TransactionInformation = value.m_TransactionInformation != null ? new TransactionInformation(value.m_TransactionInformation) : null;
         }
 
          public Response_PreAuthorization(XmlNode node)
