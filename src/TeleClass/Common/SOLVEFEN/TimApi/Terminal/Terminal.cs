@@ -76,6 +76,10 @@ namespace SOLVEFEN.TimApi
         {
             RunningRequest = RequestTypes.ReceiptRequest;
             logger.entering(CLASS_NAME, "ReceiptRequestAsync(ReceiptRequestType)", ReceiptType);
+            if (this.UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
             try
             {
                 backend.ReceiptRequestAsync(ReceiptType);
@@ -88,11 +92,6 @@ namespace SOLVEFEN.TimApi
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "ReceiptRequestAsync");
-            
-            if (this.UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
             
         /// <summary>
