@@ -22,8 +22,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         m_SequenceNumber = value.m_SequenceNumber;
         m_ResultCode = value.m_ResultCode;
         m_TimeStamp = value.m_TimeStamp;
-        m_Counters = new Counters(value.m_Counters);
-        m_PrintData = new PrintData(value.m_PrintData);
+        m_Counters = value.m_Counters != null ? new Counters(value.m_Counters) : null;
+        m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
     }
 
     public Response_Reconciliation(XmlNode node)
