@@ -246,6 +246,7 @@ namespace SOLVEFEN.TimApi.StateMachine.States
             if(!Context.conditionHasGuideUnattended())
             {
                     Context.actionErrorDisabledFeature();
+                    return;
             }
             Context.actionHoldCommit();
         }
