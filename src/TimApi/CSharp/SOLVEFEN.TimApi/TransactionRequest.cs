@@ -26,6 +26,7 @@ namespace SOLVEFEN.TimApi
         {
             this.m_usrId = request.m_usrId;
             this.m_amount = request.m_amount;
+            this.m_AmountTip = request.m_AmountTip;
             this.m_transactionData = new TransactionData(request.m_transactionData);
 
             if (request.m_merchantOptions != null)
