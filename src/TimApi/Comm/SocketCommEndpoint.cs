@@ -521,7 +521,12 @@ namespace SOLVEFEN.TimApi.Comm
             }
 
             // Establish the remote endpoint for the socket.
-            IPAddress ipAddress = IPAddress.Parse(m_Settings.ConnectionIPString);
+            IPAddress ipAddress;
+            if (!IPAddress.TryParse(m_Settings.ConnectionIPString, out ipAddress))
+            {
+                MessageHandler.MsgSend(MessageType.E_SOCKET_CLOSED, this);
+                return 1;
+            }
             int port = m_Settings.ConnectionIPPort;
             IPEndPoint remoteEP = new IPEndPoint(ipAddress, port);
                         
@@ -788,9 +793,9 @@ namespace SOLVEFEN.TimApi.Comm
         private static void SendDataCallback(IAsyncResult result)
         {
             logger.log(Level.FINE, "SendDataCallback");
+            StateObject state = (StateObject)result.AsyncState;
             try
             {
-                StateObject state = (StateObject)result.AsyncState;
                 state.workSocket.EndSend(result);
                 if (result.IsCompleted)
                 {
@@ -801,8 +806,11 @@ namespace SOLVEFEN.TimApi.Comm
                     MessageHandler.MsgSend(new Message(MessageType.E_ERROR), state.handler);
                 }
             } 
-            catch (Exception)
-            {}
+            catch (Exception e)
+            {
+                logger.log(Level.WARNING, "SendDataCallback: ", e.Message);
+                state.handler.RemoveOldAndSendNextSendMsg();
+            }
         }
 
         public void OnReceiveData(byte[] input, int len)
