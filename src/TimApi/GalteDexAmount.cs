@@ -110,7 +110,7 @@ namespace SOLVEFEN.TimApi
             {
                 curvalue = curvalue * 10;
             }
-            m_value = (int)(curvalue + 0.1M);
+            m_value = (long)Math.Round(curvalue, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace SOLVEFEN.TimApi
             {
                 curvalue = curvalue * 10;
             }
-            m_value = (int)(curvalue + 0.1M);
+            m_value = (long)Math.Round(curvalue, MidpointRounding.AwayFromZero);
 
             m_exponent = CurrencyFunctions.getExp(m_currency);
             this.m_rate = 0;
@@ -360,7 +360,7 @@ namespace SOLVEFEN.TimApi
             {
                 curvalue = curvalue * 10;
             }
-            m_value = (int)(curvalue + 0.1M);
+            m_value = (long)Math.Round(curvalue, MidpointRounding.AwayFromZero);
 
             m_exponent = CurrencyFunctions.getExp(m_currency);
             this.m_discountId = discountId;
