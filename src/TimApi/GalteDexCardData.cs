@@ -112,6 +112,7 @@ namespace SOLVEFEN.TimApi
             clonedTerminalStatus.m_transactionStatus = this.m_transactionStatus;
             clonedTerminalStatus.m_receiptInformation = this.m_receiptInformation;
             clonedTerminalStatus.m_sleepModeStatus = this.m_sleepModeStatus;
+            clonedTerminalStatus.swUpdateAvailable = this.swUpdateAvailable;
             clonedTerminalStatus.m_cardData = null;
             clonedTerminalStatus.m_displayContent.Clear();
 
@@ -382,7 +383,7 @@ namespace SOLVEFEN.TimApi
         {
             StringBuilder sb = new StringBuilder("GalteDexCardData ");
             sb.Append("[");
-            if ((m_cardNumber != null) && (m_cardNumber.Length > 0)) { sb.Append(" CardNumber=" + m_cardNumber); }
+            if ((m_cardNumber != null) && (m_cardNumber.Length > 0)) { sb.Append(" CardNumber=" + new string('*', Math.Max(0, m_cardNumber.Length - 4)) + m_cardNumber.Substring(Math.Max(0, m_cardNumber.Length - 4))); }
             if ((m_cardNumberPrintable != null) && (m_cardNumberPrintable.Length > 0)) { sb.Append(" CardNumberPrintable=" + m_cardNumberPrintable); }
             if ((m_cardNumberPrintableCh != null) && (m_cardNumberPrintableCh.Length > 0)) { sb.Append(" CardNumberPrintableCh=" + m_cardNumberPrintableCh); }
             if ((m_cardNumberEnc != null) && (m_cardNumberEnc.Length > 0)) { sb.Append(" CardNumberEnc=" + m_cardNumberEnc); }
