@@ -267,8 +267,8 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();         // Notify the waiting command that the request completed    
             } else {
-                if(RunningRequest == RequestTypes.Transaction && ah != null && UseAsyncOperationInSyncContext) {
-                    if(m_AsyncOp != null) {
+                if(RunningRequest == RequestTypes.Transaction && ah != null) {
+                    if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(TransactionCompletedThread,
                             new TransactionCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.Transaction), data));
                     } else {
@@ -383,8 +383,8 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.OpenReader && ai != null && UseAsyncOperationInSyncContext) {
-                    if(m_AsyncOp != null) {
+                if(RunningRequest == RequestTypes.OpenReader && ai != null) {
+                    if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(OpenReaderCompletedThread,
                             new OpenReaderCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.OpenReader)));
                     } else {
@@ -498,8 +498,8 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.CloseReader && aj != null && UseAsyncOperationInSyncContext) {
-                    if(m_AsyncOp != null) {
+                if(RunningRequest == RequestTypes.CloseReader && aj != null) {
+                    if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(CloseReaderCompletedThread,
                             new CloseReaderCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.CloseReader)));
                     } else {
@@ -613,8 +613,8 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.EjectCard && ak != null && UseAsyncOperationInSyncContext) {
-                    if(m_AsyncOp != null) {
+                if(RunningRequest == RequestTypes.EjectCard && ak != null) {
+                    if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(EjectCardCompletedThread,
                             new EjectCardCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.EjectCard)));
                     } else {
