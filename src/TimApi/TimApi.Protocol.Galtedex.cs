@@ -128,11 +128,11 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             m_UsrId = value.m_UsrId;
             m_Amount = new Amount(value.m_Amount);
             m_TransactionData = new TransactionData(value.m_TransactionData);
-            m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
-            m_Basket = new Basket(value.m_Basket);
+            m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
+            m_Basket = value.m_Basket != null ? new Basket(value.m_Basket) : null;
             m_Language = value.m_Language;
-            m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
-            m_AmountTip = new AmountTip(value.m_AmountTip);
+            m_BankingTransactionInformation = value.m_BankingTransactionInformation != null ? new BankingTransactionInformation(value.m_BankingTransactionInformation) : null;
+            m_AmountTip = value.m_AmountTip != null ? new AmountTip(value.m_AmountTip) : null;
         }
 
         public Request_Purchase(XmlNode node) {
