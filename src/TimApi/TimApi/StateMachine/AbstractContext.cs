@@ -1909,6 +1909,7 @@ namespace SOLVEFEN.TimApi.StateMachine
                 catch (Exception e)
                 {
                     logger.log(Level.SEVERE, "Exit state failed on state " + this.state.getName() + " with no Fail-State set", e);
+                    this.state = null;
                     setState(new ErrorState(this));
                     return;
                 }
