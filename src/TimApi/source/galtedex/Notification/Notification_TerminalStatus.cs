@@ -26,14 +26,14 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
                 this.m_FunctionGroup = value.m_FunctionGroup;
                 this.m_Function = value.m_Function;
-                this.m_DisplayContent = new DisplayContent(value.m_DisplayContent);
+                this.m_DisplayContent = (value.m_DisplayContent != null) ? new DisplayContent(value.m_DisplayContent) : null;
                 this.m_CardReaderStatus = value.m_CardReaderStatus;
                 this.m_TransactionStatus = value.m_TransactionStatus;
                 this.m_ConnectionStatus = value.m_ConnectionStatus;
                 this.m_ManagementStatus = value.m_ManagementStatus;
                 this.m_SleepModeStatus = value.m_SleepModeStatus;
                 this.m_ReceiptInformation = value.m_ReceiptInformation;
-                this.m_CardData = new CardData(value.m_CardData);
+                this.m_CardData = (value.m_CardData != null) ? new CardData(value.m_CardData) : null;
                 this.m_SwUpdateAvailable = value.m_SwUpdateAvailable;
         }
 
