@@ -89,6 +89,8 @@ namespace SOLVEFEN.TimApi.Receipts
             else
             {
                 // Create one receipt for cardholder and optionally create one for merchant.
+                cardholderReceiptItems.AddRange(bothReceiptItems);
+                merchantReceiptItems.AddRange(bothReceiptItems);
                 var builder = new StringBuilder();
                 formatReceiptText(builder, terminal, getPrintOption(terminal, Recipient.Cardholder).PrintWidth, getPrintOption(terminal, Recipient.Cardholder).PrintFlags, cardholderReceiptItems, receiptType, lineFormatsCardholder);
 
