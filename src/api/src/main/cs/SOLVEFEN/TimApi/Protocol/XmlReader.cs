@@ -32,9 +32,18 @@ namespace SOLVEFEN.TimApi.Protocol
       m_nodeStack = new Stack<XmlNode>();
       m_rootNode = null;
 
-      reader = System.Xml.XmlReader.Create(stream);
+      try
+      {
+        reader = System.Xml.XmlReader.Create(stream);
 
-      parse();
+        parse();
+      }
+      catch
+      {
+        m_rootNode = null;
+        m_nodeStack = null;
+        throw;
+      }
 
       if (m_rootNode == null)
       {
@@ -64,9 +73,18 @@ namespace SOLVEFEN.TimApi.Protocol
       m_nodeStack = new Stack<XmlNode>();
       m_rootNode = null;
 
-      reader = System.Xml.XmlReader.Create(stream);
+      try
+      {
+        reader = System.Xml.XmlReader.Create(stream);
 
-      parse();
+        parse();
+      }
+      catch
+      {
+        m_rootNode = null;
+        m_nodeStack = null;
+        throw;
+      }
 
       if (m_rootNode == null)
       {
