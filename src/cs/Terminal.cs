@@ -410,8 +410,8 @@ namespace SOLVEFEN.TimApi {
 				}
 				CommandCompleted();
 			}
-			else if (RunningRequest == RequestTypes.ShowSignatureCapture && aq != null && UseAsyncOperationInSyncContext) {
-				if (m_AsyncOp != null) {
+			else if (RunningRequest == RequestTypes.ShowSignatureCapture && aq != null) {
+				if (UseAsyncOperationInSyncContext && m_AsyncOp != null) {
 					m_AsyncOp.PostOperationCompleted(ShowSignatureCaptureCompletedThread, new Terminal.ShowSignatureCaptureCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.ShowSignatureCapture), result));
 				} else {
 					ShowSignatureCaptureCompletedThread(new Terminal.ShowSignatureCaptureCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.ShowSignatureCapture), result));
@@ -445,6 +445,7 @@ namespace SOLVEFEN.TimApi {
 				backend.ShowDialogAsync(request);
 			} catch (System.Exception nException) {
 				logger.log(Level.SEVERE, "ShowDialog Failed", nException);
+				RunningSyncRequest = RequestTypes.NoRequest;
 				logger.exiting(CLASS_NAME, "ShowDialog");
 				throw nException;
 			}
@@ -517,8 +518,8 @@ namespace SOLVEFEN.TimApi {
 				}
 				CommandCompleted();
 			}
-			else if (RunningRequest == RequestTypes.ShowDialog && ShowDialogCompleted != null && UseAsyncOperationInSyncContext) {
-				if (m_AsyncOp != null) {
+			else if (RunningRequest == RequestTypes.ShowDialog && ShowDialogCompleted != null) {
+				if (UseAsyncOperationInSyncContext && m_AsyncOp != null) {
 					m_AsyncOp.PostOperationCompleted(ShowDialogCompletedThread, new Terminal.ShowDialogCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.ShowDialog), result));
 				} else {
 					ShowDialogCompletedThread(new Terminal.ShowDialogCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.ShowDialog), result));
@@ -623,8 +624,8 @@ namespace SOLVEFEN.TimApi {
 				}
 				CommandCompleted();
 			}
-			else if (RunningRequest == RequestTypes.BalanceInquiry && BalanceInquiryCompleted != null && UseAsyncOperationInSyncContext) {
-				if (m_AsyncOp != null) {
+			else if (RunningRequest == RequestTypes.BalanceInquiry && BalanceInquiryCompleted != null) {
+				if (UseAsyncOperationInSyncContext && m_AsyncOp != null) {
 					m_AsyncOp.PostOperationCompleted(BalanceInquiryCompletedThread, new Terminal.BalanceInquiryCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.BalanceInquiry), result));
 				} else {
 					BalanceInquiryCompletedThread(new Terminal.BalanceInquiryCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.BalanceInquiry), result));
@@ -733,8 +734,8 @@ namespace SOLVEFEN.TimApi {
 				}
 				CommandCompleted();
 			}
-			else if (RunningRequest == RequestTypes.QueryLoyalty && QueryLoyaltyCompleted != null && UseAsyncOperationInSyncContext) {
-				if (m_AsyncOp != null) {
+			else if (RunningRequest == RequestTypes.QueryLoyalty && QueryLoyaltyCompleted != null) {
+				if (UseAsyncOperationInSyncContext && m_AsyncOp != null) {
 					m_AsyncOp.PostOperationCompleted(QueryLoyaltyCompletedThread, new Terminal.QueryLoyaltyCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.QueryLoyalty), result));
 				} else {
 					QueryLoyaltyCompletedThread(new Terminal.QueryLoyaltyCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.QueryLoyalty), result));
