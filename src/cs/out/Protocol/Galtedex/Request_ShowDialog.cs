@@ -33,9 +33,9 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
 			this.m_SequenceNumber = value.m_SequenceNumber;
 
 			// Create child copies.
-			this.m_ResourceParameterList = new ResourceParameterList(value.m_ResourceParameterList);
-			this.m_ResourceData = new ResourceData(value.m_ResourceData);
-			this.m_BrandBar = new BrandBar(value.m_BrandBar);
+			this.m_ResourceParameterList = value.m_ResourceParameterList != null ? new ResourceParameterList(value.m_ResourceParameterList) : null;
+			this.m_ResourceData = value.m_ResourceData != null ? new ResourceData(value.m_ResourceData) : null;
+			this.m_BrandBar = value.m_BrandBar != null ? new BrandBar(value.m_BrandBar) : null;
 
 		}
 
