@@ -37,7 +37,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             this.m_ActSeqCounter = value.m_ActSeqCounter;
 
 			// Create child copies.
-			this.m_PrintData = new PrintData(value.m_PrintData);
+			this.m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
 
 		}
 
