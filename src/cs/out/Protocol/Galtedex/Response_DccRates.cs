@@ -35,7 +35,9 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
 			this.m_TimeStamp = value.m_TimeStamp;
 
 			// Create child copies.
-			this.m_PrintData = new PrintData(value.m_PrintData);
+			if (value.m_PrintData != null) {
+				this.m_PrintData = new PrintData(value.m_PrintData);
+			}
 
 		}
 
