@@ -34,7 +34,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			this.m_ResultCode = value.m_ResultCode;
 			this.m_TimeStamp = value.m_TimeStamp;
 
-			this.m_BrandList = new BrandList(value.m_BrandList);
+			this.m_BrandList = (value.m_BrandList != null) ? new BrandList(value.m_BrandList) : null;
 		}
 
 		public Response_ApplicationInformation(XmlNode node)
