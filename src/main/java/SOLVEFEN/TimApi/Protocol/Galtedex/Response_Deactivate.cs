@@ -36,8 +36,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			this.m_ResultCode = value.m_ResultCode;
 			this.m_TimeStamp = value.m_TimeStamp;
 
-			this.m_PrintData = new PrintData(value.m_PrintData);
-			this.m_Counters = new Counters(value.m_Counters);
+			this.m_PrintData = (value.m_PrintData != null) ? new PrintData(value.m_PrintData) : null;
+			this.m_Counters = (value.m_Counters != null) ? new Counters(value.m_Counters) : null;
 		}
 
 		public Response_Deactivate(XmlNode node)
