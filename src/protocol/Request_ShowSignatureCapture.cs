@@ -16,8 +16,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
-            m_SignatureData = new SignatureData(value.m_SignatureData);
-            m_BrandBar = new BrandBar(value.m_BrandBar);
+            m_SignatureData = value.m_SignatureData != null ? new SignatureData(value.m_SignatureData) : null;
+            m_BrandBar = value.m_BrandBar != null ? new BrandBar(value.m_BrandBar) : null;
         }
 
         public Request_ShowSignatureCapture(XmlNode node)
