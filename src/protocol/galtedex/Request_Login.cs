@@ -34,8 +34,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			this.m_SequenceNumber = value.m_SequenceNumber;
 			this.m_PosId = value.m_PosId;
 			this.m_IntegratorId = value.m_IntegratorId;
-			this.m_ProtocolOptionList = new ProtocolOptionList(value.m_ProtocolOptionList);
-			this.m_PrintOptionList = new PrintOptionList(value.m_PrintOptionList);
+			this.m_ProtocolOptionList = value.m_ProtocolOptionList != null ? new ProtocolOptionList(value.m_ProtocolOptionList) : null;
+			this.m_PrintOptionList = value.m_PrintOptionList != null ? new PrintOptionList(value.m_PrintOptionList) : null;
 			this.m_ManufacturerFlags = value.m_ManufacturerFlags;
 		}
 		
