@@ -28,10 +28,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
       m_ResultCode = value.m_ResultCode;
       m_TimeStamp = value.m_TimeStamp;
 
-      m_Amount = new Amount(value.m_Amount);
-      m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+      m_Amount = (value.m_Amount != null) ? new Amount(value.m_Amount) : null;
+      m_TransactionInformation = (value.m_TransactionInformation != null) ? new TransactionInformation(value.m_TransactionInformation) : null;
       m_Disclaimer = value.m_Disclaimer;
-      m_PrintData = new PrintData(value.m_PrintData);
+      m_PrintData = (value.m_PrintData != null) ? new PrintData(value.m_PrintData) : null;
     }
 
     public Response_CancelReservation(XmlNode node) {
