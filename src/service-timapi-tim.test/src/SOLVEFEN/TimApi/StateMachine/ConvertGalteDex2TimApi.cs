@@ -98,7 +98,7 @@ namespace SOLVEFEN.TimApi.StateMachine
                 basketItem.AmountTotal = convertAmount(item.AmountTotal);
                 basketItem.AuthResult = item.ItemAuthResult ?? 0;
                 basketItem.ItemId = item.ItemId;
-                basketItem.ItemQuantity = convertItemQuantity(item.ItemQuantity);
+                basketItem.ItemQuantity = convertItemQuantityOrNull(item.ItemQuantity);
                 basketItem.LoyaltyAuthResult = item.LoyaltyAuthResult ?? 0;
                 basketItem.LoyaltyId = item.LoyaltyId;
                 basketItem.ProdDescription = item.ProdDescription;
