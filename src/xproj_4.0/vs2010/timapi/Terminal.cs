@@ -183,10 +183,9 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.ChangeSettings)
                  {
-                     if ((q != null) &&
-                                 UseAsyncOperationInSyncContext)
+                     if (q != null)
                      {
-                         if (m_AsyncOp != null)
+                         if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
                                  PostOperationCompleted(new
                                      SendOrPostCallback(ChangeSettingsCompletedThread),
@@ -324,10 +323,9 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.Commit)
                  {
-                     if ((r != null) &&
-                                 UseAsyncOperationInSyncContext)
+                     if (r != null)
                      {
-                         if (m_AsyncOp != null)
+                         if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
                                  PostOperationCompleted(new
                                      SendOrPostCallback(CommitCompletedThread),
