@@ -771,6 +771,9 @@ namespace SOLVEFEN.TimApi {
 				return false;
 			} catch (System.Exception) {
 				return false;
+			} finally {
+				// the sync request ends here, answered or not: a late answer must not release the next one
+				RunningSyncRequest = RequestTypes.NoRequest;
 			}
 		}
 
