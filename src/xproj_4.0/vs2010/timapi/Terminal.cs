@@ -503,10 +503,9 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.CounterRequest)
                  {
-                     if ((t != null) &&
-                                 UseAsyncOperationInSyncContext)
+                     if (t != null)
                      {
-                         if (m_AsyncOp != null)
+                         if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
                                  PostOperationCompleted(new
                                      SendOrPostCallback(CounterRequestCompletedThread),
@@ -657,10 +656,9 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.Deactivate)
                  {
-                     if ((u != null) &&
-                                 UseAsyncOperationInSyncContext)
+                     if (u != null)
                      {
-                         if (m_AsyncOp != null)
+                         if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
                                  PostOperationCompleted(new
                                      SendOrPostCallback(DeactivateCompletedThread),
@@ -834,10 +832,9 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.DccRates)
                  {
-                     if ((v != null) &&
-                                 UseAsyncOperationInSyncContext)
+                     if (v != null)
                      {
-                         if (m_AsyncOp != null)
+                         if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
                                  PostOperationCompleted(new
                                      SendOrPostCallback(DccRatesCompletedThread),

@@ -163,10 +163,9 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.ReceiptRequest)
-                && (ac != null) 
-                && this.UseAsyncOperationInSyncContext)
+                && (ac != null))
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     m_AsyncOp.PostOperationCompleted(this.ReceiptRequestCompletedThread, 
                         new ReceiptRequestCompletedEventArgs(new RequestCompletedEventArgs(exception,
@@ -341,10 +340,9 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.Reconfig)
-                && (ad != null) 
-                && this.UseAsyncOperationInSyncContext)
+                && (ad != null))
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     m_AsyncOp.PostOperationCompleted(this.ReconfigCompletedThread, 
                         new ReconfigCompletedEventArgs(new RequestCompletedEventArgs(exception,
@@ -519,10 +517,9 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.Rollback)
-                && (ae != null) 
-                && this.UseAsyncOperationInSyncContext)
+                && (ae != null))
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     m_AsyncOp.PostOperationCompleted(this.RollbackCompletedThread, 
                         new RollbackCompletedEventArgs(new RequestCompletedEventArgs(exception,
@@ -697,10 +694,9 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.SoftwareUpdate)
-                && (af != null) 
-                && this.UseAsyncOperationInSyncContext)
+                && (af != null))
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     m_AsyncOp.PostOperationCompleted(this.SoftwareUpdateCompletedThread, 
                         new SoftwareUpdateCompletedEventArgs(new RequestCompletedEventArgs(exception,
@@ -875,10 +871,9 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.SystemInformation)
-                && (ag != null) 
-                && this.UseAsyncOperationInSyncContext)
+                && (ag != null))
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     m_AsyncOp.PostOperationCompleted(this.SystemInformationCompletedThread, 
                         new SystemInformationCompletedEventArgs(new RequestCompletedEventArgs(exception,

@@ -106,9 +106,9 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch OpenMaintenanceWindowCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.OpenMaintenanceWindow && al != null && UseAsyncOperationInSyncContext)
+            else if (RunningRequest == RequestTypes.OpenMaintenanceWindow && al != null)
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     this.m_AsyncOp.PostOperationCompleted(
                         new SendOrPostCallback(OpenMaintenanceWindowCompletedThread),
@@ -303,9 +303,9 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch CloseMaintenanceWindowCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.CloseMaintenanceWindow && am != null && UseAsyncOperationInSyncContext)
+            else if (RunningRequest == RequestTypes.CloseMaintenanceWindow && am != null)
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     this.m_AsyncOp.PostOperationCompleted(
                         new SendOrPostCallback(CloseMaintenanceWindowCompletedThread),
@@ -498,9 +498,9 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch ActivateServiceMenuCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.ActivateServiceMenu && an != null && UseAsyncOperationInSyncContext)
+            else if (RunningRequest == RequestTypes.ActivateServiceMenu && an != null)
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     this.m_AsyncOp.PostOperationCompleted(
                         new SendOrPostCallback(ActivateServiceMenuCompletedThread),
@@ -680,9 +680,9 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch OpenDialogModeCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.OpenDialogMode && ao != null && UseAsyncOperationInSyncContext)
+            else if (RunningRequest == RequestTypes.OpenDialogMode && ao != null)
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     this.m_AsyncOp.PostOperationCompleted(
                         new SendOrPostCallback(OpenDialogModeCompletedThread ),
@@ -872,9 +872,9 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch CloseDialogModeCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.CloseDialogMode && ap != null && UseAsyncOperationInSyncContext)
+            else if (RunningRequest == RequestTypes.CloseDialogMode && ap != null)
             {
-                if (m_AsyncOp != null)
+                if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
                     this.m_AsyncOp.PostOperationCompleted(
                         new SendOrPostCallback(CloseDialogModeCompletedThread),
