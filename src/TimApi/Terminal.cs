@@ -15,6 +15,11 @@ namespace SOLVEFEN.TimApi {
             else
                 logger.entering(CLASS_NAME, "TransactionAsync(TransactionType,Amount)");
 
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.TransactionAsync(type, amount);
             } catch (Exception ex) {
@@ -23,11 +28,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "TransactionAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end TransactionAsync
 
         public TransactionResponse Transaction(TransactionType type, TransactionRequest request) {
@@ -76,6 +76,11 @@ namespace SOLVEFEN.TimApi {
             else
                 logger.entering(CLASS_NAME, "TransactionAsync(TransactionType,TransactionRequest)");
 
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.TransactionAsync(type, request);
             } catch (Exception ex) {
@@ -84,11 +89,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "TransactionAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end TransactionAsync
 
         public TransactionResponse TransactionTip(TransactionType type, Amount amount, Amount tipAmount) {
@@ -137,6 +137,11 @@ namespace SOLVEFEN.TimApi {
             else
                 logger.entering(CLASS_NAME, "TransactionTipAsync(TransactionType,Amount,Amount)");
 
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.TransactionTipAsync(type, amount, tipAmount);
             } catch (Exception ex) {
@@ -145,11 +150,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "TransactionTipAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end TransactionTipAsync
 
         public TransactionResponse TransactionCashback(TransactionType type, Amount amount, Amount amountOther) {
@@ -198,6 +198,11 @@ namespace SOLVEFEN.TimApi {
             else
                 logger.entering(CLASS_NAME, "TransactionCashbackAsync(TransactionType,Amount,Amount)");
 
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.TransactionCashbackAsync(type, amount, amountOther);
             } catch (Exception ex) {
@@ -206,11 +211,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "TransactionCashbackAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end TransactionCashbackAsync
         #endregion //end Transaction(tType, Amount)
 
@@ -327,6 +327,11 @@ namespace SOLVEFEN.TimApi {
             RunningRequest = RequestTypes.OpenReader;
             logger.entering(CLASS_NAME, "OpenReaderAsync");
 
+            // create async operation if necessary
+            if (UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.OpenReaderAsync();
             } catch (Exception ex) {
@@ -335,11 +340,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "OpenReaderAsync");
-
-            // create async operation if necessary
-            if (UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end OpenReaderAsync
         #region OpenReaderCompleted
         private OpenReaderCompletedEventHandler ai;
@@ -442,6 +442,11 @@ namespace SOLVEFEN.TimApi {
         public void CloseReaderAsync() {
             RunningRequest = RequestTypes.CloseReader;
             logger.entering(CLASS_NAME, "CloseReaderAsync");
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.CloseReaderAsync();
             } catch(Exception ex) {
@@ -450,11 +455,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "CloseReaderAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end CloseReaderAsync
         #region CloseReaderCompleted
 
@@ -557,6 +557,11 @@ namespace SOLVEFEN.TimApi {
         public void EjectCardAsync() {
             RunningRequest = RequestTypes.EjectCard;
             logger.entering(CLASS_NAME, "EjectCardAsync");
+            // create async operation if necessary
+            if(UseAsyncOperationInSyncContext) {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try {
                 backend.EjectCardAsync();
             } catch(Exception ex) {
@@ -565,11 +570,6 @@ namespace SOLVEFEN.TimApi {
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "EjectCardAsync");
-
-            // create async operation if necessary
-            if(UseAsyncOperationInSyncContext) {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         } //end EjectCardAsync
 
         #region EjectCardCompleted

@@ -482,6 +482,9 @@ namespace SOLVEFEN.TimApi {
 		public void ShowDialogAsync(ShowDialogRequest request) {
 			RunningRequest = RequestTypes.ShowDialog;
 			logger.entering(CLASS_NAME, "ShowDialogAsync", request);
+			if (UseAsyncOperationInSyncContext) {
+				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+			}
 			try {
 				backend.ShowDialogAsync(request);
 			} catch (System.Exception nException) {
@@ -490,9 +493,6 @@ namespace SOLVEFEN.TimApi {
 				throw nException;
 			}
 			logger.exiting(CLASS_NAME, "ShowDialogAsync");
-			if (UseAsyncOperationInSyncContext) {
-				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-			}
 		}
 
 		public event ShowDialogCompletedEventHandler ShowDialogCompleted;
@@ -588,6 +588,9 @@ namespace SOLVEFEN.TimApi {
 		public void BalanceInquiryAsync() {
 			RunningRequest = RequestTypes.BalanceInquiry;
 			logger.entering(CLASS_NAME, "BalanceInquiryAsync");
+			if (UseAsyncOperationInSyncContext) {
+				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+			}
 			try {
 				backend.BalanceInquiryAsync();
 			} catch (System.Exception nException) {
@@ -596,9 +599,6 @@ namespace SOLVEFEN.TimApi {
 				throw nException;
 			}
 			logger.exiting(CLASS_NAME, "BalanceInquiryAsync");
-			if (UseAsyncOperationInSyncContext) {
-				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-			}
 		}
 
 		public event BalanceInquiryCompletedEventHandler BalanceInquiryCompleted;
@@ -698,6 +698,9 @@ namespace SOLVEFEN.TimApi {
 		public void QueryLoyaltyAsync(bool retainCard, string loyaltyInfoType) {
 			RunningRequest = RequestTypes.QueryLoyalty;
 			logger.entering(CLASS_NAME, "QueryLoyaltyAsync");
+			if (UseAsyncOperationInSyncContext) {
+				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+			}
 			try {
 				backend.QueryLoyaltyAsync(retainCard, loyaltyInfoType);
 			} catch (System.Exception nException) {
@@ -706,9 +709,6 @@ namespace SOLVEFEN.TimApi {
 				throw nException;
 			}
 			logger.exiting(CLASS_NAME, "QueryLoyaltyAsync");
-			if (UseAsyncOperationInSyncContext) {
-				m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-			}
 		}
 
 		public event QueryLoyaltyCompletedEventHandler QueryLoyaltyCompleted;

@@ -68,6 +68,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.HardwareInformation;
             logger.entering (CLASS_NAME, "HardwareInformationAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend HardwareInformation method, this will start the operation
             try {
                 backend.HardwareInformationAsync ();
@@ -77,9 +80,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "HardwareInformationAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>
@@ -235,6 +235,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.InitTransaction;
             logger.entering (CLASS_NAME, "InitTransactionAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend InitTransaction method, this will start the operation
             try {
                 backend.InitTransactionAsync (displayAmount, amount);
@@ -244,9 +247,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "InitTransactionAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>
@@ -398,6 +398,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Login;
             logger.entering (CLASS_NAME, "LoginAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend Login method, this will start the operation
             try {
                 backend.LoginAsync ();
@@ -407,9 +410,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "LoginAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>
@@ -560,6 +560,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Logout;
             logger.entering (CLASS_NAME, "LogoutAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend Logout method, this will start the operation
             try {
                 backend.LogoutAsync ();
@@ -569,9 +572,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "LogoutAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>
@@ -722,6 +722,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Reboot;
             logger.entering (CLASS_NAME, "RebootAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend Reboot method, this will start the operation
             try {
                 backend.RebootAsync ();
@@ -731,9 +734,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "RebootAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>
@@ -891,6 +891,9 @@ namespace  SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Reconciliation;
             logger.entering (CLASS_NAME, "ReconciliationAsync");
 
+            // prepare the AsyncOp
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
             // perform an asynced call of the backend Reconciliation method, this will start the operation
             try {
                 backend.ReconciliationAsync ();
@@ -900,9 +903,6 @@ namespace  SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting (CLASS_NAME, "ReconciliationAsync");
-            // prepare the AsyncOp
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
         /// <summary>

@@ -470,6 +470,11 @@ namespace SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Activate;
 
             logger.entering(CLASS_NAME, "ActivateAsync");
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.ActivateAsync();
@@ -481,11 +486,6 @@ namespace SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting(CLASS_NAME, "ActivateAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -603,6 +603,11 @@ namespace SOLVEFEN.TimApi
             RunningRequest = RequestTypes.ApplicationInformation;
 
             logger.entering(CLASS_NAME, "ApplicationInformationAsync");
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.ApplicationInformationAsync();
@@ -614,11 +619,6 @@ namespace SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting(CLASS_NAME, "ApplicationInformationAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -742,6 +742,11 @@ namespace SOLVEFEN.TimApi
             RunningRequest = RequestTypes.Balance;
 
             logger.entering(CLASS_NAME, "BalanceAsync");
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.BalanceAsync();
@@ -753,11 +758,6 @@ namespace SOLVEFEN.TimApi
                 throw e;
             }
             logger.exiting(CLASS_NAME, "BalanceAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>

@@ -132,6 +132,9 @@ namespace SOLVEFEN.TimApi
             else
                 logger.entering(CLASS_NAME, "ChangeSettingsAsync(List<Setting>)");
 
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+
             try
             {
                 backend.ChangeSettingsAsync(settings);
@@ -144,9 +147,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "ChangeSettingsAsync");
-
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
 
@@ -272,6 +272,9 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "CommitAsync");
 
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+
             try
             {
                 backend.CommitAsync();
@@ -284,9 +287,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "CommitAsync");
-
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
 
@@ -449,6 +449,9 @@ namespace SOLVEFEN.TimApi
             else
                 logger.entering(CLASS_NAME, "CounterRequestAsync(CounterType)");
 
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+
             try
             {
                 backend.CounterRequestAsync(type);
@@ -461,9 +464,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "CounterRequestAsync");
-
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
 
@@ -602,6 +602,9 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "DeactivateAsync");
 
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+
             try
             {
                 backend.DeactivateAsync();
@@ -614,9 +617,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "DeactivateAsync");
-
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
 
@@ -778,6 +778,9 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "DccRatesAsync");
 
+            if (UseAsyncOperationInSyncContext)
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+
             try
             {
                 backend.DccRatesAsync();
@@ -790,9 +793,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "DccRatesAsync");
-
-            if (UseAsyncOperationInSyncContext)
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
         }
 
 

@@ -253,6 +253,10 @@ namespace SOLVEFEN.TimApi
         {
             RunningRequest = RequestTypes.Reconfig;
             logger.entering(CLASS_NAME, "ReconfigAsync");
+            if(this.UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
             try
             {
                 backend.ReconfigAsync();
@@ -265,10 +269,6 @@ namespace SOLVEFEN.TimApi
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "ReconfigAsync");
-            if(this.UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
             
         /// <summary>
@@ -430,6 +430,10 @@ namespace SOLVEFEN.TimApi
         {
             RunningRequest = RequestTypes.Rollback;
             logger.entering(CLASS_NAME, "RollbackAsync");
+            if (this.UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
             try
             {
                 backend.RollbackAsync();
@@ -442,10 +446,6 @@ namespace SOLVEFEN.TimApi
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "RollbackAsync");
-            if (this.UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
             
         /// <summary>
@@ -607,6 +607,10 @@ namespace SOLVEFEN.TimApi
         {
             RunningRequest = RequestTypes.SoftwareUpdate;
             logger.entering(CLASS_NAME, "SoftwareUpdateAsync");
+            if(this.UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
             try
             {
                 backend.SoftwareUpdateAsync();
@@ -619,10 +623,6 @@ namespace SOLVEFEN.TimApi
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "SoftwareUpdateAsync");
-            if(this.UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
             
         /// <summary>
@@ -784,6 +784,10 @@ namespace SOLVEFEN.TimApi
         {
             RunningRequest = RequestTypes.SystemInformation;
             logger.entering(CLASS_NAME, "SystemInformationAsync");
+            if (this.UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
             try
             {
                 backend.SystemInformationAsync();
@@ -796,10 +800,6 @@ namespace SOLVEFEN.TimApi
                 throw ex;
             }
             logger.exiting(CLASS_NAME, "SystemInformationAsync");
-            if (this.UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
             
         /// <summary>

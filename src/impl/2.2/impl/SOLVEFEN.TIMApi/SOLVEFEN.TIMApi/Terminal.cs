@@ -17,6 +17,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "OpenMaintenanceWindowAsync");
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.OpenMaintenanceWindowAsync();
@@ -30,11 +35,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "OpenMaintenanceWindowAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -211,6 +211,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "CloseMaintenanceWindowAsync");
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.CloseMaintenanceWindowAsync();
@@ -224,11 +229,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "CloseMaintenanceWindowAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         // b15891
@@ -410,6 +410,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "ActivateServiceMenuAsync");
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.ActivateServiceMenuAsync();
@@ -423,11 +428,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "ActivateServiceMenuAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -591,6 +591,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "OpenDialogModeAsync");
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.OpenDialogModeAsync();
@@ -604,11 +609,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "OpenDialogModeAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -783,6 +783,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "CloseDialogModeAsync");
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.CloseDialogModeAsync();
@@ -796,11 +801,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "CloseDialogModeAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
@@ -978,6 +978,11 @@ namespace SOLVEFEN.TimApi
 
             logger.entering(CLASS_NAME, "ShowSignatureCaptureAsync", request);
 
+            if (UseAsyncOperationInSyncContext)
+            {
+                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
+            }
+
             try
             {
                 backend.ShowSignatureCaptureAsync(request);
@@ -991,11 +996,6 @@ namespace SOLVEFEN.TimApi
             }
 
             logger.exiting(CLASS_NAME, "ShowSignatureCaptureAsync");
-
-            if (UseAsyncOperationInSyncContext)
-            {
-                m_AsyncOp = AsyncOperationManager.CreateOperation(null);
-            }
         }
 
         /// <summary>
