@@ -25,7 +25,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_SequenceNumber = value.m_SequenceNumber;
 			m_ResultCode = value.m_ResultCode;
 			m_TimeStamp = value.m_TimeStamp;
-			m_SignatureInformation = new SignatureInformation(value.m_SignatureInformation);
+			m_SignatureInformation = value.m_SignatureInformation != null ? new SignatureInformation(value.m_SignatureInformation) : null;
 		}
 		
 		public Response_ShowSignatureCapture(XmlNode node)

@@ -26,7 +26,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_SequenceNumber = value.m_SequenceNumber;
             m_ResultCode = value.m_ResultCode;
             m_TimeStamp = value.m_TimeStamp;
-            m_Features = new Features(value.m_Features);
+            m_Features = value.m_Features != null ? new Features(value.m_Features) : null;
             m_TerminalId = value.m_TerminalId;
         }
 
@@ -400,8 +400,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
-            m_TransactionData = new TransactionData(value.m_TransactionData);
-            m_Amount = new Amount(value.m_Amount);
+            m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+            m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
         }
 
         public Request_PurchaseReservation(XmlNode node)
@@ -569,10 +569,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
             m_UsrId = value.m_UsrId;
-            m_Amount = new Amount(value.m_Amount);
-            m_TransactionData = new TransactionData(value.m_TransactionData);
-            m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
-            m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
+            m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+            m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+            m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
+            m_BankingTransactionInformation = value.m_BankingTransactionInformation != null ? new BankingTransactionInformation(value.m_BankingTransactionInformation) : null;
         }
 
         public Request_Credit(XmlNode node)

@@ -28,11 +28,11 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_SequenceNumber = value.m_SequenceNumber;
             m_ResultCode = value.m_ResultCode;
             m_TimeStamp = value.m_TimeStamp;
-            m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
-            m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+            m_AmountSaldo = value.m_AmountSaldo != null ? new AmountSaldo(value.m_AmountSaldo) : null;
+            m_TransactionInformation = value.m_TransactionInformation != null ? new TransactionInformation(value.m_TransactionInformation) : null;
             m_Disclaimer = value.m_Disclaimer;
-            m_PrintData = new PrintData(value.m_PrintData);
-            m_CardData = new CardData(value.m_CardData);
+            m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
+            m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
         }
 
         public Response_BalanceInquiry(XmlNode node)

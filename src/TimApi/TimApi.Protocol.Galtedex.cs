@@ -126,8 +126,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
             m_UsrId = value.m_UsrId;
-            m_Amount = new Amount(value.m_Amount);
-            m_TransactionData = new TransactionData(value.m_TransactionData);
+            m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+            m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
             m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
             m_Basket = value.m_Basket != null ? new Basket(value.m_Basket) : null;
             m_Language = value.m_Language;
@@ -449,7 +449,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
-            m_Amount = new Amount(value.m_Amount);
+            m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
             m_DisplayAmountFlag = value.m_DisplayAmountFlag;
             m_Language = value.m_Language;
         }

@@ -27,7 +27,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             foreach (Application v in value.m_Application) {
                 m_Application.Add(new Application(v));
             }
-            m_CurrencyList = new CurrencyList(value.m_CurrencyList);
+            m_CurrencyList = value.m_CurrencyList != null ? new CurrencyList(value.m_CurrencyList) : null;
         }
 
         public Brand(XmlNode node)

@@ -33,10 +33,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_Function = value.m_Function;
             m_SequenceNumber = value.m_SequenceNumber;
             m_UsrId = value.m_UsrId;
-			m_Amount = new Amount(value.m_Amount);
-			m_AmountOther = new AmountOther(value.m_AmountOther);
-			m_TransactionData = new TransactionData(value.m_TransactionData);
-			m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
+			m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+			m_AmountOther = value.m_AmountOther != null ? new AmountOther(value.m_AmountOther) : null;
+			m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+			m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
 
         }
 

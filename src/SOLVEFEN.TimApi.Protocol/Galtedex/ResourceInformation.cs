@@ -21,7 +21,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             base(value)	// deep copy of inherited tags
         {
             m_Reason = value.m_Reason;
-			m_CardData = new CardData(value.m_CardData);
+			m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
             m_InputValue = value.m_InputValue;
         }
 

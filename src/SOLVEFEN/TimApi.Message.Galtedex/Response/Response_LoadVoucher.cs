@@ -39,12 +39,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             this.m_SequenceNumber = value.m_SequenceNumber;
             this.m_ResultCode = value.m_ResultCode;
             this.m_TimeStamp = value.m_TimeStamp;
-            this.m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
-            this.m_Amount = new Amount(value.m_Amount);
-            this.m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
+            this.m_TransactionInformation = value.m_TransactionInformation != null ? new TransactionInformation(value.m_TransactionInformation) : null;
+            this.m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+            this.m_AmountSaldo = value.m_AmountSaldo != null ? new AmountSaldo(value.m_AmountSaldo) : null;
             this.m_Disclaimer = value.m_Disclaimer;
-            this.m_CardData = new CardData(value.m_CardData);
-            this.m_PrintData = new PrintData(value.m_PrintData);
+            this.m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
+            this.m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
         }
 
         /// <summary>

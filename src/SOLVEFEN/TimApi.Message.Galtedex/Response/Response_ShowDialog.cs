@@ -34,7 +34,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             this.m_SequenceNumber = value.m_SequenceNumber;
             this.m_ResultCode = value.m_ResultCode;
             this.m_TimeStamp = value.m_TimeStamp;
-            this.m_ResourceInformation = new ResourceInformation(value.m_ResourceInformation);
+            this.m_ResourceInformation = value.m_ResourceInformation != null ? new ResourceInformation(value.m_ResourceInformation) : null;
         }
 
         /// <summary>

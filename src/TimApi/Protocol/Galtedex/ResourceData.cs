@@ -25,7 +25,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             this.m_Timeout = value.m_Timeout;
             this.m_Theme = value.m_Theme;
             this.m_Language = value.m_Language;
-            this.m_PlaceholderItemList = new PlaceholderItemList(value.m_PlaceholderItemList);
+            this.m_PlaceholderItemList = value.m_PlaceholderItemList != null ? new PlaceholderItemList(value.m_PlaceholderItemList) : null;
         }
         
         public ResourceData(XmlNode node) {

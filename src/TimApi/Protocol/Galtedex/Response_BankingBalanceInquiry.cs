@@ -41,12 +41,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
             this.m_SequenceNumber = value.m_SequenceNumber;
             this.m_ResultCode = value.m_ResultCode;
             this.m_TimeStamp = value.m_TimeStamp;
-            this.m_AmountSaldo = new AmountSaldo(value.m_AmountSaldo);
-            this.m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
-            this.m_PpInfo = new PpInfo(value.m_PpInfo);
-            this.m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
-            this.m_PrintData = new PrintData(value.m_PrintData);
-            this.m_CardData = new CardData(value.m_CardData);
+            this.m_AmountSaldo = value.m_AmountSaldo != null ? new AmountSaldo(value.m_AmountSaldo) : null;
+            this.m_TransactionInformation = value.m_TransactionInformation != null ? new TransactionInformation(value.m_TransactionInformation) : null;
+            this.m_PpInfo = value.m_PpInfo != null ? new PpInfo(value.m_PpInfo) : null;
+            this.m_BankingTransactionInformation = value.m_BankingTransactionInformation != null ? new BankingTransactionInformation(value.m_BankingTransactionInformation) : null;
+            this.m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
+            this.m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
         }
         
         public Response_BankingBalanceInquiry(XmlNode node) {

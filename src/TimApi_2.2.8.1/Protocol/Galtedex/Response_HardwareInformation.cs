@@ -24,10 +24,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_ResultCode = value.m_ResultCode;
 			m_TimeStamp = value.m_TimeStamp;
 			m_ErrorCode = value.m_ErrorCode;
-			m_HardwareList = new HardwareList(value.m_HardwareList);
-			m_KernelVersionList = new KernelVersionList(value.m_KernelVersionList);
-			m_SettingsList = new SettingsList(value.m_SettingsList);
-			m_StatisticsList = new StatisticsList(value.m_StatisticsList);
+			m_HardwareList = value.m_HardwareList != null ? new HardwareList(value.m_HardwareList) : null;
+			m_KernelVersionList = value.m_KernelVersionList != null ? new KernelVersionList(value.m_KernelVersionList) : null;
+			m_SettingsList = value.m_SettingsList != null ? new SettingsList(value.m_SettingsList) : null;
+			m_StatisticsList = value.m_StatisticsList != null ? new StatisticsList(value.m_StatisticsList) : null;
 		}
 		/// <summary>
 		/// for internal use

@@ -27,7 +27,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_Amount                 = new Amount(value.m_Amount);
             m_AmountOther            = new AmountOther(value.m_AmountOther);
             m_AmountDue              = new AmountDue(value.m_AmountDue);
-            m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
+            m_BankingTransactionInformation = value.m_BankingTransactionInformation != null ? new BankingTransactionInformation(value.m_BankingTransactionInformation) : null;
             m_TransactionData        = new TransactionData(value.m_TransactionData);
             m_MerchantOptionList     = new MerchantOptionList(value.m_MerchantOptionList);
         }

@@ -35,9 +35,9 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
 			m_SequenceNumber = value.m_SequenceNumber;
 
-			m_Amount = new Amount(value.m_Amount);
-			m_TransactionData = new TransactionData(value.m_TransactionData);
-			m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
+			m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+			m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+			m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
 		}
 
 		

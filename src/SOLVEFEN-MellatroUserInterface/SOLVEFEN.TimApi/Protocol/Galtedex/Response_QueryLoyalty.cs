@@ -48,7 +48,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
       m_SequenceNumber =  value.m_SequenceNumber;
       m_ResultCode =  value.m_ResultCode;
       m_TimeStamp =  value.m_TimeStamp;
-      m_CardData = new CardData(value.m_CardData);
+      m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
     }
 
     /// <summary>

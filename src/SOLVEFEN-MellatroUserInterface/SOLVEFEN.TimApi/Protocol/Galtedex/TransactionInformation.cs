@@ -69,7 +69,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
       m_TrmTransRef = value.m_TrmTransRef;
       m_AcqTransRef = value.m_AcqTransRef;
       m_EcrSeqCounter =  value.m_EcrSeqCounter ;
-      m_SignatureInformation = new SignatureInformation(value.m_SignatureInformation);
+      m_SignatureInformation = value.m_SignatureInformation != null ? new SignatureInformation(value.m_SignatureInformation) : null;
     }
 
     /// \brief Constructor from XML node

@@ -22,8 +22,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         m_SequenceNumber = value.m_SequenceNumber;
         m_ResultCode = value.m_ResultCode;
         m_TimeStamp = value.m_TimeStamp;
-        m_PrintData = new PrintData(value.m_PrintData);
-        m_Counters = new Counters(value.m_Counters);
+        m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
+        m_Counters = value.m_Counters != null ? new Counters(value.m_Counters) : null;
     }
 
     public Response_CounterRequest(XmlNode node)

@@ -22,7 +22,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
 			m_SequenceNumber = value.m_SequenceNumber;
-			m_TransactionData = new TransactionData(value.m_TransactionData);
+			m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
 		}
 
 		public Request_CancelReservation(XmlNode node)

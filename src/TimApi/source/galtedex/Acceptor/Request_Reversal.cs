@@ -24,8 +24,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
                 this.m_Function = value.m_Function;
                 this.m_SequenceNumber = value.m_SequenceNumber;
                 this.m_UsrId = value.m_UsrId;
-                this.m_TransactionData = new TransactionData(value.m_TransactionData);
-                this.m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
+                this.m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+                this.m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
         }
 
         public Request_Reversal(XmlNode node)

@@ -36,7 +36,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
 
 			// Create child copies.
 			if (value.m_PrintData != null) {
-				this.m_PrintData = new PrintData(value.m_PrintData);
+				this.m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
 			}
 
 		}

@@ -14,8 +14,8 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
 			m_SequenceNumber = value.m_SequenceNumber;
-			m_Amount = new Amount(value.m_Amount);
-			m_TransactionData = new TransactionData(value.m_TransactionData);
+			m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+			m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
 		}
 		public Request_Reservation(XmlNode node)
 		{

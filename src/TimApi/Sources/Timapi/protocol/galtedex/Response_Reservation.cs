@@ -16,14 +16,14 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			m_SequenceNumber = value.m_SequenceNumber;
 			m_ResultCode = value.m_ResultCode;
 			m_TimeStamp = value.m_TimeStamp;
-			m_Amount = new Amount(value.m_Amount);
-			m_AmountDcc = new AmountDcc(value.m_AmountDcc);
-			m_AmountDue = new AmountDue(value.m_AmountDue);
-			m_TransactionInformation = new TransactionInformation(value.m_TransactionInformation);
+			m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+			m_AmountDcc = value.m_AmountDcc != null ? new AmountDcc(value.m_AmountDcc) : null;
+			m_AmountDue = value.m_AmountDue != null ? new AmountDue(value.m_AmountDue) : null;
+			m_TransactionInformation = value.m_TransactionInformation != null ? new TransactionInformation(value.m_TransactionInformation) : null;
 			m_DccDisclaimer = value.m_DccDisclaimer;
 			m_Disclaimer = value.m_Disclaimer;
-			m_CardData = new CardData(value.m_CardData);
-			m_PrintData = new PrintData(value.m_PrintData);
+			m_CardData = value.m_CardData != null ? new CardData(value.m_CardData) : null;
+			m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
 		}
 		public Response_Reservation(XmlNode node)
 		{

@@ -37,11 +37,11 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			this.m_FunctionGroup = value.m_FunctionGroup;
 			this.m_Function = value.m_Function;
 			this.m_SequenceNumber = value.m_SequenceNumber;
-			this.m_Amount = new Amount(value.m_Amount);
-			this.m_AmountDue = new AmountDue(value.m_AmountDue);
-			this.m_BankingTransactionInformation = new BankingTransactionInformation(value.m_BankingTransactionInformation);
-			this.m_TransactionData = new TransactionData(value.m_TransactionData);
-			this.m_MerchantOptionList = new MerchantOptionList(value.m_MerchantOptionList);
+			this.m_Amount = value.m_Amount != null ? new Amount(value.m_Amount) : null;
+			this.m_AmountDue = value.m_AmountDue != null ? new AmountDue(value.m_AmountDue) : null;
+			this.m_BankingTransactionInformation = value.m_BankingTransactionInformation != null ? new BankingTransactionInformation(value.m_BankingTransactionInformation) : null;
+			this.m_TransactionData = value.m_TransactionData != null ? new TransactionData(value.m_TransactionData) : null;
+			this.m_MerchantOptionList = value.m_MerchantOptionList != null ? new MerchantOptionList(value.m_MerchantOptionList) : null;
 		}
 
 		public Request_Giro(XmlNode node)

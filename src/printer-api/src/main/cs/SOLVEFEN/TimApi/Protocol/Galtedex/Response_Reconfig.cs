@@ -24,7 +24,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
       this.m_SequenceNumber = value.m_SequenceNumber;
       this.m_ResultCode = value.m_ResultCode;
       this.m_TimeStamp = value.m_TimeStamp;
-      this.m_PrintData = new PrintData(value.m_PrintData);
+      this.m_PrintData = value.m_PrintData != null ? new PrintData(value.m_PrintData) : null;
     }
 
     public Response_Reconfig(XmlNode node)
