@@ -204,6 +204,7 @@ namespace SOLVEFEN.TimApi.StateMachine.States {
     public virtual void holdCommit() {
       if (!Context.conditionHasGuideUnattended()) {
         Context.actionErrorDisabledFeature();
+        return;
       }
       Context.actionErrorWrongState();
     }
