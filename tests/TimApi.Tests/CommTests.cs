@@ -55,6 +55,18 @@ namespace TimApi.Tests
             }
 
             Assert.True(Harness.Await(closed));
+
+            // a message sent while the socket is closed is dropped, and the next connection sends again
+            endpoint.SendMessage(1, Encoding.ASCII.GetBytes("<c/>"));
+            endpoint.Connect();
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                peer.ReceiveTimeout = 10000;
+                endpoint.SendMessage(1, Encoding.ASCII.GetBytes("<d/>"));
+                byte[] frame = new byte[13];
+                for (int read = 0; read < frame.Length; read += peer.GetStream().Read(frame, read, frame.Length - read)) { }
+                Assert.Equal("<d/>", Encoding.ASCII.GetString(frame, 9, 4));
+            }
             endpoint.Dispose();
             listener.Stop();
         }

@@ -779,6 +779,7 @@ namespace SOLVEFEN.TimApi.Comm
                 catch (Exception e)
                 {
                     logger.log(Level.SEVERE, "SendData failed", e);
+                    RemoveOldAndSendNextSendMsg();
                     return false;
                 }
 
