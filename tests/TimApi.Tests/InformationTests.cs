@@ -44,6 +44,17 @@ namespace TimApi.Tests
 
                 Assert.Equal("127.0.0.1", Harness.Await(completed).SystemInformationResponse.NetworkInformation.TerminalIp);
             }
+            using (var h = new Harness())
+            {
+                // without the synchronization context the event is raised straight from the library's thread
+                h.Terminal.UseAsyncOperationInSyncContext = false;
+                var completed = new TaskCompletionSource<Terminal.SystemInformationCompletedEventArgs>();
+                h.Terminal.SystemInformationCompleted += (s, e) => completed.TrySetResult(e);
+
+                h.Terminal.SystemInformationAsync();
+
+                Assert.Equal("127.0.0.1", Harness.Await(completed).SystemInformationResponse.NetworkInformation.TerminalIp);
+            }
         }
 
         [Fact]

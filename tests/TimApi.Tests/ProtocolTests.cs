@@ -45,7 +45,10 @@ namespace TimApi.Tests
                 + "</galtedex:ReceiptItems></galtedex:PrintData>"
                 + "</galtedex:Response>";
 
-            var response = new Response_Purchase(new XmlReader().readXml(xml));
+            // the backend reads every message with one reader: a malformed one must not stop the next
+            var reader = new XmlReader();
+            Assert.Throws<System.Xml.XmlException>(() => reader.readXml("<galtedex:Response FunctionGroup=\"FinTransaction\""));
+            var response = new Response_Purchase(reader.readXml(xml));
 
             Assert.Equal(7, response.SequenceNumber);
             Assert.Equal(0, response.ResultCode);

@@ -176,6 +176,9 @@ namespace TimApi.Tests
             Assert.Equal("CHF 12.50", new Amount(12.50m, "CHF").ToString());
             Assert.Equal(1234, new Amount(1234m, "JPY").Value);
             Assert.Equal("JPY 1234", new Amount(1234m, "JPY").ToString());
+            Assert.Equal(1250, new Amount(1.25m, "KWD").Value);
+            Assert.Equal(-550, new Amount(-5.50m, "CHF").Value);
+            Assert.Equal(2500000000, new Amount(25000000m, "CHF").Value);
         }
     }
 }
