@@ -215,21 +215,21 @@ namespace SOLVEFEN.TimApi {
         #endregion //end Transaction(tType, Amount)
 
         #region TransactionCompleted
-        private TransactionCompletedEventHandler ah;
+        private TransactionCompletedEventHandler transactionCompleted;
         public event TransactionCompletedEventHandler TransactionCompleted {
             add { TransactionCompletedEventHandler oldHandler;
-                TransactionCompletedEventHandler assumedHandler = ah;
+                TransactionCompletedEventHandler assumedHandler = transactionCompleted;
                 do {
                     oldHandler = assumedHandler;
                     TransactionCompletedEventHandler newHandler = (TransactionCompletedEventHandler)Delegate.Combine(oldHandler, value);
-                    assumedHandler = System.Threading.Interlocked.CompareExchange<TransactionCompletedEventHandler>(ref ah, newHandler, oldHandler);
+                    assumedHandler = System.Threading.Interlocked.CompareExchange<TransactionCompletedEventHandler>(ref transactionCompleted, newHandler, oldHandler);
                 } while(assumedHandler != oldHandler); }
             remove { TransactionCompletedEventHandler oldHandler;
-                TransactionCompletedEventHandler assumedHandler = ah;
+                TransactionCompletedEventHandler assumedHandler = transactionCompleted;
                 do {
                     oldHandler = assumedHandler;
                     TransactionCompletedEventHandler newHandler = (TransactionCompletedEventHandler)Delegate.Remove(oldHandler, value);
-                    assumedHandler = System.Threading.Interlocked.CompareExchange<TransactionCompletedEventHandler>(ref ah, newHandler, oldHandler);
+                    assumedHandler = System.Threading.Interlocked.CompareExchange<TransactionCompletedEventHandler>(ref transactionCompleted, newHandler, oldHandler);
                 } while(assumedHandler != oldHandler); }
         }
 
@@ -267,7 +267,7 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();         // Notify the waiting command that the request completed    
             } else {
-                if(RunningRequest == RequestTypes.Transaction && ah != null) {
+                if(RunningRequest == RequestTypes.Transaction && transactionCompleted != null) {
                     if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(TransactionCompletedThread,
                             new TransactionCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.Transaction), data));
@@ -283,7 +283,7 @@ namespace SOLVEFEN.TimApi {
             TransactionCompletedEventArgs args = eventArgs as TransactionCompletedEventArgs;
             logger.entering(CLASS_NAME, "TransactionCompleted");
             try {
-                ah(this, args);
+                transactionCompleted(this, args);
             } catch(Exception ex) {
                 logger.log(Level.SEVERE, "TransactionCompleted Failed in UserApplication", ex);
             }
@@ -342,22 +342,22 @@ namespace SOLVEFEN.TimApi {
             logger.exiting(CLASS_NAME, "OpenReaderAsync");
         } //end OpenReaderAsync
         #region OpenReaderCompleted
-        private OpenReaderCompletedEventHandler ai;
+        private OpenReaderCompletedEventHandler openReaderCompleted;
         public event OpenReaderCompletedEventHandler OpenReaderCompleted {
             add { OpenReaderCompletedEventHandler oldHandler;
-                        OpenReaderCompletedEventHandler assumedHandler = ai;
+                        OpenReaderCompletedEventHandler assumedHandler = openReaderCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     OpenReaderCompletedEventHandler newHandler = (OpenReaderCompletedEventHandler)Delegate.Combine(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<OpenReaderCompletedEventHandler>(ref ai, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<OpenReaderCompletedEventHandler>(ref openReaderCompleted, newHandler, oldHandler);
                         } while(assumedHandler != oldHandler);
              }
             remove { OpenReaderCompletedEventHandler oldHandler;
-                        OpenReaderCompletedEventHandler assumedHandler = ai;
+                        OpenReaderCompletedEventHandler assumedHandler = openReaderCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     OpenReaderCompletedEventHandler newHandler = (OpenReaderCompletedEventHandler)Delegate.Remove(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<OpenReaderCompletedEventHandler>(ref ai, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<OpenReaderCompletedEventHandler>(ref openReaderCompleted, newHandler, oldHandler);
                         } while (assumedHandler != oldHandler);
             }
         }
@@ -383,7 +383,7 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.OpenReader && ai != null) {
+                if(RunningRequest == RequestTypes.OpenReader && openReaderCompleted != null) {
                     if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(OpenReaderCompletedThread,
                             new OpenReaderCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.OpenReader)));
@@ -399,7 +399,7 @@ namespace SOLVEFEN.TimApi {
             OpenReaderCompletedEventArgs args = eventArgs as OpenReaderCompletedEventArgs;
             logger.entering(CLASS_NAME, "OpenReaderCompleted");
             try {
-                ai(this, args);
+                openReaderCompleted(this, args);
             } catch(Exception ex) {
                 logger.log(Level.SEVERE, "OpenReaderCompleted Failed in UserApplication", ex);
             }
@@ -458,22 +458,22 @@ namespace SOLVEFEN.TimApi {
         } //end CloseReaderAsync
         #region CloseReaderCompleted
 
-        private CloseReaderCompletedEventHandler aj;
+        private CloseReaderCompletedEventHandler closeReaderCompleted;
         public event CloseReaderCompletedEventHandler CloseReaderCompleted {
             add { CloseReaderCompletedEventHandler oldHandler;
-                        CloseReaderCompletedEventHandler assumedHandler = aj;
+                        CloseReaderCompletedEventHandler assumedHandler = closeReaderCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     CloseReaderCompletedEventHandler newHandler = (CloseReaderCompletedEventHandler)Delegate.Combine(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<CloseReaderCompletedEventHandler>(ref aj, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<CloseReaderCompletedEventHandler>(ref closeReaderCompleted, newHandler, oldHandler);
                         } while(assumedHandler != oldHandler);
             }
             remove { CloseReaderCompletedEventHandler oldHandler;
-                        CloseReaderCompletedEventHandler assumedHandler = aj;
+                        CloseReaderCompletedEventHandler assumedHandler = closeReaderCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     CloseReaderCompletedEventHandler newHandler = (CloseReaderCompletedEventHandler)Delegate.Remove(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<CloseReaderCompletedEventHandler>(ref aj, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<CloseReaderCompletedEventHandler>(ref closeReaderCompleted, newHandler, oldHandler);
                         } while (assumedHandler != oldHandler);
             }
         }
@@ -498,7 +498,7 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.CloseReader && aj != null) {
+                if(RunningRequest == RequestTypes.CloseReader && closeReaderCompleted != null) {
                     if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(CloseReaderCompletedThread,
                             new CloseReaderCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.CloseReader)));
@@ -514,7 +514,7 @@ namespace SOLVEFEN.TimApi {
             CloseReaderCompletedEventArgs args = eventArgs as CloseReaderCompletedEventArgs;
             logger.entering(CLASS_NAME, "CloseReaderCompleted");
             try {
-                aj(this, args);
+                closeReaderCompleted(this, args);
             } catch(Exception ex) {
                 logger.log(Level.SEVERE, "CloseReaderCompleted Failed in UserApplication", ex);
             }
@@ -573,22 +573,22 @@ namespace SOLVEFEN.TimApi {
         } //end EjectCardAsync
 
         #region EjectCardCompleted
-        private EjectCardCompletedEventHandler ak;
+        private EjectCardCompletedEventHandler ejectCardCompleted;
         public event EjectCardCompletedEventHandler EjectCardCompleted {
             add { EjectCardCompletedEventHandler oldHandler;
-                        EjectCardCompletedEventHandler assumedHandler = ak;
+                        EjectCardCompletedEventHandler assumedHandler = ejectCardCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     EjectCardCompletedEventHandler newHandler = (EjectCardCompletedEventHandler)Delegate.Combine(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<EjectCardCompletedEventHandler>(ref ak, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<EjectCardCompletedEventHandler>(ref ejectCardCompleted, newHandler, oldHandler);
                         } while(assumedHandler != oldHandler);
              }
             remove { EjectCardCompletedEventHandler oldHandler;
-                        EjectCardCompletedEventHandler assumedHandler = ak;
+                        EjectCardCompletedEventHandler assumedHandler = ejectCardCompleted;
                         do {
                                     oldHandler = assumedHandler;
                                     EjectCardCompletedEventHandler newHandler = (EjectCardCompletedEventHandler)Delegate.Remove(oldHandler, value);
-                                    assumedHandler = System.Threading.Interlocked.CompareExchange<EjectCardCompletedEventHandler>(ref ak, newHandler, oldHandler);
+                                    assumedHandler = System.Threading.Interlocked.CompareExchange<EjectCardCompletedEventHandler>(ref ejectCardCompleted, newHandler, oldHandler);
                         } while (assumedHandler != oldHandler);
             }
         }
@@ -613,7 +613,7 @@ namespace SOLVEFEN.TimApi {
                 }
                 CommandCompleted();                       // Notify the waiting command that the request completed   
             } else {
-                if(RunningRequest == RequestTypes.EjectCard && ak != null) {
+                if(RunningRequest == RequestTypes.EjectCard && ejectCardCompleted != null) {
                     if(UseAsyncOperationInSyncContext && m_AsyncOp != null) {
                         m_AsyncOp.PostOperationCompleted(EjectCardCompletedThread,
                             new EjectCardCompletedEventArgs(new RequestCompletedEventArgs(exception, RequestTypes.EjectCard)));
@@ -630,7 +630,7 @@ namespace SOLVEFEN.TimApi {
             logger.entering(CLASS_NAME, "EjectCardCompleted");
 
             try {
-                ak(this, args);
+                ejectCardCompleted(this, args);
             } catch(Exception ex) {
                 logger.log(Level.SEVERE, "EjectCardCompleted Failed in UserApplication", ex);
             }

@@ -410,7 +410,7 @@ namespace SOLVEFEN.TimApi {
 				}
 				CommandCompleted();
 			}
-			else if (RunningRequest == RequestTypes.ShowSignatureCapture && aq != null) {
+			else if (RunningRequest == RequestTypes.ShowSignatureCapture && showSignatureCaptureCompleted != null) {
 				if (UseAsyncOperationInSyncContext && m_AsyncOp != null) {
 					m_AsyncOp.PostOperationCompleted(ShowSignatureCaptureCompletedThread, new Terminal.ShowSignatureCaptureCompletedEventArgs(new Terminal.RequestCompletedEventArgs(exception, RequestTypes.ShowSignatureCapture), result));
 				} else {
@@ -426,7 +426,7 @@ namespace SOLVEFEN.TimApi {
 
 			logger.entering(CLASS_NAME, "ShowSignatureCaptureCompleted");
 			try {
-				aq(this, args);
+				showSignatureCaptureCompleted(this, args);
 			} catch (System.Exception ex) {
 				logger.log(Level.SEVERE, "ShowSignatureCaptureCompleted Failed in UserApplication", ex);
 			}

@@ -85,29 +85,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the HardwareInformation was complete
         /// </summary>
-        private HardwareInformationCompletedEventHandler w;
+        private HardwareInformationCompletedEventHandler hardwareInformationCompleted;
         public event HardwareInformationCompletedEventHandler HardwareInformationCompleted
         {
             add
             {
-                HardwareInformationCompletedEventHandler newEvent = w;
+                HardwareInformationCompletedEventHandler newEvent = hardwareInformationCompleted;
                 HardwareInformationCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of w
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref w, (HardwareInformationCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of hardwareInformationCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref hardwareInformationCompleted, (HardwareInformationCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                HardwareInformationCompletedEventHandler newEvent = w;
+                HardwareInformationCompletedEventHandler newEvent = hardwareInformationCompleted;
                 HardwareInformationCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of w
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref w, (HardwareInformationCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of hardwareInformationCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref hardwareInformationCompleted, (HardwareInformationCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -143,7 +143,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.HardwareInformation && w!=null)
+                if (RunningRequest == RequestTypes.HardwareInformation && hardwareInformationCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -172,7 +172,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "HardwareInformation");
             try {
                 // call the eventHandler of the user
-                this.w(this, data);
+                this.hardwareInformationCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "HardwareInformationCompleted Failed in UserApplication", e);
             }
@@ -252,29 +252,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the InitTransaction was complete
         /// </summary>
-        private InitTransactionCompletedEventHandler x;
+        private InitTransactionCompletedEventHandler initTransactionCompleted;
         public event InitTransactionCompletedEventHandler InitTransactionCompleted
         {
             add
             {
-                InitTransactionCompletedEventHandler newEvent = x;
+                InitTransactionCompletedEventHandler newEvent = initTransactionCompleted;
                 InitTransactionCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of x
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref x, (InitTransactionCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of initTransactionCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref initTransactionCompleted, (InitTransactionCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                InitTransactionCompletedEventHandler newEvent = x;
+                InitTransactionCompletedEventHandler newEvent = initTransactionCompleted;
                 InitTransactionCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of x
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref x, (InitTransactionCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of initTransactionCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref initTransactionCompleted, (InitTransactionCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -310,7 +310,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.InitTransaction && x!=null)
+                if (RunningRequest == RequestTypes.InitTransaction && initTransactionCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -339,7 +339,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "InitTransaction");
             try {
                 // call the eventHandler of the user
-                this.x(this, data);
+                this.initTransactionCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "InitTransactionCompleted Failed in UserApplication", e);
             }
@@ -415,29 +415,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the Login was complete
         /// </summary>
-        private LoginCompletedEventHandler y;
+        private LoginCompletedEventHandler loginCompleted;
         public event LoginCompletedEventHandler LoginCompleted
         {
             add
             {
-                LoginCompletedEventHandler newEvent = y;
+                LoginCompletedEventHandler newEvent = loginCompleted;
                 LoginCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of y
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref y, (LoginCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of loginCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref loginCompleted, (LoginCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                LoginCompletedEventHandler newEvent = y;
+                LoginCompletedEventHandler newEvent = loginCompleted;
                 LoginCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of y
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref y, (LoginCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of loginCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref loginCompleted, (LoginCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -472,7 +472,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Login && y!=null)
+                if (RunningRequest == RequestTypes.Login && loginCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -501,7 +501,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "Login");
             try {
                 // call the eventHandler of the user
-                this.y(this, data);
+                this.loginCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "LoginCompleted Failed in UserApplication", e);
             }
@@ -577,29 +577,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the Logout was complete
         /// </summary>
-        private LogoutCompletedEventHandler z;
+        private LogoutCompletedEventHandler logoutCompleted;
         public event LogoutCompletedEventHandler LogoutCompleted
         {
             add
             {
-                LogoutCompletedEventHandler newEvent = z;
+                LogoutCompletedEventHandler newEvent = logoutCompleted;
                 LogoutCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of z
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref z, (LogoutCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of logoutCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref logoutCompleted, (LogoutCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                LogoutCompletedEventHandler newEvent = z;
+                LogoutCompletedEventHandler newEvent = logoutCompleted;
                 LogoutCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of z
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref z, (LogoutCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of logoutCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref logoutCompleted, (LogoutCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -634,7 +634,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Logout && z!=null)
+                if (RunningRequest == RequestTypes.Logout && logoutCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -663,7 +663,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "Logout");
             try {
                 // call the eventHandler of the user
-                this.z(this, data);
+                this.logoutCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "LogoutCompleted Failed in UserApplication", e);
             }
@@ -739,29 +739,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the Reboot was complete
         /// </summary>
-        private RebootCompletedEventHandler aa;
+        private RebootCompletedEventHandler rebootCompleted;
         public event RebootCompletedEventHandler RebootCompleted
         {
             add
             {
-                RebootCompletedEventHandler newEvent = aa;
+                RebootCompletedEventHandler newEvent = rebootCompleted;
                 RebootCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of aa
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref aa, (RebootCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of rebootCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref rebootCompleted, (RebootCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                RebootCompletedEventHandler newEvent = aa;
+                RebootCompletedEventHandler newEvent = rebootCompleted;
                 RebootCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of aa
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref aa, (RebootCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of rebootCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref rebootCompleted, (RebootCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -796,7 +796,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Reboot && aa!=null)
+                if (RunningRequest == RequestTypes.Reboot && rebootCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -825,7 +825,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "Reboot");
             try {
                 // call the eventHandler of the user
-                this.aa(this, data);
+                this.rebootCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "RebootCompleted Failed in UserApplication", e);
             }
@@ -908,29 +908,29 @@ namespace  SOLVEFEN.TimApi
         /// <summary>
         /// Event is raised if the Reconciliation was complete
         /// </summary>
-        private ReconciliationCompletedEventHandler ab;
+        private ReconciliationCompletedEventHandler reconciliationCompleted;
         public event ReconciliationCompletedEventHandler ReconciliationCompleted
         {
             add
             {
-                ReconciliationCompletedEventHandler newEvent = ab;
+                ReconciliationCompletedEventHandler newEvent = reconciliationCompleted;
                 ReconciliationCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of ab
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref ab, (ReconciliationCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of reconciliationCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref reconciliationCompleted, (ReconciliationCompletedEventHandler)Delegate.Combine(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
             remove
             {
-                ReconciliationCompletedEventHandler newEvent = ab;
+                ReconciliationCompletedEventHandler newEvent = reconciliationCompleted;
                 ReconciliationCompletedEventHandler oldEvent;
                 do
                 {
                     oldEvent = newEvent;
-                    // Restart the CompareExchange because a different thread has changed the value of ab
-                    newEvent = System.Threading.Interlocked.CompareExchange(ref ab, (ReconciliationCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
+                    // Restart the CompareExchange because a different thread has changed the value of reconciliationCompleted
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref reconciliationCompleted, (ReconciliationCompletedEventHandler)Delegate.Remove(oldEvent, value), oldEvent);
                 } while ((object)newEvent != (object)oldEvent);
             }
         }
@@ -966,7 +966,7 @@ namespace  SOLVEFEN.TimApi
             }
             else
                 // check if the request name is the same as the running, if the async has started and there is a handler to forward the event
-                if (RunningRequest == RequestTypes.Reconciliation && ab!=null)
+                if (RunningRequest == RequestTypes.Reconciliation && reconciliationCompleted!=null)
                 {
                     // check if AsyncOp was instantiated
                     if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
@@ -995,7 +995,7 @@ namespace  SOLVEFEN.TimApi
             logger.entering (CLASS_NAME, "ReconciliationCompleted");
             try {
                 // call the eventHandler of the user
-                this.ab(this, data);
+                this.reconciliationCompleted(this, data);
             } catch(Exception e) {
                 logger.log (Level.SEVERE, "ReconciliationCompleted Failed in UserApplication", e);
             }

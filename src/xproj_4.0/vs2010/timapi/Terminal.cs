@@ -150,11 +150,11 @@ namespace SOLVEFEN.TimApi
         }
 
 
-        private ChangeSettingsCompletedEventHandler q;
+        private ChangeSettingsCompletedEventHandler changeSettingsCompleted;
         public event ChangeSettingsCompletedEventHandler ChangeSettingsCompleted
         {
-            add { q += value; }
-            remove { q -= value; }
+            add { changeSettingsCompleted += value; }
+            remove { changeSettingsCompleted -= value; }
         }
 
 
@@ -183,7 +183,7 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.ChangeSettings)
                  {
-                     if (q != null)
+                     if (changeSettingsCompleted != null)
                      {
                          if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
@@ -208,7 +208,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                q(this, e);
+                changeSettingsCompleted(this, e);
             }
             catch (Exception ex)
             {
@@ -290,11 +290,11 @@ namespace SOLVEFEN.TimApi
         }
 
 
-        private CommitCompletedEventHandler r;
+        private CommitCompletedEventHandler commitCompleted;
         public event CommitCompletedEventHandler CommitCompleted
         {
-            add { r += value; }
-            remove { r -= value; }
+            add { commitCompleted += value; }
+            remove { commitCompleted -= value; }
         }
 
 
@@ -323,7 +323,7 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.Commit)
                  {
-                     if (r != null)
+                     if (commitCompleted != null)
                      {
                          if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
@@ -348,7 +348,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                r(this, e);
+                commitCompleted(this, e);
             }
             catch (Exception ex)
             {
@@ -467,11 +467,11 @@ namespace SOLVEFEN.TimApi
         }
 
 
-        private CounterRequestCompletedEventHandler t;
+        private CounterRequestCompletedEventHandler counterRequestCompleted;
         public event CounterRequestCompletedEventHandler CounterRequestCompleted
         {
-            add { t += value; }
-            remove { t -= value; }
+            add { counterRequestCompleted += value; }
+            remove { counterRequestCompleted -= value; }
         }
 
 
@@ -503,7 +503,7 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.CounterRequest)
                  {
-                     if (t != null)
+                     if (counterRequestCompleted != null)
                      {
                          if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
@@ -528,7 +528,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                t(this, e);
+                counterRequestCompleted(this, e);
             }
             catch (Exception ex)
             {
@@ -620,11 +620,11 @@ namespace SOLVEFEN.TimApi
         }
 
 
-        private DeactivateCompletedEventHandler u;
+        private DeactivateCompletedEventHandler deactivateCompleted;
         public event DeactivateCompletedEventHandler DeactivateCompleted
         {
-            add { u += value; }
-            remove { u -= value; }
+            add { deactivateCompleted += value; }
+            remove { deactivateCompleted -= value; }
         }
 
 
@@ -656,7 +656,7 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.Deactivate)
                  {
-                     if (u != null)
+                     if (deactivateCompleted != null)
                      {
                          if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
@@ -681,7 +681,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                u(this, e);
+                deactivateCompleted(this, e);
             }
             catch (Exception ex)
             {
@@ -796,11 +796,11 @@ namespace SOLVEFEN.TimApi
         }
 
 
-        private DccRatesCompletedEventHandler v;
+        private DccRatesCompletedEventHandler dccRatesCompleted;
         public event DccRatesCompletedEventHandler DccRatesCompleted
         {
-            add { v += value; }
-            remove { v -= value; }
+            add { dccRatesCompleted += value; }
+            remove { dccRatesCompleted -= value; }
         }
 
 
@@ -832,7 +832,7 @@ namespace SOLVEFEN.TimApi
             }
             else if (RunningRequest == RequestTypes.DccRates)
                  {
-                     if (v != null)
+                     if (dccRatesCompleted != null)
                      {
                          if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                              m_AsyncOp.
@@ -857,7 +857,7 @@ namespace SOLVEFEN.TimApi
             //notify user App
             try
             {
-                v(this, e);
+                dccRatesCompleted(this, e);
             }
             catch (Exception ex)
             {

@@ -98,7 +98,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it of
         ///     its completion of the call to CashRegisterReceiptRequest.
         /// </summary>
-        private ReceiptRequestCompletedEventHandler ac;
+        private ReceiptRequestCompletedEventHandler receiptRequestCompleted;
         public event ReceiptRequestCompletedEventHandler ReceiptRequestCompleted
         {
             add
@@ -107,11 +107,11 @@ namespace SOLVEFEN.TimApi
                 ReceiptRequestCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ac;
+                    handler = receiptRequestCompleted;
                     newHandler =
                         (ReceiptRequestCompletedEventHandler) Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ac, newHandler, handler) != handler);
+                    ref receiptRequestCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -119,11 +119,11 @@ namespace SOLVEFEN.TimApi
                 ReceiptRequestCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ac;
+                    handler = receiptRequestCompleted;
                     newHandler =
                         (ReceiptRequestCompletedEventHandler) Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ac, newHandler, handler) != handler);
+                    ref receiptRequestCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -163,7 +163,7 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.ReceiptRequest)
-                && (ac != null))
+                && (receiptRequestCompleted != null))
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -189,7 +189,7 @@ namespace SOLVEFEN.TimApi
             logger.entering(CLASS_NAME, "ReceiptRequestCompleted");
             try
             {
-                ac(this, evArgs);
+                receiptRequestCompleted(this, evArgs);
             }
             catch(System.Exception ex)
             {
@@ -275,7 +275,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to Reconfig.
         /// </summary>
-        private ReconfigCompletedEventHandler ad;
+        private ReconfigCompletedEventHandler reconfigCompleted;
         public event ReconfigCompletedEventHandler ReconfigCompleted
         {
             add
@@ -284,11 +284,11 @@ namespace SOLVEFEN.TimApi
                 ReconfigCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ad;
+                    handler = reconfigCompleted;
                     newHandler =
                         (ReconfigCompletedEventHandler) Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ad, newHandler, handler) != handler);
+                    ref reconfigCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -296,11 +296,11 @@ namespace SOLVEFEN.TimApi
                 ReconfigCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ad;
+                    handler = reconfigCompleted;
                     newHandler =
                         (ReconfigCompletedEventHandler) Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ad, newHandler, handler) != handler);
+                    ref reconfigCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -340,7 +340,7 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.Reconfig)
-                && (ad != null))
+                && (reconfigCompleted != null))
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -366,7 +366,7 @@ namespace SOLVEFEN.TimApi
             logger.entering(CLASS_NAME, "ReconfigCompleted");
             try
             {
-                ad(this, evArgs);
+                reconfigCompleted(this, evArgs);
             }
             catch(System.Exception ex)
             {
@@ -452,7 +452,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to Rollback.
         /// </summary>
-        private RollbackCompletedEventHandler ae;
+        private RollbackCompletedEventHandler rollbackCompleted;
         public event RollbackCompletedEventHandler RollbackCompleted
         {
             add
@@ -461,11 +461,11 @@ namespace SOLVEFEN.TimApi
                 RollbackCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ae;
+                    handler = rollbackCompleted;
                     newHandler =
                         (RollbackCompletedEventHandler) Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ae, newHandler, handler) != handler);
+                    ref rollbackCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -473,11 +473,11 @@ namespace SOLVEFEN.TimApi
                 RollbackCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ae;
+                    handler = rollbackCompleted;
                     newHandler =
                         (RollbackCompletedEventHandler) Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ae, newHandler, handler) != handler);
+                    ref rollbackCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -517,7 +517,7 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.Rollback)
-                && (ae != null))
+                && (rollbackCompleted != null))
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -543,7 +543,7 @@ namespace SOLVEFEN.TimApi
             logger.entering(CLASS_NAME, "RollbackCompleted");
             try
             {
-                ae(this, evArgs);
+                rollbackCompleted(this, evArgs);
             }
             catch(System.Exception ex)
             {
@@ -629,7 +629,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to SoftwareUpdate.
         /// </summary>
-        private SoftwareUpdateCompletedEventHandler af;
+        private SoftwareUpdateCompletedEventHandler softwareUpdateCompleted;
         public event SoftwareUpdateCompletedEventHandler SoftwareUpdateCompleted
         {
             add
@@ -638,11 +638,11 @@ namespace SOLVEFEN.TimApi
                 SoftwareUpdateCompletedEventHandler newHandler;
                 do
                 {
-                    handler = af;
+                    handler = softwareUpdateCompleted;
                     newHandler =
                         (SoftwareUpdateCompletedEventHandler) Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref af, newHandler, handler) != handler);
+                    ref softwareUpdateCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -650,11 +650,11 @@ namespace SOLVEFEN.TimApi
                 SoftwareUpdateCompletedEventHandler newHandler;
                 do
                 {
-                    handler = af;
+                    handler = softwareUpdateCompleted;
                     newHandler =
                         (SoftwareUpdateCompletedEventHandler) Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref af, newHandler, handler) != handler);
+                    ref softwareUpdateCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -694,7 +694,7 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.SoftwareUpdate)
-                && (af != null))
+                && (softwareUpdateCompleted != null))
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -720,7 +720,7 @@ namespace SOLVEFEN.TimApi
             logger.entering(CLASS_NAME, "SoftwareUpdateCompleted");
             try
             {
-                af(this, evArgs);
+                softwareUpdateCompleted(this, evArgs);
             }
             catch(System.Exception ex)
             {
@@ -806,7 +806,7 @@ namespace SOLVEFEN.TimApi
         ///     Triggered by the user application to notify it
         ///     of its completion of the call to SystemInformation.
         /// </summary>
-        private SystemInformationCompletedEventHandler ag;
+        private SystemInformationCompletedEventHandler systemInformationCompleted;
         public event SystemInformationCompletedEventHandler SystemInformationCompleted
         {
             add
@@ -815,11 +815,11 @@ namespace SOLVEFEN.TimApi
                 SystemInformationCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ag;
+                    handler = systemInformationCompleted;
                     newHandler =
                         (SystemInformationCompletedEventHandler) Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ag, newHandler, handler) != handler);
+                    ref systemInformationCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -827,11 +827,11 @@ namespace SOLVEFEN.TimApi
                 SystemInformationCompletedEventHandler newHandler;
                 do
                 {
-                    handler = ag;
+                    handler = systemInformationCompleted;
                     newHandler =
                         (SystemInformationCompletedEventHandler) Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(
-                    ref ag, newHandler, handler) != handler);
+                    ref systemInformationCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -871,7 +871,7 @@ namespace SOLVEFEN.TimApi
                 CommandCompleted();
             }
             else if ((RunningRequest == RequestTypes.SystemInformation)
-                && (ag != null))
+                && (systemInformationCompleted != null))
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -897,7 +897,7 @@ namespace SOLVEFEN.TimApi
             logger.entering(CLASS_NAME, "SystemInformationCompleted");
             try
             {
-                ag(this, evArgs);
+                systemInformationCompleted(this, evArgs);
             }
             catch(System.Exception ex)
             {

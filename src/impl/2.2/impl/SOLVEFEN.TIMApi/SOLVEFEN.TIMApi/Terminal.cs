@@ -41,7 +41,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="OpenMaintenanceWindowAsync()">OpenMaintenanceWindow</see> operation 
         /// completes.
         /// </summary>
-        private OpenMaintenanceWindowCompletedEventHandler al;
+        private OpenMaintenanceWindowCompletedEventHandler openMaintenanceWindowCompleted;
         public event OpenMaintenanceWindowCompletedEventHandler OpenMaintenanceWindowCompleted
         {
             add
@@ -51,10 +51,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = al;
+                    handler = openMaintenanceWindowCompleted;
                     newHandler = (OpenMaintenanceWindowCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref al, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref openMaintenanceWindowCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -63,10 +63,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = al;
+                    handler = openMaintenanceWindowCompleted;
                     newHandler = (OpenMaintenanceWindowCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref al, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref openMaintenanceWindowCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -106,7 +106,7 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch OpenMaintenanceWindowCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.OpenMaintenanceWindow && al != null)
+            else if (RunningRequest == RequestTypes.OpenMaintenanceWindow && openMaintenanceWindowCompleted != null)
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -135,7 +135,7 @@ namespace SOLVEFEN.TimApi
 
             try
             {
-                al(this, asyncArgs);
+                openMaintenanceWindowCompleted(this, asyncArgs);
             }
             catch (Exception exception)
             {
@@ -237,7 +237,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="CloseMaintenanceWindowAsync()">CloseMaintenanceWindow</see> operation 
         /// completes.
         /// </summary>
-        private CloseMaintenanceWindowCompletedEventHandler am;
+        private CloseMaintenanceWindowCompletedEventHandler closeMaintenanceWindowCompleted;
         public event CloseMaintenanceWindowCompletedEventHandler CloseMaintenanceWindowCompleted
         {
             add
@@ -247,10 +247,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = am;
+                    handler = closeMaintenanceWindowCompleted;
                     newHandler = (CloseMaintenanceWindowCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref am, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref closeMaintenanceWindowCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -259,10 +259,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = am;
+                    handler = closeMaintenanceWindowCompleted;
                     newHandler = (CloseMaintenanceWindowCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref am, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref closeMaintenanceWindowCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -303,7 +303,7 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch CloseMaintenanceWindowCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.CloseMaintenanceWindow && am != null)
+            else if (RunningRequest == RequestTypes.CloseMaintenanceWindow && closeMaintenanceWindowCompleted != null)
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -332,7 +332,7 @@ namespace SOLVEFEN.TimApi
 
             try
             {
-                am(this, asyncArgs);
+                closeMaintenanceWindowCompleted(this, asyncArgs);
             }
             catch (Exception exception)
             {
@@ -433,7 +433,7 @@ namespace SOLVEFEN.TimApi
         /// <summary>
         /// Occurs when the <see cref="ActivateServiceMenuAsync()">ActivateServiceMenu</see> operation completes.
         /// </summary>
-        private ActivateServiceMenuCompletedEventHandler an;
+        private ActivateServiceMenuCompletedEventHandler activateServiceMenuCompleted;
         public event ActivateServiceMenuCompletedEventHandler ActivateServiceMenuCompleted
         {
             add
@@ -443,10 +443,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = an;
+                    handler = activateServiceMenuCompleted;
                     newHandler = (ActivateServiceMenuCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref an, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref activateServiceMenuCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -455,10 +455,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = an;
+                    handler = activateServiceMenuCompleted;
                     newHandler = (ActivateServiceMenuCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref an, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref activateServiceMenuCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -498,7 +498,7 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch ActivateServiceMenuCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.ActivateServiceMenu && an != null)
+            else if (RunningRequest == RequestTypes.ActivateServiceMenu && activateServiceMenuCompleted != null)
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -527,7 +527,7 @@ namespace SOLVEFEN.TimApi
 
             try
             {
-                an(this, asyncArgs);
+                activateServiceMenuCompleted(this, asyncArgs);
             }
             catch (Exception exception)
             {
@@ -615,7 +615,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="OpenDialogModeAsync">OpenDialogMode</see> operation 
         /// completes.
         /// </summary>
-        private OpenDialogModeCompletedEventHandler ao;
+        private OpenDialogModeCompletedEventHandler openDialogModeCompleted;
         public event OpenDialogModeCompletedEventHandler OpenDialogModeCompleted
         {
             add
@@ -625,10 +625,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = ao;
+                    handler = openDialogModeCompleted;
                     newHandler = (OpenDialogModeCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref ao, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref openDialogModeCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -637,10 +637,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = ao;
+                    handler = openDialogModeCompleted;
                     newHandler = (OpenDialogModeCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref ao, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref openDialogModeCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -680,7 +680,7 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch OpenDialogModeCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.OpenDialogMode && ao != null)
+            else if (RunningRequest == RequestTypes.OpenDialogMode && openDialogModeCompleted != null)
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -709,7 +709,7 @@ namespace SOLVEFEN.TimApi
 
             try
             {
-                ao(this, asyncArgs);
+                openDialogModeCompleted(this, asyncArgs);
             }
             catch (Exception exception)
             {
@@ -807,7 +807,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="CloseDialogModeAsync()">CloseDialogMode</see> operation 
         /// completes.
         /// </summary>
-        private CloseDialogModeCompletedEventHandler ap;
+        private CloseDialogModeCompletedEventHandler closeDialogModeCompleted;
         public event CloseDialogModeCompletedEventHandler CloseDialogModeCompleted
         {
             add
@@ -817,10 +817,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = ap;
+                    handler = closeDialogModeCompleted;
                     newHandler = (CloseDialogModeCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref ap, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref closeDialogModeCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -829,10 +829,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = ap;
+                    handler = closeDialogModeCompleted;
                     newHandler = (CloseDialogModeCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref ap, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref closeDialogModeCompleted, newHandler, handler) != handler);
             }
         }
 
@@ -872,7 +872,7 @@ namespace SOLVEFEN.TimApi
             // but transaction can get fast a new command so next instruction is not executed in the right context
             // to launch CloseDialogModeCompletedThread() thread
             }
-            else if (RunningRequest == RequestTypes.CloseDialogMode && ap != null)
+            else if (RunningRequest == RequestTypes.CloseDialogMode && closeDialogModeCompleted != null)
             {
                 if (UseAsyncOperationInSyncContext && m_AsyncOp != null)
                 {
@@ -901,7 +901,7 @@ namespace SOLVEFEN.TimApi
 
             try
             {
-                ap(this, asyncArgs);
+                closeDialogModeCompleted(this, asyncArgs);
             }
             catch (Exception exception)
             {
@@ -1002,7 +1002,7 @@ namespace SOLVEFEN.TimApi
         /// Occurs when the <see cref="ShowSignatureCaptureAsync(ShowSignatureCaptureRequest)">ShowSignatureCapture</see> operation 
         /// completes.
         /// </summary>
-        private ShowSignatureCaptureCompletedEventHandler aq;
+        private ShowSignatureCaptureCompletedEventHandler showSignatureCaptureCompleted;
         public event ShowSignatureCaptureCompletedEventHandler ShowSignatureCaptureCompleted
         {
             add
@@ -1012,10 +1012,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = aq;
+                    handler = showSignatureCaptureCompleted;
                     newHandler = (ShowSignatureCaptureCompletedEventHandler)System.Delegate.Combine(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref aq, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref showSignatureCaptureCompleted, newHandler, handler) != handler);
             }
             remove
             {
@@ -1024,10 +1024,10 @@ namespace SOLVEFEN.TimApi
 
                 do
                 {
-                    handler = aq;
+                    handler = showSignatureCaptureCompleted;
                     newHandler = (ShowSignatureCaptureCompletedEventHandler)System.Delegate.Remove(handler, value);
                 }
-                while (System.Threading.Interlocked.CompareExchange(ref aq, newHandler, handler) != handler);
+                while (System.Threading.Interlocked.CompareExchange(ref showSignatureCaptureCompleted, newHandler, handler) != handler);
             }
         }
         #endregion
