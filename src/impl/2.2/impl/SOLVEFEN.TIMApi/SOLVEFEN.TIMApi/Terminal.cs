@@ -126,7 +126,6 @@ namespace SOLVEFEN.TimApi
         }
 
         // Thread to allow fast start a new command
-        // b15849
         private void OpenMaintenanceWindowCompletedThread(Object eventArgs)
         {
             OpenMaintenanceWindowCompletedEventArgs asyncArgs = eventArgs as OpenMaintenanceWindowCompletedEventArgs;
@@ -142,9 +141,7 @@ namespace SOLVEFEN.TimApi
                 logger.log(Level.SEVERE, "OpenMaintenanceWindowCompleted Failed in UserApplication", exception);
             }
 
-            // bug 17383
             m_RunningRequest = RequestTypes.NoRequest;
-            // END bug 17383
 
             logger.exiting(CLASS_NAME, "OpenMaintenanceWindowCompleted");
         }
@@ -231,8 +228,6 @@ namespace SOLVEFEN.TimApi
             logger.exiting(CLASS_NAME, "CloseMaintenanceWindowAsync");
         }
 
-        // b15891
-
         /// <summary>
         /// Occurs when the <see cref="CloseMaintenanceWindowAsync()">CloseMaintenanceWindow</see> operation 
         /// completes.
@@ -266,7 +261,6 @@ namespace SOLVEFEN.TimApi
             }
         }
 
-        // b15876
         internal void notifyCloseMaintenanceWindowCompleted(TimException exception)
         {            
             if (logger.isLoggable(Level.FINEST))
@@ -323,7 +317,6 @@ namespace SOLVEFEN.TimApi
         }
 
         // Thread to allow fast start a new command
-        // b15849
         private void CloseMaintenanceWindowCompletedThread(Object eventArgs)
         {
             CloseMaintenanceWindowCompletedEventArgs asyncArgs = eventArgs as CloseMaintenanceWindowCompletedEventArgs;
@@ -339,9 +332,7 @@ namespace SOLVEFEN.TimApi
                 logger.log(Level.SEVERE, "CloseMaintenanceWindowCompleted Failed in UserApplication", exception);
             }
 
-            // bug 17383
             m_RunningRequest = RequestTypes.NoRequest;
-            // END bug 17383
             
             logger.exiting(CLASS_NAME, "CloseMaintenanceWindowCompleted");
         }
@@ -518,7 +509,6 @@ namespace SOLVEFEN.TimApi
         }
 
         // Thread to allow fast start a new command
-        // b15849
         private void ActivateServiceMenuCompletedThread(Object eventArgs)
         {
             ActivateServiceMenuCompletedEventArgs asyncArgs = eventArgs as ActivateServiceMenuCompletedEventArgs;
@@ -534,9 +524,7 @@ namespace SOLVEFEN.TimApi
                 logger.log(Level.SEVERE, "ActivateServiceMenuCompleted Failed in UserApplication", exception);
             }
 
-            // bug 17383
             m_RunningRequest = RequestTypes.NoRequest;
-            // END bug 17383
             
             logger.exiting(CLASS_NAME, "ActivateServiceMenuCompleted");
         }
@@ -700,7 +688,6 @@ namespace SOLVEFEN.TimApi
         }
 
         // Thread to allow fast start a new command
-        // b15849
         private void OpenDialogModeCompletedThread(Object eventArgs)
         {
             OpenDialogModeCompletedEventArgs asyncArgs = eventArgs as OpenDialogModeCompletedEventArgs;
@@ -716,9 +703,7 @@ namespace SOLVEFEN.TimApi
                 logger.log(Level.SEVERE, "OpenDialogModeCompleted Failed in UserApplication", exception);
             }
 
-            // bug 17383
             m_RunningRequest = RequestTypes.NoRequest;
-            // END bug 17383
             
             logger.exiting(CLASS_NAME, "OpenDialogModeCompleted");
         }
@@ -892,7 +877,6 @@ namespace SOLVEFEN.TimApi
         }
 
         // Thread to allow fast start a new command
-        // b15849
         private void CloseDialogModeCompletedThread(Object eventArgs)
         {
             CloseDialogModeCompletedEventArgs asyncArgs = eventArgs as CloseDialogModeCompletedEventArgs;
@@ -908,9 +892,7 @@ namespace SOLVEFEN.TimApi
                 logger.log(Level.SEVERE, "CloseDialogModeCompleted Failed in UserApplication", exception);
             }
 
-            // bug 17383
             m_RunningRequest = RequestTypes.NoRequest;
-            // END bug 17383
             
             logger.exiting(CLASS_NAME, "CloseDialogModeCompleted");
         }
