@@ -63,7 +63,7 @@ namespace SOLVEFEN.TimApi
             set { this.connectionIPString = value; }
         }
 
-        internal int connectionIPPort = 7784;
+        internal int connectionIPPort = Comm.SocketCommEndpoint.DEFAULT_SIXMLTCP_TERMINAL_PORT;
 
         public int ConnectionIPPort
         {
