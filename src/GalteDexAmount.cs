@@ -22,7 +22,7 @@ namespace SOLVEFEN.TimApi
         {
             get
             {
-                decimal dec = (decimal)this.m_value;
+                decimal dec = this.m_value;
                 for (int i = 1; i <= m_exponent; i++)
                 {
                     dec = dec / 10;
@@ -118,7 +118,7 @@ namespace SOLVEFEN.TimApi
         /// </summary>
         public override string ToString()
         {
-            decimal dec = (decimal)this.m_value;
+            decimal dec = this.m_value;
             for (int i = 1; i <= m_exponent; i++)
             {
                 dec = dec / 10;
@@ -175,7 +175,7 @@ namespace SOLVEFEN.TimApi
         {
             get
             {
-                decimal dec = (decimal)this.m_rate;
+                decimal dec = this.m_rate;
                 for (int i = 1; i <= m_rateExponent; i++)
                 {
                     dec = dec / 10;
@@ -188,7 +188,7 @@ namespace SOLVEFEN.TimApi
         {
             get
             {
-                decimal dec = (decimal)this.m_markup;
+                decimal dec = this.m_markup;
                 for (int i = 1; i <= m_markupExponent; i++)
                 {
                     dec = dec / 10;

@@ -71,14 +71,14 @@ namespace SOLVEFEN.TimApi.StateMachine
             SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptionList printoptionList = new SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptionList();
             PrintOption printOption = terminal.PrintOptions.Merchant;
             SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions merchant = new SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions();
-            merchant.PrintFlags = (long)SOLVEFEN.TimApi.Protocol.Constants.PrintFlag.convert(printOption.PrintFlags);
+            merchant.PrintFlags = SOLVEFEN.TimApi.Protocol.Constants.PrintFlag.convert(printOption.PrintFlags);
             merchant.PrintFormat = SOLVEFEN.TimApi.Protocol.Constants.PrintFormat.convert(printOption.PrintFormat);
             merchant.PrintWidth = printOption.PrintWidth;
             merchant.Recipient = SOLVEFEN.TimApi.Protocol.Constants.Recipient.convert(SOLVEFEN.TimApi.Constants.Recipient.Merchant);
             printoptionList.PrintOptions.Add(merchant);
             printOption = terminal.PrintOptions.Cardholder;
             SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions cardholder = new SOLVEFEN.TimApi.Protocol.Galtedex.PrintOptions();
-            cardholder.PrintFlags = (long)SOLVEFEN.TimApi.Protocol.Constants.PrintFlag.convert(printOption.PrintFlags);
+            cardholder.PrintFlags = SOLVEFEN.TimApi.Protocol.Constants.PrintFlag.convert(printOption.PrintFlags);
             cardholder.PrintFormat = SOLVEFEN.TimApi.Protocol.Constants.PrintFormat.convert(printOption.PrintFormat);
             cardholder.PrintWidth = printOption.PrintWidth;
             cardholder.Recipient = SOLVEFEN.TimApi.Protocol.Constants.Recipient.convert(SOLVEFEN.TimApi.Constants.Recipient.Cardholder);

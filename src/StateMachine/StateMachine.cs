@@ -1942,7 +1942,7 @@ namespace SOLVEFEN.TimApi.StateMachine
                 }
 
                 backend.ConfigData = new ConfigData(
-                    (List<string>)receiptHeaderLines,
+                    receiptHeaderLines,
                     response.ConfigData.Language
                 );
 

@@ -55,7 +55,7 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
 
 			foreach(SOLVEFEN.TimApi.Constants.FinancialTransactions v in value)
 			{
-				result = (Int32)(result | timApi2Protocol[v]);
+				result = result | timApi2Protocol[v];
 			}
 			
 			return result;

@@ -7,12 +7,12 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     static Dictionary<string ,SOLVEFEN.TimApi.Constants.Reason> protocol2TimApi ;
     public static string convert(SOLVEFEN.TimApi.Constants.Reason value)
     {
-      return timApi2Protocol[(SOLVEFEN.TimApi.Constants.Reason)value];
+      return timApi2Protocol[value];
     }
 
     public static SOLVEFEN.TimApi.Constants.Reason convert(string value)
     {
-      return protocol2TimApi[(string)value];
+      return protocol2TimApi[value];
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     /// <returns>Enumeration value of type Reason</returns>
     public static SOLVEFEN.TimApi.Constants.Reason convertIfValid(string value)
     {
-      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[(string)value]:SOLVEFEN.TimApi.Constants.Reason.Unknown;
+      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[value]:SOLVEFEN.TimApi.Constants.Reason.Unknown;
     }
 
     static Reason()
@@ -57,12 +57,12 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     static Dictionary<string ,SOLVEFEN.TimApi.Constants.BrandMode> protocol2TimApi ;
     public static string convert(SOLVEFEN.TimApi.Constants.BrandMode value)
     {
-      return timApi2Protocol[(SOLVEFEN.TimApi.Constants.BrandMode)value];
+      return timApi2Protocol[value];
     }
 
     public static SOLVEFEN.TimApi.Constants.BrandMode convert(string value)
     {
-      return protocol2TimApi[(string)value];
+      return protocol2TimApi[value];
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     /// <returns>Enumeration value of type BrandMode</returns>
     public static SOLVEFEN.TimApi.Constants.BrandMode convertIfValid(string value)
     {
-      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[(string)value]:SOLVEFEN.TimApi.Constants.BrandMode.Unknown;
+      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[value]:SOLVEFEN.TimApi.Constants.BrandMode.Unknown;
     }
 
     static BrandMode()
@@ -97,12 +97,12 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     static Dictionary<string ,SOLVEFEN.TimApi.Constants.BrandBarBrand> protocol2TimApi ;
     public static string convert(SOLVEFEN.TimApi.Constants.BrandBarBrand value)
     {
-      return timApi2Protocol[(SOLVEFEN.TimApi.Constants.BrandBarBrand)value];
+      return timApi2Protocol[value];
     }
 
     public static SOLVEFEN.TimApi.Constants.BrandBarBrand convert(string value)
     {
-      return protocol2TimApi[(string)value];
+      return protocol2TimApi[value];
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ namespace SOLVEFEN.TimApi.Protocol.Constants
     /// <returns>Enumeration value of type BrandBarBrand</returns>
     public static SOLVEFEN.TimApi.Constants.BrandBarBrand convertIfValid(string value)
     {
-      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[(string)value]:SOLVEFEN.TimApi.Constants.BrandBarBrand.Unknown;
+      return protocol2TimApi.ContainsKey(value)?protocol2TimApi[value]:SOLVEFEN.TimApi.Constants.BrandBarBrand.Unknown;
     }
 
     static BrandBarBrand()

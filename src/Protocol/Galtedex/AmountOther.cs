@@ -29,7 +29,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_value = (node.getTextContent().Length > 0) ? Convert.ToInt64(node.getTextContent()) : 0;
             if (xmlHasAttribute(node, "Currency"))
             {
-              m_Currency = (String)xmlGetAttribute(node, "Currency");
+              m_Currency = xmlGetAttribute(node, "Currency");
             }
 
             if (xmlHasAttribute(node, "Exponent"))
@@ -85,7 +85,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
     
       if (m_Currency != null)
       {
-        xmlSetAttribute(node, "Currency", (String)m_Currency);
+        xmlSetAttribute(node, "Currency", m_Currency);
       }
     
       if (m_Exponent != null)

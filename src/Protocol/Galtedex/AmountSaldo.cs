@@ -26,7 +26,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             m_value = (node.getTextContent().Length > 0) ? Convert.ToInt64(node.getTextContent()) : 0;
             if (xmlHasAttribute(node, "Currency"))
             {
-              m_Currency = (String)xmlGetAttribute(node, "Currency");
+              m_Currency = xmlGetAttribute(node, "Currency");
             }
 
     }
@@ -65,7 +65,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
     
       if (m_Currency != null)
       {
-        xmlSetAttribute(node, "Currency", (String)m_Currency);
+        xmlSetAttribute(node, "Currency", m_Currency);
       }
 
       return node;

@@ -23,7 +23,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
         }
 
-        public ConfigData(ConfigData value) : base((Container) value)
+        public ConfigData(ConfigData value) : base(value)
         {
             foreach (ReceiptHeader receiptHeader in value.m_ReceiptHeader)
                 m_ReceiptHeader.Add(new ReceiptHeader(receiptHeader));

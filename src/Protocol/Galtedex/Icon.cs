@@ -14,7 +14,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
         }
 
-        public Icon(Icon value) : base((Container) value)
+        public Icon(Icon value) : base(value)
         {
         }
 

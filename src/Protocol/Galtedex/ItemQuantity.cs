@@ -18,7 +18,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
         }
 
-        public ItemQuantity(ItemQuantity value) : base((Container) value)
+        public ItemQuantity(ItemQuantity value) : base(value)
         {
             m_value = value.m_value;
             m_ItemQuantityType = value.m_ItemQuantityType;
@@ -32,7 +32,6 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
                 m_ItemQuantityType = xmlGetAttribute(node, "ItemQuantityType");
             if (xmlHasAttribute(node, "Exponent"))
                 m_Exponent =
-                    (long?)
                         ((xmlGetAttribute(node, "Exponent").Length > 0)
                             ? Convert.ToInt64(xmlGetAttribute(node, "Exponent"))
                             : 0);

@@ -17,7 +17,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
         }
 
-        public LoyaltyInformation(LoyaltyInformation value) : base((Container) value)
+        public LoyaltyInformation(LoyaltyInformation value) : base(value)
         {
             m_value = value.m_value;
             m_LoyaltyInfoType = value.m_LoyaltyInfoType;

@@ -27,7 +27,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
         {
         }
 
-        public PrintData(PrintData value) : base((Container) value)
+        public PrintData(PrintData value) : base(value)
         {
             foreach (Receipt receipt in value.m_Receipt)
                 m_Receipt.Add(new Receipt(receipt));

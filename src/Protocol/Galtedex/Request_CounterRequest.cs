@@ -37,13 +37,13 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             // attributes
             if (xmlHasAttribute(node, "FunctionGroup"))
             {
-              m_FunctionGroup = (String)xmlGetAttribute(node, "FunctionGroup");
+              m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
             }
 
            
             if (xmlHasAttribute(node, "Function"))
             {
-              m_Function = (String)xmlGetAttribute(node, "Function");
+              m_Function = xmlGetAttribute(node, "Function");
             }
 
            
@@ -55,7 +55,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
            
             // elements
             if (xmlHasChild(node, "galtedex:CounterType"))
-              m_CounterType = (String)xmlGetChild(node, "galtedex:CounterType").getTextContent();
+              m_CounterType = xmlGetChild(node, "galtedex:CounterType").getTextContent();
     }
 
     public String FunctionGroup
@@ -130,12 +130,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
       if (m_FunctionGroup != null)
       {
-        xmlSetAttribute(node, "FunctionGroup", (String)m_FunctionGroup);
+        xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
       }
 
       if (m_Function != null)
       {
-        xmlSetAttribute(node, "Function", (String)m_Function);
+        xmlSetAttribute(node, "Function", m_Function);
       }
 
       if (m_SequenceNumber != null)
@@ -146,7 +146,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
       if (m_CounterType != null)
       {
-        xmlAddChild(node, "galtedex:CounterType", (String)m_CounterType);
+        xmlAddChild(node, "galtedex:CounterType", m_CounterType);
       }
 
       return node;

@@ -18,7 +18,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             Function = "FinalizePurchase";
         }
 
-        public Request_FinalizePurchase(Request_FinalizePurchase value) : base((Message) value)
+        public Request_FinalizePurchase(Request_FinalizePurchase value) : base(value)
         {
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
@@ -37,7 +37,6 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
                 m_Function = xmlGetAttribute(node, "Function");
             if (xmlHasAttribute(node, "SequenceNumber"))
                 m_SequenceNumber =
-                    (long?)
                         ((xmlGetAttribute(node, "SequenceNumber").Length > 0)
                             ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber"))
                             : 0);

@@ -14,7 +14,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             Function = "OpenDialogMode";
         }
 
-        public Request_OpenDialogMode(Request_OpenDialogMode value) : base((Message) value)
+        public Request_OpenDialogMode(Request_OpenDialogMode value) : base(value)
         {
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
@@ -29,7 +29,6 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
                 m_Function = xmlGetAttribute(node, "Function");
             if (xmlHasAttribute(node, "SequenceNumber"))
                 m_SequenceNumber =
-                    (long?)
                         ((xmlGetAttribute(node, "SequenceNumber").Length > 0)
                             ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber"))
                             : 0);

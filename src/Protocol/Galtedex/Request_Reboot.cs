@@ -35,13 +35,13 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             // attributes
             if (xmlHasAttribute(node, "FunctionGroup"))
             {
-              m_FunctionGroup = (String)xmlGetAttribute(node, "FunctionGroup");
+              m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
             }
 
            
             if (xmlHasAttribute(node, "Function"))
             {
-              m_Function = (String)xmlGetAttribute(node, "Function");
+              m_Function = xmlGetAttribute(node, "Function");
             }
 
            
@@ -112,12 +112,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
       if (m_FunctionGroup != null)
       {
-        xmlSetAttribute(node, "FunctionGroup", (String)m_FunctionGroup);
+        xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
       }
 
       if (m_Function != null)
       {
-        xmlSetAttribute(node, "Function", (String)m_Function);
+        xmlSetAttribute(node, "Function", m_Function);
       }
 
       if (m_SequenceNumber != null)

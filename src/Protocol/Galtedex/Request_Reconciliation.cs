@@ -33,9 +33,9 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
                 this.m_Function = xmlGetAttribute(node, "Function");
             }
             if (xmlHasAttribute(node, "SequenceNumber")) {
-                this.m_SequenceNumber = ((System.Nullable<long>)((xmlGetAttribute(node, "SequenceNumber").Length > 0) 
+                this.m_SequenceNumber = ((xmlGetAttribute(node, "SequenceNumber").Length > 0) 
                             ? System.Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) 
-                            : 0));
+                            : 0);
             }
         }
         

@@ -30,14 +30,14 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
         
         public ResourceData(XmlNode node) {
             if (xmlHasAttribute(node, "ResourceId")) {
-                this.m_ResourceId = ((System.Nullable<int>)((xmlGetAttribute(node, "ResourceId").Length > 0) 
+                this.m_ResourceId = ((xmlGetAttribute(node, "ResourceId").Length > 0) 
                             ? System.Convert.ToInt32(xmlGetAttribute(node, "ResourceId")) 
-                            : 0));
+                            : 0);
             }
             if (xmlHasAttribute(node, "Timeout")) {
-                this.m_Timeout = ((System.Nullable<long>)((xmlGetAttribute(node, "Timeout").Length > 0) 
+                this.m_Timeout = ((xmlGetAttribute(node, "Timeout").Length > 0) 
                             ? System.Convert.ToInt64(xmlGetAttribute(node, "Timeout")) 
-                            : 0));
+                            : 0);
             }
             if (xmlHasAttribute(node, "Theme")) {
                 this.m_Theme = xmlGetAttribute(node, "Theme");

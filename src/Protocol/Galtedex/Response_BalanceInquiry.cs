@@ -21,7 +21,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             Function = "BalanceInquiry";
         }
 
-        public Response_BalanceInquiry(Response_BalanceInquiry value) : base((Message) value)
+        public Response_BalanceInquiry(Response_BalanceInquiry value) : base(value)
         {
             m_FunctionGroup = value.m_FunctionGroup;
             m_Function = value.m_Function;
@@ -43,13 +43,11 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
                 m_Function = xmlGetAttribute(node, "Function");
             if (xmlHasAttribute(node, "SequenceNumber"))
                 m_SequenceNumber =
-                    (long?)
                         ((xmlGetAttribute(node, "SequenceNumber").Length > 0)
                             ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber"))
                             : 0);
             if (xmlHasAttribute(node, "ResultCode"))
                 m_ResultCode =
-                    (long?)
                         ((xmlGetAttribute(node, "ResultCode").Length > 0)
                             ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode"))
                             : 0);

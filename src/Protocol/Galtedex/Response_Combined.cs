@@ -16,7 +16,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 		/// </summary>
 		/// <param name="value">original to copy from</param>
 		public Response_Combined(Response_Combined value) :
-				base((Message)value)
+				base(value)
 		{
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
@@ -49,15 +49,15 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (xmlHasAttribute(node, "SequenceNumber"))
 			{
-				m_SequenceNumber = (long)(xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
+				m_SequenceNumber = (xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
 			}
 			if (xmlHasAttribute(node, "ResultCode"))
 			{
-				m_ResultCode = (long)(xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
+				m_ResultCode = (xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
 			}
 			if (xmlHasAttribute(node, "TimeStamp"))
 			{
-				m_TimeStamp = (DateTime)GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
+				m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
 			}
 			if (xmlHasChild(node, "galtedex:Amount"))
 			{
@@ -327,19 +327,19 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_TimeStamp != null)
 			{
-				xmlSetAttribute(node, "TimeStamp", (String)SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
+				xmlSetAttribute(node, "TimeStamp", SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
 			}
 			if (m_Amount != null)
 			{
-				xmlAddChild(node, "galtedex:Amount", (Container)m_Amount);
+				xmlAddChild(node, "galtedex:Amount", m_Amount);
 			}
 			if (m_AmountDcc != null)
 			{
-				xmlAddChild(node, "galtedex:AmountDcc", (Container)m_AmountDcc);
+				xmlAddChild(node, "galtedex:AmountDcc", m_AmountDcc);
 			}
 			if (m_AmountSaldo != null)
 			{
-				xmlAddChild(node, "galtedex:AmountSaldo", (Container)m_AmountSaldo);
+				xmlAddChild(node, "galtedex:AmountSaldo", m_AmountSaldo);
 			}
 			if (m_Disclaimer != null)
 			{
@@ -351,19 +351,19 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_TransactionInformation != null)
 			{
-				xmlAddChild(node, "galtedex:TransactionInformation", (Container)m_TransactionInformation);
+				xmlAddChild(node, "galtedex:TransactionInformation", m_TransactionInformation);
 			}
 			if (m_PpInfo != null)
 			{
-				xmlAddChild(node, "galtedex:PpInfo", (Container)m_PpInfo);
+				xmlAddChild(node, "galtedex:PpInfo", m_PpInfo);
 			}
 			if (m_CardData != null)
 			{
-				xmlAddChild(node, "galtedex:CardData", (Container)m_CardData);
+				xmlAddChild(node, "galtedex:CardData", m_CardData);
 			}
 			if (m_BankingTransactionInformation != null)
 			{
-				xmlAddChild(node, "galtedex:BankingTransactionInformation", (Container)m_BankingTransactionInformation);
+				xmlAddChild(node, "galtedex:BankingTransactionInformation", m_BankingTransactionInformation);
 			}
 
 			return node;

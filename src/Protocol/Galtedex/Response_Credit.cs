@@ -57,13 +57,13 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             // attributes
             if (xmlHasAttribute(node, "FunctionGroup"))
             {
-              m_FunctionGroup = (String)xmlGetAttribute(node, "FunctionGroup");
+              m_FunctionGroup = xmlGetAttribute(node, "FunctionGroup");
             }
 
            
             if (xmlHasAttribute(node, "Function"))
             {
-              m_Function = (String)xmlGetAttribute(node, "Function");
+              m_Function = xmlGetAttribute(node, "Function");
             }
 
            
@@ -81,7 +81,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
            
             if (xmlHasAttribute(node, "TimeStamp"))
             {
-              m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", (String)xmlGetAttribute(node, "TimeStamp"));
+              m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
             }
 
            
@@ -100,10 +100,10 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
             // elements
             if (xmlHasChild(node, "galtedex:DccDisclaimer"))
-              m_DccDisclaimer = (String)xmlGetChild(node, "galtedex:DccDisclaimer").getTextContent();
+              m_DccDisclaimer = xmlGetChild(node, "galtedex:DccDisclaimer").getTextContent();
 
             if (xmlHasChild(node, "galtedex:Disclaimer"))
-              m_Disclaimer = (String)xmlGetChild(node, "galtedex:Disclaimer").getTextContent();
+              m_Disclaimer = xmlGetChild(node, "galtedex:Disclaimer").getTextContent();
 
             // containers
             if (xmlHasChild(node, "galtedex:CardData"))
@@ -308,12 +308,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
       if (m_FunctionGroup != null)
       {
-        xmlSetAttribute(node, "FunctionGroup", (String)m_FunctionGroup);
+        xmlSetAttribute(node, "FunctionGroup", m_FunctionGroup);
       }
 
       if (m_Function != null)
       {
-        xmlSetAttribute(node, "Function", (String)m_Function);
+        xmlSetAttribute(node, "Function", m_Function);
       }
 
       if (m_SequenceNumber != null)
@@ -355,12 +355,12 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 
       if (m_DccDisclaimer != null)
       {
-        xmlAddChild(node, "galtedex:DccDisclaimer", (String)m_DccDisclaimer);
+        xmlAddChild(node, "galtedex:DccDisclaimer", m_DccDisclaimer);
       }
 
       if (m_Disclaimer != null)
       {
-        xmlAddChild(node, "galtedex:Disclaimer", (String)m_Disclaimer);
+        xmlAddChild(node, "galtedex:Disclaimer", m_Disclaimer);
       }
 
       if (m_CardData != null)

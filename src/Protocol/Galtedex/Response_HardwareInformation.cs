@@ -16,7 +16,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 		/// </summary>
 		/// <param name="value">original to copy from</param>
 		public Response_HardwareInformation(Response_HardwareInformation value) :
-				base((Message)value)
+				base(value)
 		{
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
@@ -45,19 +45,19 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (xmlHasAttribute(node, "SequenceNumber"))
 			{
-				m_SequenceNumber = (long)(xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
+				m_SequenceNumber = (xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
 			}
 			if (xmlHasAttribute(node, "ResultCode"))
 			{
-				m_ResultCode = (long)(xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
+				m_ResultCode = (xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
 			}
 			if (xmlHasAttribute(node, "TimeStamp"))
 			{
-				m_TimeStamp = (DateTime)GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
+				m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
 			}
 			if (xmlHasChild(node, "galtedex:ErrorCode"))
 			{
-				m_ErrorCode = (long)(xmlGetChild(node, "galtedex:ErrorCode").getTextContent().Length > 0 ? Convert.ToInt64(xmlGetChild(node, "galtedex:ErrorCode").getTextContent()) : 0);
+				m_ErrorCode = (xmlGetChild(node, "galtedex:ErrorCode").getTextContent().Length > 0 ? Convert.ToInt64(xmlGetChild(node, "galtedex:ErrorCode").getTextContent()) : 0);
 			}
 			if (xmlHasChild(node, "galtedex:HardwareList"))
 			{
@@ -255,7 +255,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_TimeStamp != null)
 			{
-				xmlSetAttribute(node, "TimeStamp", (String)SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
+				xmlSetAttribute(node, "TimeStamp", SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
 			}
 			if (m_ErrorCode != null)
 			{
@@ -263,19 +263,19 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_HardwareList != null)
 			{
-				xmlAddChild(node, "galtedex:HardwareList", (Container)m_HardwareList);
+				xmlAddChild(node, "galtedex:HardwareList", m_HardwareList);
 			}
 			if (m_KernelVersionList != null)
 			{
-				xmlAddChild(node, "galtedex:KernelVersionList", (Container)m_KernelVersionList);
+				xmlAddChild(node, "galtedex:KernelVersionList", m_KernelVersionList);
 			}
 			if (m_SettingsList != null)
 			{
-				xmlAddChild(node, "galtedex:SettingsList", (Container)m_SettingsList);
+				xmlAddChild(node, "galtedex:SettingsList", m_SettingsList);
 			}
 			if (m_StatisticsList != null)
 			{
-				xmlAddChild(node, "galtedex:StatisticsList", (Container)m_StatisticsList);
+				xmlAddChild(node, "galtedex:StatisticsList", m_StatisticsList);
 			}
 
 			return node;

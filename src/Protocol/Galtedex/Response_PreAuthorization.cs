@@ -350,23 +350,23 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             }
             if ( m_Amount != null )
             {
-                xmlAddChild(node, "galtedex:Amount", m_Amount as Container);
+                xmlAddChild(node, "galtedex:Amount", m_Amount);
             }
             if ( m_AmountDcc != null )
             {
-                xmlAddChild(node, "galtedex:AmountDcc", m_AmountDcc as Container);
+                xmlAddChild(node, "galtedex:AmountDcc", m_AmountDcc);
             }
             if ( m_Basket != null )
             {
-                xmlAddChild(node, "galtedex:Basket", m_Basket as Container);
+                xmlAddChild(node, "galtedex:Basket", m_Basket);
             }
             if ( m_AdditionalInfoList != null )
             {
-                xmlAddChild(node, "galtedex:AdditionalInfoList", m_AdditionalInfoList as Container);
+                xmlAddChild(node, "galtedex:AdditionalInfoList", m_AdditionalInfoList);
             }
             if ( m_PrintData != null )
             {
-                xmlAddChild(node, "galtedex:PrintData", m_PrintData as Container);
+                xmlAddChild(node, "galtedex:PrintData", m_PrintData);
             }
             if ( m_DccDisclaimer != null )
             {
@@ -378,15 +378,15 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             }
             if ( m_AmountSaldo != null )
             {
-                xmlAddChild(node, "galtedex:AmountSaldo", m_AmountSaldo as Container);
+                xmlAddChild(node, "galtedex:AmountSaldo", m_AmountSaldo);
             }
             if ( m_CardData != null )
             {
-                xmlAddChild(node, "galtedex:CardData", m_CardData as Container);
+                xmlAddChild(node, "galtedex:CardData", m_CardData);
             }
             if ( m_TransactionInformation != null )
             {
-                xmlAddChild(node, "galtedex:TransactionInformation", m_TransactionInformation as Container);
+                xmlAddChild(node, "galtedex:TransactionInformation", m_TransactionInformation);
             }
 			return node;
 		}

@@ -16,7 +16,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 		/// </summary>
 		/// <param name="value">original to copy from</param>
 		public Response_PurchasePhoneAuthorized(Response_PurchasePhoneAuthorized value) :
-				base((Message)value)
+				base(value)
 		{
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
@@ -49,15 +49,15 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (xmlHasAttribute(node, "SequenceNumber"))
 			{
-				m_SequenceNumber = (long)(xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
+				m_SequenceNumber = (xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
 			}
 			if (xmlHasAttribute(node, "ResultCode"))
 			{
-				m_ResultCode = (long)(xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
+				m_ResultCode = (xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
 			}
 			if (xmlHasAttribute(node, "TimeStamp"))
 			{
-				m_TimeStamp = (DateTime)GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
+				m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
 			}
 			if (xmlHasChild(node, "galtedex:TransactionInformation"))
 			{
@@ -327,27 +327,27 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_TimeStamp != null)
 			{
-				xmlSetAttribute(node, "TimeStamp", (String)SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
+				xmlSetAttribute(node, "TimeStamp", SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
 			}
 			if (m_TransactionInformation != null)
 			{
-				xmlAddChild(node, "galtedex:TransactionInformation", (Container)m_TransactionInformation);
+				xmlAddChild(node, "galtedex:TransactionInformation", m_TransactionInformation);
 			}
 			if (m_Amount != null)
 			{
-				xmlAddChild(node, "galtedex:Amount", (Container)m_Amount);
+				xmlAddChild(node, "galtedex:Amount", m_Amount);
 			}
 			if (m_AmountDue != null)
 			{
-				xmlAddChild(node, "galtedex:AmountDue", (Container)m_AmountDue);
+				xmlAddChild(node, "galtedex:AmountDue", m_AmountDue);
 			}
 			if (m_AmountDcc != null)
 			{
-				xmlAddChild(node, "galtedex:AmountDcc", (Container)m_AmountDcc);
+				xmlAddChild(node, "galtedex:AmountDcc", m_AmountDcc);
 			}
 			if (m_AmountSaldo != null)
 			{
-				xmlAddChild(node, "galtedex:AmountSaldo", (Container)m_AmountSaldo);
+				xmlAddChild(node, "galtedex:AmountSaldo", m_AmountSaldo);
 			}
 			if (m_DccDisclaimer != null)
 			{
@@ -359,11 +359,11 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_CardData != null)
 			{
-				xmlAddChild(node, "galtedex:CardData", (Container)m_CardData);
+				xmlAddChild(node, "galtedex:CardData", m_CardData);
 			}
 			if (m_PrintData != null)
 			{
-				xmlAddChild(node, "galtedex:PrintData", (Container)m_PrintData);
+				xmlAddChild(node, "galtedex:PrintData", m_PrintData);
 			}
 
 			return node;

@@ -63,14 +63,14 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex {
                 this.m_Function = xmlGetAttribute(node, "Function");
             }
             if (xmlHasAttribute(node, "SequenceNumber")) {
-                this.m_SequenceNumber = ((System.Nullable<long>)((xmlGetAttribute(node, "SequenceNumber").Length > 0) 
+                this.m_SequenceNumber = ((xmlGetAttribute(node, "SequenceNumber").Length > 0) 
                             ? System.Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) 
-                            : 0));
+                            : 0);
             }
             if (xmlHasAttribute(node, "ResultCode")) {
-                this.m_ResultCode = ((System.Nullable<long>)((xmlGetAttribute(node, "ResultCode").Length > 0) 
+                this.m_ResultCode = ((xmlGetAttribute(node, "ResultCode").Length > 0) 
                             ? System.Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) 
-                            : 0));
+                            : 0);
             }
             if (xmlHasAttribute(node, "TimeStamp")) {
                 this.m_TimeStamp = ((System.Nullable<System.DateTime>)(GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"))));

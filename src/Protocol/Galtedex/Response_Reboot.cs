@@ -16,7 +16,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 		/// </summary>
 		/// <param name="value">original to copy from</param>
 		public Response_Reboot(Response_Reboot value) :
-				base((Message)value)
+				base(value)
 		{
 			m_FunctionGroup = value.m_FunctionGroup;
 			m_Function = value.m_Function;
@@ -40,15 +40,15 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (xmlHasAttribute(node, "SequenceNumber"))
 			{
-				m_SequenceNumber = (long)(xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
+				m_SequenceNumber = (xmlGetAttribute(node, "SequenceNumber").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "SequenceNumber")) : 0);
 			}
 			if (xmlHasAttribute(node, "ResultCode"))
 			{
-				m_ResultCode = (long)(xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
+				m_ResultCode = (xmlGetAttribute(node, "ResultCode").Length > 0 ? Convert.ToInt64(xmlGetAttribute(node, "ResultCode")) : 0);
 			}
 			if (xmlHasAttribute(node, "TimeStamp"))
 			{
-				m_TimeStamp = (DateTime)GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
+				m_TimeStamp = GetDTfromString("yyyyMMdd'T'HHmmssZ", xmlGetAttribute(node, "TimeStamp"));
 			}
 		}
 		#endregion
@@ -165,7 +165,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
 			}
 			if (m_TimeStamp != null)
 			{
-				xmlSetAttribute(node, "TimeStamp", (String)SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
+				xmlSetAttribute(node, "TimeStamp", SetStringfromDT("yyyyMMdd'T'HHmmssZ", m_TimeStamp.Value));
 			}
 
 			return node;

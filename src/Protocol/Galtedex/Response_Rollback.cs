@@ -188,7 +188,7 @@ namespace SOLVEFEN.TimApi.Protocol.Galtedex
             }
             if ( m_PrintData != null )
             {
-                xmlAddChild(node, "galtedex:PrintData", m_PrintData as Container);
+                xmlAddChild(node, "galtedex:PrintData", m_PrintData);
             }
 			return node;
 		}
