@@ -195,13 +195,23 @@ namespace SOLVEFEN.TimApi.Utility
             return hasWorked;
           }
           mutexSend.WaitOne();
-          if (!msg.mt.OnMessage(msg))
+          try
           {
-            logger.log(Logger.Level.WARNING, "Send Failed",
-                       String.Format("Message {0} was not processed in State {1} of {2}",
-                                      msg.type, msg.mt.GetStateName(), msg.mt.GetClassName()));
+            if (!msg.mt.OnMessage(msg))
+            {
+              logger.log(Logger.Level.WARNING, "Send Failed",
+                         String.Format("Message {0} was not processed in State {1} of {2}",
+                                        msg.type, msg.mt.GetStateName(), msg.mt.GetClassName()));
+            }
           }
-          mutexSend.ReleaseMutex(); // must be released in the same thread
+          catch (Exception ex)
+          {
+            logger.log(Logger.Level.SEVERE, "Send Failed", ex);
+          }
+          finally
+          {
+            mutexSend.ReleaseMutex(); // must be released in the same thread
+          }
 
           hasWorked = true;
         }
@@ -221,7 +231,9 @@ namespace SOLVEFEN.TimApi.Utility
       {
         EvalsTimers();
         ProcessQueue();
+        mutexTimer.WaitOne();
         delay = GetDelay();
+        mutexTimer.ReleaseMutex();
       }
       while(delay == 0);
 
